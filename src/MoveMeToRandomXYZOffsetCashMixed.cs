@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class MoveMeToRandomXYZOffsetCashMixed : MonoBehaviour {
+
+	public float minX = 1.0f;
+	public float minY = 10.0f;
+	public float minZ = 1.0f;
+
+	public float maxX = 100.0f;
+	public float maxY = 10.0f;
+	public float maxZ = 100.0f;
+
+	void Awake () {
+
+		// Requires an object tagged CashSpawnerMixed, or this throws.
+		GameObject tempFindDropLocation = GameObject.FindWithTag("CashSpawnerMixed");
+		Vector3 tempFindDropPos = tempFindDropLocation.transform.position;
+
+		// X and Y are offset from the spawner; Z is absolute, ignoring the spawner's depth.
+		transform.position = new Vector3(Random.Range(minX, maxX)+tempFindDropPos.x, Random.Range(minY, maxY)+tempFindDropPos.y, Random.Range(minZ, maxZ));
+		
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+	}
+}

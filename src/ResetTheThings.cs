@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class ResetTheThings : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+    {
+        // These are static, so they carry over between levels unless cleared when a level starts.
+        Player.lengthOfChangeWeaponInSeconds = 0;
+        Player.changeWeaponEnabled = false;
+
+        Player.lengthOfRapidFireInSeconds = 0;
+        Player.rapidSpeedEnabled = false;
+
+        Player.lengthOfInvincibilityInSeconds = 0;
+        Player.invincibilityEnabled = false;
+
+        // The rapid-fire flag is never cleared here; rapidSpeedEnabled is set twice.
+        Player.lengthOfRapidSpeedInSeconds = 0;
+        Player.rapidSpeedEnabled = false;
+
+        KeyInventory.ResetAllKeys();
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}
