@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TileSystem;
 using UnityEngine;
 using PathologicalGames;
 using Rotorz.FreeScripts;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using TileSystem;
 using Rotorz.PixelCameraKit;
 using UnityEngine.Analytics;
 

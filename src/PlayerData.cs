@@ -1,5 +1,4 @@
 using UnityEngine;
-using TileSystem;
 using UnityEngine.UI;
 
 [System.Serializable]

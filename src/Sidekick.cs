@@ -5,9 +5,6 @@ using UnityEngine.UI;
 using PathologicalGames;
 using InControl;
 using System;
-using UnityStandardAssets.ImageEffects;
-using TileSystem;
-using UnitySampleAssets.ImageEffects;
 using Rotorz.FreeScripts;
 
 

@@ -27,7 +27,7 @@ public sealed class JpsNavGraph : MonoBehaviour
 	public bool[,] nodes;
 	public int[,] terrain;
 
-    private Pathfinder _finder;
+    private JumpPointSearch.Pathfinder _finder;
 
 	private void Awake()
 	{
@@ -44,7 +44,7 @@ public sealed class JpsNavGraph : MonoBehaviour
 
 		GatherTileFlags();
 
-		_finder = new Pathfinder(this);
+		_finder = new JumpPointSearch.Pathfinder(this);
 	}
 
 	private void MakeBorderSolid()
