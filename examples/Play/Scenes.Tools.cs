@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Play
+{
+    public static partial class Scenes
+    {
+        static void BuildTileMap()
+        {
+        }
+
+        static void BuildSteam()
+        {
+        }
+    }
+}
