@@ -122,14 +122,16 @@ public class Bullet : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Adds to damageInflicted in place, so every call stacks another bonus; it runs on each hit
-	/// and each collision or trigger enter.
+	/// Adds the skill-4 bonus to damageInflicted once per instance, so a pooled bullet does not
+	/// stack it on each hit and each collision or trigger enter.
 	/// </summary>
 	public void SetPlayerSkillPointBonuses(){
-		if(bulletBelongsTo == 1){
+		if(bulletBelongsTo == 1 && !skillBonusAdded){
 			damageInflicted += Player.playerSkill4TotalBonusForBullets;
+			skillBonusAdded = true;
 		}
 	}
+	private bool skillBonusAdded;
 	
 	
 	void Awake () {

@@ -1217,11 +1217,10 @@ public class GenericEnemy : MonoBehaviour, Damageable {
 
         Vector3 playerRelativePosition = ((Vector3)UnityEngine.Random.insideUnitCircle + transform.up).normalized;
         if (isEnemyAggressive) {
-            // Unlike the shooting loop, this uses the player's world position rather than the
-            // offset from the enemy.
-            playerRelativePosition = ((Vector3)UnityEngine.Random.insideUnitCircle - playerPosition * -1).normalized;
+            // As in the shooting loop, this uses the offset from the enemy to the player.
+            playerRelativePosition = ((Vector3)UnityEngine.Random.insideUnitCircle - (playerPosition - selfPosition) * -1).normalized;
         } else if (isEnemyDefensive) {
-            playerRelativePosition = ((Vector3)UnityEngine.Random.insideUnitCircle - playerPosition * 2).normalized;
+            playerRelativePosition = ((Vector3)UnityEngine.Random.insideUnitCircle - (playerPosition - selfPosition) * 2).normalized;
         } else {
             playerRelativePosition = ((Vector3)UnityEngine.Random.insideUnitCircle + transform.up).normalized;
         }

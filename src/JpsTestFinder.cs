@@ -41,9 +41,9 @@ public class JpsTestFinder : MonoBehaviour {
 		Debug.Log("From: " + fromIndex);
 		Debug.Log("Target: " + target);
 
-		// On failure or an empty route, _target and the walk state are left as they were.
+		// On failure or a route with no step past the start tile, _target and the walk state are left as they were.
 		if (!_graph.FindPath(_system.ClosestTileIndexFromWorld(_transform.position), target, _route)) return;
-		if (_route.Count == 0) return;
+		if (_route.Count < 2) return;
 
 		_target = target;
 		// Element 0 is taken as the start tile, so walking heads for element 1.

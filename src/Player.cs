@@ -987,7 +987,6 @@ public class Player : MonoBehaviour, Damageable
 			CameraController.AddScreenShake(transform.up * lightningKickBack);
 			var eulerAnglesLightning = Quaternion.Euler(0, 0, Random.Range(-lightningArc, lightningArc));
 			var rotationLightning = bulletSpawnPoint.rotation * eulerAnglesLightning;
-			Instantiate(lightningBulletPrefab, bulletSpawnPoint.position, rotationLightning);
 			Transform lightningBulletPrefabTransform = PathologicalGames.PoolManager.Pools["Projectiles"].prefabs[lightningBulletPrefab.name];
 			Transform localLightningBulletPrefabTransform = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(lightningBulletPrefabTransform, bulletSpawnPoint.position, rotationLightning);
 			break;

@@ -10,12 +10,11 @@ public class ResetTheThings : MonoBehaviour
         Player.changeWeaponEnabled = false;
 
         Player.lengthOfRapidFireInSeconds = 0;
-        Player.rapidSpeedEnabled = false;
+        Player.rapidFireEnabled = false;
 
         Player.lengthOfInvincibilityInSeconds = 0;
         Player.invincibilityEnabled = false;
 
-        // The rapid-fire flag is never cleared here; rapidSpeedEnabled is set twice.
         Player.lengthOfRapidSpeedInSeconds = 0;
         Player.rapidSpeedEnabled = false;
 

@@ -77,7 +77,8 @@ namespace Play
             return c.name + " (" + p.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.##", CultureInfo.InvariantCulture) + ")";
         }
 
-        /// <summary>What a player would see: the scene, then each active text, image, sprite, slider and GUI label.</summary>
+        /// <summary>What a player would see: the scene, then each active text, image (a picture built at run time
+        /// by its size; a render texture with its count of lit pixels), sprite, slider and GUI label.</summary>
         public static void Screen(TextWriter output)
         {
             output.WriteLine("[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]");
@@ -87,7 +88,8 @@ namespace Play
                     string shown = null;
                     if (c is TextMesh tm) shown = "text \"" + tm.text + "\"";
                     else if (c is Text t && t.enabled) shown = "text \"" + t.text + "\"";
-                    else if (c is Image i && i.enabled) shown = "image " + (i.sprite != null ? i.sprite.name : "none");
+                    else if (c is Image i && i.enabled) shown = "image " + (i.sprite == null ? "none" : i.sprite.name != "" ? i.sprite.name : "built " + i.sprite.textureRect.width + "x" + i.sprite.textureRect.height);
+                    else if (c is RawImage r && r.enabled && r.texture != null) shown = "raw image " + r.texture.width + "x" + r.texture.height + (r.texture is RenderTexture rt ? ", " + rt.GetPixels32().Count(p => p.r + p.g + p.b > 0) + " pixels lit" : "");
                     else if (c is SpriteRenderer s && s.enabled) shown = "sprite " + (s.sprite != null ? s.sprite.name : "none");
                     else if (c is Slider sl) shown = "slider " + sl.value.ToString("0.##", CultureInfo.InvariantCulture);
                     if (shown != null) output.WriteLine("  " + Where(c) + " " + shown);

@@ -27,22 +27,15 @@ namespace XInputDotNetPure
 		}
 
 		bool isConnected;
-		uint packetNumber;
 
 		internal GamePadState(bool isConnected, RawState rawState)
 		{
 			this.isConnected = isConnected;
-			packetNumber = rawState.dwPacketNumber;
 		}
 
 		public bool IsConnected
 		{
 			get { return isConnected; }
-		}
-
-		public uint PacketNumber
-		{
-			get { return packetNumber; }
 		}
 	}
 }

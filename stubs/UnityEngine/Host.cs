@@ -49,6 +49,7 @@ namespace UnityEngine
         static partial void ResetParts();
         static partial void StepPhysics(float dt);
         static partial void BeginGUI();
+        static partial void RenderCameras();
 
         /// <summary>Runs the build with Awake/OnEnable held back, then wakes every new scene object.</summary>
         public static void Build(Action build)
@@ -116,6 +117,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             Dispatch("LateUpdate");
+            RenderCameras();
             BeginGUI();
             Dispatch("OnGUI");
             RunCoroutines(true);

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Texture, Texture2D, RenderTexture, Sprite, Material and Shader (the Unity
-// engine is not here): Texture2D keeps its pixels; nothing is drawn.
+// engine is not here): Texture2D and RenderTexture keep their pixels; only Camera.Render draws, into a RenderTexture.
 using System;
 
 namespace UnityEngine
@@ -39,7 +39,12 @@ namespace UnityEngine
 
     public sealed class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { w = width; h = height; }
+        internal Color32[] pixels;
+
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { w = width; h = height; pixels = new Color32[width * height]; }
+
+        // For the host: what the cameras drew into it (Unity reads it back with Texture2D.ReadPixels).
+        public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
     }
 
     public sealed class Sprite : Object

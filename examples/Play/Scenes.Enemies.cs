@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Play
+{
+    public static partial class Scenes
+    {
+        static void BuildEnemyMission()
+        {
+        }
+    }
+}
