@@ -42,13 +42,17 @@ public class StatsLevelComplete : MonoBehaviour {
 	public static StatsLevelComplete instance = null;
 	
 	  void Awake(){
-		  // Only the first instance in the scene is kept; later copies destroy themselves.
+		  // Only the first instance is kept and it persists across scenes; later copies destroy
+		  // themselves.
 		  if(instance == null){
 			  instance = this;
 		  }
 		  else if( instance != this){
 			  Destroy(gameObject);
 		  }
+		  // This runs on a copy being destroyed as well; Destroy takes effect at the end of the
+		  // frame.
+		  DontDestroyOnLoad(gameObject);
 		  
 		  
 		currentPlayerSelected = PlayerPrefs.GetInt("playerSelected");

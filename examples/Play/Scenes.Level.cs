@@ -230,18 +230,10 @@ namespace Play
             timer.minDelayUntilSpawnerBecomesActive = timer.maxDelayUntilSpawnerBecomesActive = 0.05f;
             timer.minSpawnFrequency = timer.maxSpawnFrequency = 10f;
             Set(timer, "killGameObject", false);
-            GameObject ring = Make("Shrapnel Ring", Vector3.zero);
-            var fire = ring.AddComponent<FireShrapnel>();
-            Set(fire, "muzzle", Make("Muzzle", Vector3.zero, ring.transform).transform);
-            Set(fire, "speakSFX", new AudioClip[0]);
-            Set(fire, "multiShotRadius", 360f);
-            Set(fire, "minBulletsToShoot", 8);
-            Set(fire, "maxBulletsToShoot", 9);
-            Set(fire, "bulletPrefab", shrapnel);
-            Set(fire, "explodePrefab", a.explosion);
+            var fire = Burst<FireShrapnel>("Shrapnel Ring", 8, shrapnel, a.explosion);
             fire.isBulletPrefabsPooled = true;
             timer.myPrefabs1 = a.explosion.transform;
-            timer.myPrefabs2 = Host.Prefab(ring).transform;
+            timer.myPrefabs2 = fire.transform;
             Bullet rocket = MakeBullet("Rocket", Bullet.BulletType.Rocket, player, 12f, 3, true, 2f);
             Set(rocket, "hitWallFxPrefab", Host.Prefab(blast));
             a.player[(int)WeaponType.RocketLauncher] = Pooled(pool, rocket);
@@ -249,19 +241,10 @@ namespace Play
             a.player[(int)WeaponType.Flamethrower] = Pooled(pool, MakeBullet("Flame", Bullet.BulletType.Flame, player, 8f, 1, true, 0.4f));
 
             // A grenade flies for a second, then its trigger is the blast; the blast sets off shrapnel.
-            Bullet grenade = MakeBullet("Grenade", Bullet.BulletType.Grenade, player, 8f, 3, true, 3f);
+            Bullet grenade = MakeBullet("Grenade", Bullet.BulletType.Grenade, player, 5f, 3, true, 3f);
             Set(grenade, "isGrenade", true);
             Reach(grenade, 0f, 2f, true);
-            GameObject grenadeBlast = Make("Grenade Blast", Vector3.zero);
-            var burst = grenadeBlast.AddComponent<FireShrapnelDelay>();
-            Set(burst, "muzzle", Make("Muzzle", Vector3.zero, grenadeBlast.transform).transform);
-            Set(burst, "speakSFX", new AudioClip[0]);
-            Set(burst, "multiShotRadius", 360f);
-            Set(burst, "minBulletsToShoot", 6);
-            Set(burst, "maxBulletsToShoot", 7);
-            Set(burst, "bulletPrefab", piece);
-            Set(burst, "explodePrefab", a.explosion);
-            Set(grenade, "grenadeExplodeAnimPrefab", Host.Prefab(grenadeBlast));
+            Set(grenade, "grenadeExplodeAnimPrefab", Burst<FireShrapnelDelay>("Grenade Blast", 6, piece, a.explosion).gameObject);
             a.player[(int)WeaponType.Grenade] = Pooled(pool, grenade);
 
             Bullet lightning = MakeBullet("Lightning Bolt", Bullet.BulletType.Bullet, player, 30f, 2, true, 0.5f);
@@ -280,6 +263,22 @@ namespace Play
             a.enemyBullet = MakeBullet("Enemy Bullet", Bullet.BulletType.Bullet, Bullet.WhoShootsThisBullet.Enemy, 10f, 1, false, 3f);
             Host.Prefab(a.enemyBullet.gameObject);
             return a;
+        }
+
+        /// <summary>A prefab that sets off an explosion and a ring of so many shrapnel pieces (FireShrapnel or FireShrapnelDelay).</summary>
+        static T Burst<T>(string name, int pieces, Bullet piece, GameObject explosion) where T : MonoBehaviour
+        {
+            GameObject go = Make(name, Vector3.zero);
+            var burst = go.AddComponent<T>();
+            Set(burst, "muzzle", Make("Muzzle", Vector3.zero, go.transform).transform);
+            Set(burst, "speakSFX", new AudioClip[0]);
+            Set(burst, "multiShotRadius", 360f);
+            Set(burst, "minBulletsToShoot", pieces);
+            Set(burst, "maxBulletsToShoot", pieces + 1);
+            Set(burst, "bulletPrefab", piece);
+            Set(burst, "explodePrefab", explosion);
+            Host.Prefab(go);
+            return burst;
         }
 
         static HUD MakeHud(LevelControl level)
@@ -334,25 +333,32 @@ namespace Play
             resume.SetActive(false);
             Set(hud, "menuButtonGameObject", pauseButton);
 
-            // The mission summary's Continue: straight to the level-complete screen.
-            var summary = Make("Mission Summary", new Vector3(600, -330, 0), ui);
+            // The mission summary's Continue, shown with Resume while paused: straight to the level-complete screen.
+            var summary = Make("Mission Summary", new Vector3(0, -80, 0), resume.transform);
             level.missionSummaryAnimation = summary.AddComponent<Animator>();
             MakeButton("Continue", Vector3.zero, summary.transform).gameObject.AddComponent<ButtonMissionSummaryContinue>();
             return hud;
         }
 
-        /// <summary>A character of the roster: the Player with its motor, body, aim line, reticule, spawn points and the ten weapons.</summary>
-        public static GameObject MakePlayerPrefab(string name)
+        /// <summary>A body that moves and collides in the play plane: tagged, a Rigidbody and a round collider, an Animator, a body sprite and its Shadow.</summary>
+        public static GameObject MakeBody(string name, string tag, Vector3 position)
         {
-            GameObject go = Make(name, Vector3.zero);
-            go.tag = "Player";
+            GameObject go = Make(name, position);
+            go.tag = tag;
             go.AddComponent<Rigidbody>().useGravity = false;
             go.AddComponent<SphereCollider>().radius = 0.5f;
             go.AddComponent<Animator>();
+            SpriteObject(name + " Body", Vector3.zero, go.transform);
+            SpriteObject(name + " Shadow", new Vector3(0.1f, -0.1f, 0), go.transform).AddComponent<Shadow>();
+            return go;
+        }
+
+        /// <summary>A character of the roster: the Player with its motor, body, aim line, reticule, spawn points and the ten weapons.</summary>
+        public static GameObject MakePlayerPrefab(string name)
+        {
+            GameObject go = MakeBody(name, "Player", Vector3.zero);
             go.AddComponent<SimpleMotor>();
             Transform t = go.transform;
-            SpriteObject(name + " Body", Vector3.zero, t);
-            SpriteObject(name + " Shadow", new Vector3(0.1f, -0.1f, 0), t).AddComponent<Shadow>();
 
             var player = go.AddComponent<Player>();
             Set(player, "startingHP", 8);
@@ -361,6 +367,7 @@ namespace Play
             player.SkillFireRatePerSkillPoint = 0.02f;
             player.SkillDamagePerSkillPoint = 0.5f;
             player.SkillValorPerSkillPoint = 0.1f;
+            player.grenadeArc = 10f;
             Set(player, "lineRenderer", Make("Aim Line", Vector3.zero, t).AddComponent<LineRenderer>());
             Set(player, "muzzleSmoke", Make("Muzzle Smoke", new Vector3(0, 0.3f, 0), t).AddComponent<ParticleSystem>());
             Set(player, "bulletSpawnPoint", SpawnPoint("Bullet Spawn Point", 0f, t));
@@ -409,14 +416,8 @@ namespace Play
         /// </summary>
         public static GameObject MakeEnemyPrefab(string name, int hp = 2, bool shoots = true)
         {
-            GameObject go = Make(name, Vector3.zero);
-            go.tag = "Enemy";
-            go.AddComponent<Rigidbody>().useGravity = false;
-            go.AddComponent<SphereCollider>().radius = 0.5f;
-            go.AddComponent<Animator>();
+            GameObject go = MakeBody(name, "Enemy", Vector3.zero);
             go.AddComponent<SimpleMotor>();
-            SpriteObject(name + " Body", Vector3.zero, go.transform);
-            SpriteObject(name + " Shadow", new Vector3(0.1f, -0.1f, 0), go.transform).AddComponent<Shadow>();
             var enemy = go.AddComponent<GenericEnemy>();
             Set(enemy, "startingHP", hp);
             Set(enemy, "isBloodPrefabPooled", true);

@@ -21,6 +21,7 @@ namespace Play
         public static PlayerData MakePlayerData()
         {
             var data = Make("PlayerData", Vector3.zero).AddComponent<PlayerData>();
+            // Sarge keeps the default UnlockOnLevel (100, no such level): SavePlayerPrefs and his hub button unlock him.
             data.playerList = new[]
             {
                 Fighter("Sarge", "Twenty years in the field and still the first through the door.", 100, 3, 3, 2, 1, 1, 1),
@@ -199,9 +200,10 @@ namespace Play
             MakeEventSystem();
             Transform canvas = MakeCanvas("LevelComplete Canvas").transform;
 
+            // StatsLevelComplete keeps itself across scenes, so the texts it fills are its own children.
             var stats = Make("StatsLevelComplete", Vector3.zero).AddComponent<StatsLevelComplete>();
-            MakeCard(stats, "Level Player", new Vector3(-200, 200, 0), canvas);
-            Text[] t = Column(canvas, new Vector3(200, 200, 0), "Level Enemies Killed", "Level Player Kills", "Level Player Kill Share", "Level Sidekick Kills",
+            MakeCard(stats, "Level Player", new Vector3(-200, 200, 0), stats.transform);
+            Text[] t = Column(stats.transform, new Vector3(200, 200, 0), "Level Enemies Killed", "Level Player Kills", "Level Player Kill Share", "Level Sidekick Kills",
                 "Level Sidekick Kill Share", "Level Sidekicks Rescued", "Level Sidekicks Killed", "Level Sidekick Survival");
             stats.EnemiesKilledTextUI = t[0]; stats.PlayerEnemyKillTextUI = t[1]; stats.PlayerEnemyKillPercentageTextUI = t[2]; stats.SidekickEnemyKillTextUI = t[3];
             stats.SidekickEnemyKillPercentageTextUI = t[4]; stats.SidekickRescuedUI = t[5]; stats.SidekickKilledUI = t[6]; stats.SidekickSurvivalPercentageUI = t[7];

@@ -6,6 +6,7 @@ using System;
 using Rotorz.FreeScripts;
 using Rotorz.Tile;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Play
 {
@@ -16,31 +17,41 @@ namespace Play
         /// changes the acceleration, 'E' the exit, 'e' an enemy, '@' the player's start; anything else is floor.</summary>
         public static readonly string[] MiniMapRows =
         {
-            "##############################",
-            "#@.....gggg.....mmmm...zzz...#",
-            "#......gggg.....mmmm...zzz...#",
-            "#......gggg.....mmmm...zzz..E#",
-            "#..x............bb...........#",
-            "#e.........#######           #",
-            "############     #############",
+            "####################################",
+            "#@.....gggg.....mmmm...zzzzz.......#",
+            "#......gggg.....mmmm...zzzzz.......#",
+            "#......gggg.....mmmm...zzzzz......E#",
+            "#..x............bb.................#",
+            "#e.........#######                 #",
+            "############     ###################",
         };
 
         /// <summary>Terrain colours on the mini map, by terrain index: floor, grass, mud.</summary>
         public static readonly Color[] TerrainColors = { Color.grey, Color.green, new Color(0.5f, 0.3f, 0.1f, 1f) };
 
-        /// <summary>Where a character of MiniMapRows is on the map (the centre of its tile).</summary>
+        /// <summary>Where a character of MiniMapRows is in the world (the centre of its tile): the player starts at (0, 0).</summary>
         public static Vector3 MiniMapSpot(char c)
         {
             int row = Array.FindIndex(MiniMapRows, line => line.IndexOf(c) >= 0);
-            return new Vector3(MiniMapLeft + MiniMapRows[row].IndexOf(c) + 0.5f, MiniMapTop - row - 0.5f, 0f);
+            return new Vector3(MiniMapRows[row].IndexOf(c) - 1, 1 - row, 0f);
         }
-        const float MiniMapLeft = -2f, MiniMapTop = 2f;
 
         static void BuildMiniMapMission()
         {
-            // The UI first: a marker asks the viewports for its place in its Awake.
+            // The mini map first: a marker asks its viewport for its place in its Awake.
             MakeMiniMapUI();
-            TileSystem map = MakeTileMap("Terrain Tiles", new Vector3(MiniMapLeft, MiniMapTop, 0f), MiniMapRows);
+            LevelControl level = MakeLevel(3, LevelControl.WinConditions.TouchGameObject);
+            level.showStartTextForNoneWaveLevel = true;
+            level.startTextForNoneWaveLevel = "Cross the grass and the mud to the exit!";
+            SimpleMotorPresetAsset[] terrains = { TerrainPreset("floor", 8f, 0f), TerrainPreset("grass", 4f, 10f), TerrainPreset("mud", 2f, 5f) };
+            foreach (Transform prefab in Object.FindObjectOfType<SpawnPlayerOnStartLevel>().playerPrefabs)
+            {
+                AddTerrainPresets(prefab.gameObject, terrains);
+                AddMarker(prefab.gameObject, "player marker");
+                prefab.gameObject.AddComponent<SetAsMiniMapViewportTarget>();
+            }
+
+            TileSystem map = MakeTileMap("Terrain Tiles", MiniMapSpot('@') + new Vector3(-1.5f, 1.5f, 0f), MiniMapRows);
             for (int r = 0; r < MiniMapRows.Length; r++)
                 for (int c = 0; c < MiniMapRows[r].Length; c++)
                 {
@@ -59,13 +70,19 @@ namespace Play
             map.gameObject.AddComponent<MiniMappedTileSystem>();
 
             // The zone: a trigger over the 'z' tiles.
-            var zone = Make("Acceleration Zone", MiniMapSpot('z') + new Vector3(1f, -1f, 0f));
-            zone.AddComponent<BoxCollider>().size = new Vector3(3f, 3f, 2f);
-            zone.GetComponent<BoxCollider>().isTrigger = true;
-            Set(zone.AddComponent<SimpleMotorModifier>(), "_acceleration", 4f);
-            Set(zone.GetComponent<SimpleMotorModifier>(), "_deceleration", 4f);
-            var w = Make("Walker", MiniMapSpot('@')); w.AddComponent<Rigidbody>(); w.AddComponent<SphereCollider>(); w.AddComponent<SimpleMotor>(); AddTerrainAndMarker(w, "walker marker", true);//TEMP
-            AddMarker(Make("Exit", MiniMapSpot('E')), "exit marker");//TEMP
+            var zone = Make("Acceleration Zone", MiniMapSpot('z') + new Vector3(2f, -1f, 0f));
+            var box = zone.AddComponent<BoxCollider>();
+            box.size = new Vector3(5f, 3f, 2f);
+            box.isTrigger = true;
+            Set(Set(zone.AddComponent<SimpleMotorModifier>(), "_acceleration", 4f), "_deceleration", 4f);
+
+            GameObject exit = SpriteObject("Exit", MiniMapSpot('E'));
+            exit.AddComponent<BoxCollider>();
+            Set(Set(exit.AddComponent<LevelControlPlaceScriptOnTouchToWinObject>(), "playerTouchesObjectToWin", true), "specificSidekickGameObjectName", "");
+            AddMarker(exit, "exit marker");
+            GameObject sentry = Object.Instantiate(MakeEnemyPrefab("Sentry", 2, false), MiniMapSpot('e'), Quaternion.identity);
+            Set(Set(sentry.GetComponent<GenericEnemy>(), "isEnemyStationary", true), "isEnemyAggressive", false);
+            AddMarker(sentry, "enemy marker");
         }
 
         /// <summary>The preset a motor takes on one terrain.</summary>
@@ -77,24 +94,18 @@ namespace Play
             return asset;
         }
 
-        /// <summary>Gives a motor body the terrain presets (floor, grass, mud), a marker and, for the player, the mini map's focus.</summary>
-        public static void AddTerrainAndMarker(GameObject body, string marker, bool viewportTarget)
+        /// <summary>Gives a motor body a preset for each terrain index (0, 1, ...) that the tile under it takes.</summary>
+        public static TileTerrainMotorPresetDetector AddTerrainPresets(GameObject body, params SimpleMotorPresetAsset[] presets)
         {
             Type entry = typeof(TileTerrainMotorPresetDetector).GetNestedType("Entry", System.Reflection.BindingFlags.NonPublic);
-            Array entries = Array.CreateInstance(entry, 3);
-            entries.SetValue(Activator.CreateInstance(entry, 0, TerrainPreset("floor", 8f, 0f)), 0);
-            entries.SetValue(Activator.CreateInstance(entry, 1, TerrainPreset("grass", 4f, 10f)), 1);
-            entries.SetValue(Activator.CreateInstance(entry, 2, TerrainPreset("mud", 2f, 5f)), 2);
-            Set(body.AddComponent<TileTerrainMotorPresetDetector>(), "_entries", entries);
-            AddMarker(body, marker);
-            if (viewportTarget) body.AddComponent<SetAsMiniMapViewportTarget>();
+            Array entries = Array.CreateInstance(entry, presets.Length);
+            for (int i = 0; i < presets.Length; i++) entries.SetValue(Activator.CreateInstance(entry, i, presets[i]), i);
+            return Set(body.AddComponent<TileTerrainMotorPresetDetector>(), "_entries", entries);
         }
 
         static void AddMarker(GameObject go, string sprite)
         {
-            var marker = go.AddComponent<MiniMapMarker>();
-            marker.MarkerSprite = Blank(sprite);
-            marker.FadeDistanceInWorldUnits = 40f;
+            go.AddComponent<MiniMapMarker>().MarkerSprite = Blank(sprite);
         }
 
         static RectTransform MakeRect(string name, Transform parent, Vector2 size)

@@ -15,7 +15,7 @@ namespace Game.Tests
 
         public static void Scene(string name, params string[] prefs)
         {
-            string file = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+            string file = Path.Combine(Path.GetTempPath(), "game-tests-prefs-" + Environment.ProcessId + ".txt");
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", file);
             File.WriteAllLines(file, prefs);
             Console.SetOut(Output);
