@@ -28,7 +28,7 @@ public sealed class PowerUpSpeed : PowerUp {
 	private bool OnPlayerCollect(GameObject actor)
 	{
 		// Can't stack speed, so don't let them collect.
-		if (false) {
+		if (Player.rapidSpeedEnabled) {
 			return false;
 		}
 		Player.rapidSpeedEnabled = true;

@@ -2,8 +2,8 @@
 // hostages, props and alarms, and spawners, spread over one walled map with a nav tile map under it.
 // The player starts at (0, 0) between two sidekicks (the one named "VIP" must not die); north: two
 // hostages, then the exit; east: a grunt with a drop, the alarm sandbag, the hunter behind the wall, the
-// reinforcement spawner and the boss; south: a sniper; west: the spawner yard, and past it the pen of the
-// starter enemies (its door in the north wall). Enemies there see the player only within a few units.
+// reinforcement spawner and the boss; south-east: a sniper; west: the spawner yard; north-west: the starter
+// enemies, each in a cubicle. The GenericEnemy kinds see the player only within a few units.
 using System.Linq;
 using Rotorz.FreeScripts;
 using UnityEngine;
@@ -33,7 +33,7 @@ namespace Play
             MakeHostages(medkit);
             MakeEnemyRange(medkit);
             MakeSpawnerYard();
-            MakePen();
+            MakeCubicles();
             var map = MakeTileMap("Nav Map", new Vector3(MapLeft, MapTop, 0), navRows.Select(r => new string(r)).ToArray());
             map.gameObject.AddComponent<JpsNavGraph>();
             map.gameObject.AddComponent<Pathfinder>();
@@ -64,7 +64,7 @@ namespace Play
         }
 
         /// <summary>A sidekick: it moves with the left stick and fires at the reticule with the player; a prisoner waits to be touched.</summary>
-        static Sidekick MakeSidekick(string name, Vector3 at, bool prisoner)
+        static Sidekick MakeSidekick(string name, Vector3 at, bool prisoner, Bullet bullet)
         {
             GameObject go = Make(name, at);
             go.tag = "Sidekick";
@@ -95,9 +95,7 @@ namespace Play
             Set(sidekick, "hurtSFX", new[] { Clip("sidekick hurt") });
             Set(sidekick, "hurtSource", go.AddComponent<AudioSource>());
             Set(sidekick, "gunFireSFX", go.AddComponent<AudioSource>());
-            Bullet bullet = MakeBullet("Sidekick Bullet", Bullet.BulletType.Bullet, Bullet.WhoShootsThisBullet.Sidekick, 20f, 1, false, 1.5f);
-            Set(bullet, "layerMask", (LayerMask)(ShotMask & ~(1 << FreeSidekickLayer | 1 << PrisonerLayer)));
-            Set(sidekick, "bulletPrefab", Host.Prefab(bullet.gameObject).GetComponent<Bullet>());
+            Set(sidekick, "bulletPrefab", bullet);
             Set(sidekick, "prisonerFreedPrefab", arsenal.spawnEffect);
             Set(sidekick, "prisonerFreedSFX", go.AddComponent<AudioSource>());
             foreach (string level in new[] { "Easy", "Medium", "Hard", "Impossible" })
@@ -113,10 +111,13 @@ namespace Play
         /// <summary>North of the start: the hostages (a medic among them) and the exit that three sidekicks must reach.</summary>
         static void MakeHostages(GameObject medkit)
         {
-            MakeSidekick("Sidekick", new Vector3(-2, -1, 0), false);
-            MakeSidekick("VIP", new Vector3(2, -1, 0), false).gameIsOverIfThisSidekickDies = true;
-            MakeSidekick("Prisoner", new Vector3(0, 5, 0), true);
-            var medic = MakeSidekick("Medic", new Vector3(-5, 5, 0), true).gameObject.AddComponent<SidekickMedic>();
+            Bullet bullet = MakeBullet("Sidekick Bullet", Bullet.BulletType.Bullet, Bullet.WhoShootsThisBullet.Sidekick, 20f, 1, false, 1.5f);
+            Set(bullet, "layerMask", (LayerMask)(ShotMask & ~(1 << FreeSidekickLayer | 1 << PrisonerLayer)));
+            Host.Prefab(bullet.gameObject);
+            MakeSidekick("Sidekick", new Vector3(-2, -1, 0), false, bullet);
+            MakeSidekick("VIP", new Vector3(2, -1, 0), false, bullet).gameIsOverIfThisSidekickDies = true;
+            MakeSidekick("Prisoner", new Vector3(0, 5, 0), true, bullet);
+            var medic = MakeSidekick("Medic", new Vector3(-5, 5, 0), true, bullet).gameObject.AddComponent<SidekickMedic>();
             medic.sidekickGameObject = medic.gameObject;
             Set(medic, "dropItemAfterSomeTime", true);
             Set(medic, "repeatDropingItem", true);
@@ -150,7 +151,7 @@ namespace Play
             return enemy;
         }
 
-        /// <summary>East and south: the GenericEnemy kinds, the alarm sandbag and the spawner waiting on it.</summary>
+        /// <summary>East and south-east: the GenericEnemy kinds, the alarm sandbag and the spawner waiting on it.</summary>
         static void MakeEnemyRange(GameObject medkit)
         {
             GenericEnemy grunt = PlaceEnemy("Grunt", new Vector3(15, 0, 0), 2, 9f);
@@ -163,7 +164,7 @@ namespace Play
             Set(sniper, "isEnemyDefensive", true);
 
             GenericEnemy boss = PlaceEnemy("Boss", new Vector3(40, -12, 0), 12, 8f);
-            Set(boss, "healthBoostPrefab", Effect("Health Boost", 0.5f, false));
+            Set(boss, "healthBoostPrefab", Effect("Health Boost", 1f, false));
             var heal = boss.gameObject.AddComponent<GiveEnemyHealthOverTime>();
             heal.enemyGameObject = boss.gameObject;
             heal.numberOfSecondsBetweenHealthBoost = 3f;
@@ -270,7 +271,7 @@ namespace Play
             pad.AddComponent<InstantiateOnCollide>().myPrefab = Prop("Confetti").gameObject;
         }
 
-        /// <summary>A starter enemy: tag "Enemy", a body, an animator and a sound, its own shot, a splat and a blast.</summary>
+        /// <summary>A starter enemy: tag "Enemy", a body, an animator and a sound, its own shot, the level's blast for blood and death.</summary>
         static T Starter<T>(string name, Vector3 at) where T : Component
         {
             GameObject go = Make(name, at);
@@ -289,26 +290,22 @@ namespace Play
             return enemy;
         }
 
-        /// <summary>Far west: the walled pen of the starter enemies, the cube monster (whose rings hit anything) walled off
-        /// from the rest; a door to each half in the north wall, both seen from (-42, 12).</summary>
-        static void MakePen()
+        /// <summary>North-west: a row of cubicles open to the south, one starter enemy in each (so they do not shoot
+        /// each other), each seen from below its cubicle, on y 8.</summary>
+        static void MakeCubicles()
         {
-            Wall("Pen North West", -49, 8, -46, 9);
-            Wall("Pen Partition", -42, -8, -41, 9);
-            Wall("Pen North East", -36, 8, -34, 9);
-            Wall("Pen South", -49, -9, -34, -8);
-            Wall("Pen East", -35, -8, -34, 8);
+            for (int i = 0; i <= 5; i++) Wall("Cubicle Wall " + (i + 1), -48.5f + 5 * i, 13, -47.5f + 5 * i, 19);
+            Vector3[] at = Enumerable.Range(0, 5).Select(i => new Vector3(-45.5f + 5 * i, 16, 0)).ToArray();
 
-            Starter<Spider>("Spider", new Vector3(-39, 4, 0));
-            Starter<Rock>("Rock", new Vector3(-36, 4, 0));
-            Starter<Ghost>("Ghost", new Vector3(-36, -4, 0));
-
-            var cube = Starter<CubeMonster>("Cube Monster", new Vector3(-45, 2, 0));
+            var cube = Starter<CubeMonster>("Cube Monster", at[0]);
             Set(cube, "muzzle", Make("Muzzle", Vector3.zero, cube.transform).transform);
             Set(cube, "mainSprite", cube.transform.Find("Cube Monster Body").GetComponent<SpriteRenderer>());
             Set(cube, "speakSFX", new[] { Clip("cube chatter") });
+            Set(Starter<Ghost>("Ghost", at[2]), "isEnemyStationary", true);
+            Starter<Rock>("Rock", at[3]);
+            Starter<Spider>("Spider", at[4]);
 
-            var probe = Starter<Probe>("Probe", new Vector3(-37, -5, 0));
+            var probe = Starter<Probe>("Probe", at[1]);
             probe.GetComponent<Rigidbody>().drag = 2f;
             Set(probe, "laserSight", Make("Laser Sight", Vector3.zero, probe.transform).AddComponent<LineRenderer>());
             Set(probe, "eye", SpriteObject("Probe Eye", Vector3.zero, probe.transform).transform);

@@ -1,7 +1,8 @@
 // The mission levels: the level base every mission is built on (MakeLevel: camera, the "Projectiles"
 // pool with every weapon's projectiles, LevelControl, the HUD with its pause menu, the player spawn
-// with one player prefab a character of the roster), and "Mission-001": waves of enemies, a sandbag.
-// The play plane is x/y; the camera looks along +z from z -10.
+// with one player prefab a character of the roster), "Mission-001": waves of enemies and a sandbag, and
+// "Mission-002": an exit to walk into, guards and their elite. The play plane is x/y; the camera looks
+// along +z from z -10.
 using System.Linq;
 using PathologicalGames;
 using Rotorz.FreeScripts;
@@ -143,7 +144,7 @@ namespace Play
             return camera;
         }
 
-        /// <summary>A blank sprite object; a prefab (asset) unless it is given a parent.</summary>
+        /// <summary>A blank sprite object in the scene being built (Host.Prefab makes it an asset).</summary>
         static GameObject SpriteObject(string name, Vector3 position, Transform parent = null)
         {
             var go = Make(name, position, parent);
@@ -157,13 +158,17 @@ namespace Play
             return prefab;
         }
 
-        /// <summary>An effect that goes back to the pool (or away) after some seconds.</summary>
-        static GameObject Effect(string name, float seconds, bool pooled)
+        /// <summary>Goes back to the pool (or away) some seconds after it appears.</summary>
+        static GameObject Lifetime(GameObject go, float seconds, bool pooled)
         {
-            GameObject go = SpriteObject(name, Vector3.zero);
             if (pooled) go.AddComponent<DespawnAfterSomeTimeOut>().DespawnInSeconds = seconds;
             else go.AddComponent<DestroyAfterSomeTimeOut>().DestroyInSeconds = seconds;
-            return Host.Prefab(go);
+            return go;
+        }
+
+        static GameObject Effect(string name, float seconds, bool pooled)
+        {
+            return Host.Prefab(Lifetime(SpriteObject(name, Vector3.zero), seconds, pooled));
         }
 
         /// <summary>A projectile that moves along its up axis and damages what its ray meets.</summary>
@@ -179,8 +184,7 @@ namespace Play
             Set(bullet, "damageInflicted", damage);
             Set(bullet, "layerMask", (LayerMask)ShotMask);
             Set(bullet, "isBulletPooled", pooled);
-            if (pooled) go.AddComponent<DespawnAfterSomeTimeOut>().DespawnInSeconds = lifetime;
-            else go.AddComponent<DestroyAfterSomeTimeOut>().DestroyInSeconds = lifetime;
+            Lifetime(go, lifetime, pooled);
             return bullet;
         }
 
@@ -207,8 +211,7 @@ namespace Play
             a.brass = SpriteObject("Brass", Vector3.zero);
             a.brass.layer = 8;
             a.brass.AddComponent<Rigidbody>().drag = 5f;
-            a.brass.AddComponent<DespawnAfterSomeTimeOut>().DespawnInSeconds = 1f;
-            pool.AddPrefab(Host.Prefab(a.brass).transform);
+            pool.AddPrefab(Host.Prefab(Lifetime(a.brass, 1f, true)).transform);
 
             var xp = Make("XP Number", Vector3.zero).AddComponent<XpNumber>();
             xp.xpText = xp.gameObject.AddComponent<TextMesh>();

@@ -133,7 +133,10 @@ namespace Play
                 Set(meter, "powerupIconGameObject", Picture(name + " Icon", Vector3.zero, meter.transform, Blank(name.ToLower() + " icon")).gameObject);
             Image holder = Picture(name + " Meter Holder", new Vector3(60, 0, 0), meter.transform, Blank("meter frame"));
             Set(meter, "powerUpHolderGameObject", holder.gameObject);
-            Set(meter, "powerUpMeterGameObject", Picture(name + " Meter", Vector3.zero, holder.transform, Blank("meter bar")).gameObject);
+            Image bar = Picture(name + " Meter", Vector3.zero, holder.transform, Blank("meter bar"));
+            Set(meter, "powerUpMeterGameObject", bar.gameObject);
+            // The bar's right end: it comes in as the bar shrinks, so `screen` shows the time left.
+            Picture(name + " Meter End", new Vector3(100, 0, 0), bar.transform, Blank("meter end"));
             return meter;
         }
 

@@ -16,7 +16,7 @@ namespace Game.Tests
         static float Health(string enemy) { return Find(enemy + " Health").transform.localScale.x; }
         static string Popup() { return string.Join(" ", Clones("XP Number").Select(g => g.GetComponent<TextMesh>().text)); }
 
-        // J30: the grunt sees the player come within 9 units and closes in, the sniper backs off; both shoot.
+        // J30: the grunt sees the player come within 9 units and closes in, the sniper backs off; they shoot.
         [Fact]
         public void EnemiesThatSeeThePlayerApproachOrBackOffAndShoot()
         {
@@ -61,30 +61,35 @@ namespace Game.Tests
             Start.Scene(Scenes.EnemyMission);
             Start.Input("aim 0.94 0.34", "wait 0.3", "aim 0 0", "stick 1 0", "wait 0.5", "stick 0 0", "wait 2");
             Assert.Empty(Clones("Trooper"));
-            Start.Input("pad Action1 0.6");
+            Start.Input("pad Action1 0.6", "wait 0.5");
             Assert.True(Find("Alarm Sandbag").GetComponent<Sandbag>().thisSandbagHasAlreadyBeenAlarmed);
-            Start.Input("wait 2");
-            Vector3 trooper = Clones("Trooper").First().transform.position;
-            Assert.True(Vector3.Distance(trooper, new Vector3(30, 2, 0)) < 1.5f || Vector3.Distance(trooper, new Vector3(30, -3, 0)) < 1.5f);
+            Start.Input("wait 1.5");
+            Assert.Single(Clones("Trooper"));
+            Assert.Contains(At("Reinforcements"), new[] { new Vector3(30, 2, 0), new Vector3(30, -3, 0) });
             Start.Input("wait 4");
             Assert.True(Apart("Hunter", "PLAYER") < 1.5f);
             Assert.Equal(3, Clones("Trooper").Length);
             Assert.Empty(Host.exceptions);
         }
 
-        // J31: from outside the pen's doors, the spider, rock, ghost, probe and cube monster each shoot at the player.
+        // J31: walked past the cubicles (on easy, to live through it), the spider, rock, ghost, probe and cube
+        // monster each shoot at the player.
         [Fact]
         public void StarterEnemiesSeeThePlayerAndShoot()
         {
-            Start.Scene(Scenes.EnemyMission);
-            Start.Input("stick -0.96 0.27", "wait 4.4", "stick 0 0");
+            Start.Scene(Scenes.EnemyMission, "int difficulty 1");
+            Start.Input("stick -0.932 0.364", "wait 2.75", "stick 0 0");
             var shots = new HashSet<string>();
-            for (int i = 0; i < 40; i++)
+            for (int cubicle = 0; cubicle < 5; cubicle++)
             {
-                Start.Input("wait 0.1");
-                shots.UnionWith(Host.SceneObjects().Where(g => g.name.EndsWith(" Shot(Clone)")).Select(g => g.name));
+                Start.Input("stick -1 0", "wait 0.625", "stick 0 0");
+                for (int i = 0; i < 20; i++)
+                {
+                    Start.Input("wait 0.1");
+                    shots.UnionWith(Host.SceneObjects().Where(g => g.name.EndsWith(" Shot(Clone)")).Select(g => g.name.Replace(" Shot(Clone)", "")));
+                }
             }
-            Assert.Equal(new[] { "Cube Monster", "Ghost", "Probe", "Rock", "Spider" }, shots.Select(s => s.Replace(" Shot(Clone)", "")).OrderBy(s => s));
+            Assert.Equal(new[] { "Cube Monster", "Ghost", "Probe", "Rock", "Spider" }, shots.OrderBy(s => s));
             Assert.True(Player.Current.HP < Player.maxHP);
             Assert.Empty(Host.exceptions);
         }
@@ -124,13 +129,13 @@ namespace Game.Tests
             Start.Scene(Scenes.EnemyMission);
             Start.Input("wait 0.5");
             Find("Sidekick").GetComponent<Sidekick>().TakeDamage(At("Sidekick"), Vector3.zero, 5, "Enemy", 1);
-            Start.Input("wait 1");
+            Start.Input("wait 0.5");
             Assert.Equal(-25, LevelControl.xpOnThisLevel);
             Assert.Equal("-25 XP", Popup());
             Assert.Equal(1, LevelControl.sidekickBulletDeaths);
             Assert.Equal("", Find("Game Over Text").GetComponent<Text>().text);
             Find("Prisoner").GetComponent<Sidekick>().TakeDamage(At("Prisoner"), Vector3.zero, 5, "Enemy", 1);
-            Start.Input("wait 1.5");
+            Start.Input("wait 3");
             Assert.Equal("The hostages are lost!", Find("Game Over Text").GetComponent<Text>().text);
             Assert.Contains("scene: " + Scenes.EnemyMission, Start.Input("wait 3"));
         }
@@ -142,7 +147,7 @@ namespace Game.Tests
             Start.Scene(Scenes.EnemyMission);
             Start.Input("wait 0.5");
             Find("VIP").GetComponent<Sidekick>().TakeDamage(At("VIP"), Vector3.zero, 5, "Enemy", 1);
-            Start.Input("wait 1.5");
+            Start.Input("wait 3");
             Assert.Equal("The hostages are lost!", Find("Game Over Text").GetComponent<Text>().text);
         }
 
@@ -153,7 +158,7 @@ namespace Game.Tests
             Start.Scene(Scenes.EnemyMission);
             Start.Input("aim 0 1", "wait 5");
             Assert.Empty(Clones("Medkit"));
-            Start.Input("stick -0.707 0.707", "wait 0.6", "stick 0 0", "wait 4.5");
+            Start.Input("stick -0.707 0.707", "wait 0.8", "stick 0 0", "wait 4.5");
             Assert.True(Vector3.Distance(Clones("Medkit").Single().transform.position, At("Medic")) < 2f);
             Start.Input("wait 4.2");
             Assert.Equal(2, Clones("Medkit").Length);
@@ -197,7 +202,7 @@ namespace Game.Tests
             Start.Input("wait 0.5");
             Assert.Equal(6, Clones("Post").Length);
             Assert.All(Clones("Post"), p => Assert.Equal(1.5f, Vector3.Distance(p.transform.position, new Vector3(-18, -4, 0)), 3));
-            Assert.All(Clones("Turret"), t => Assert.Equal(At("SpawnAroundAndRotate") - t.transform.position, t.transform.forward * 1.5f));
+            Assert.All(Clones("Turret"), t => Assert.True(Vector3.Distance(At("SpawnAroundAndRotate") - t.transform.position, t.transform.forward * 1.5f) < 0.01f));
             Assert.Empty(Clones("Smoke Puff"));
             Start.Input("wait 9");
             Assert.Equal(3, Clones("Barrel").Length);

@@ -27,12 +27,12 @@ namespace Game.Tests
             Start.Input("stick " + F(d.x) + " " + F(d.y), "wait " + F(seconds), "stick 0 0");
         }
 
-        /// <summary>Walks from where the player is onto an object, then steps back off it.</summary>
-        static void WalkTo(string name)
+        /// <summary>Walks from where the player is onto an object (pushing on for some seconds), then steps back off it.</summary>
+        static void WalkTo(string name, float push = 0.1f)
         {
             Vector3 d = GameObject.Find(name).transform.position - PlayerAt.position;
             float degrees = Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg;
-            Walk(degrees, d.magnitude / 8f + 0.1f);
+            Walk(degrees, d.magnitude / 8f + push);
             Walk(degrees + 180, 0.15f);
         }
 
@@ -52,6 +52,9 @@ namespace Game.Tests
             Assert.InRange(PlayerAt.position.magnitude, 11.5f, 14f);
             WalkTo("Speed 2");
             Assert.False(Here("Speed 2"));
+            Assert.True(Player.rapidSpeedEnabled);
+            Start.Input("wait " + F(Scenes.PowerUpSeconds));
+            Assert.False(Player.rapidSpeedEnabled);
             Assert.Empty(Host.exceptions);
         }
 
@@ -90,6 +93,7 @@ namespace Game.Tests
             float early = meter.localScale.x;
             Start.Input("wait 2");
             Assert.InRange(meter.localScale.x, 0.01f, early - 0.3f);
+            Assert.Contains("Rapid Fire Meter End (" + (-500 + 100 * meter.localScale.x).ToString("0.##", CultureInfo.InvariantCulture) + ", 150)", Start.Input("screen"));
             WalkTo("Invincibility");
             Assert.Contains("Invincibility Icon", Start.Input("screen"));
             Assert.NotEqual(Color.white, GameObject.Find("Player Aura").GetComponent<SpriteRenderer>().color);
@@ -162,7 +166,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J29: a mine and a killer tile hurt the player, but not while it is invincible.
+        // J29: a mine and a killer tile hurt the player, but not while it is invincible; so do enemies it touches.
         [Fact]
         public void MineAndKillerTileHurtButSpareTheInvinciblePlayer()
         {
@@ -181,6 +185,9 @@ namespace Game.Tests
             Assert.True(Here("Mine Blast(Clone)"));
             WalkTo("Spikes");
             Assert.Equal(hp - 3, player.HP);
+            WalkTo("Sentry 2", 2.5f);
+            Assert.Contains("Damage Enemy Touched Player!!!", Start.Output.ToString());
+            Assert.InRange(player.HP, 1, hp - 5);
         }
 
         // J29: the push zones push the player along their up (wind, south) and forward (conveyor, north) axes.
