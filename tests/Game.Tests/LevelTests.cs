@@ -126,15 +126,14 @@ namespace Game.Tests
         {
             Start.Scene(Scenes.Mission);
             Assert.Contains("text \"Here they come!\"", Start.Input("wait 6", "screen"));
-            string banner = string.Concat(Enumerable.Range(0, 6).Select(i => Start.Input("wait 0.02", "screen")));
-            Start.Input("wait 2.95");
+            Start.Input("wait 3.07");
             string flashes = string.Concat(Enumerable.Range(0, 4).Select(i => Start.Input("wait 0.02", "screen")));
             Assert.Contains("Wave Text (0, 100) text \"WAVE 1\"", flashes);
             ShootEnemies(() => LevelControl.isLevelComplete, 60f);
             string shown = Start.Input("screen");
             Assert.Contains("Kills (300, 330) text \"5\"", shown);
             Assert.Contains("Enemies Remaining (300, 250) text \"0\"", shown);
-            Start.Input("wait 1.5", "wait 0.1");
+            Start.Input("wait 1.6");
             Assert.Equal(Scenes.LevelComplete, Start.ActiveScene);
             string prefs = Prefs();
             foreach (string line in new[] { "int highestLevel 1", "int level1 1", "int totalEnemiesKilled 5", "int totalPlayerBulletsKills 5", "int player0TotalKills 5", "int player0XP 75", "int currentMissionPack 1" })
@@ -144,8 +143,8 @@ namespace Game.Tests
             Assert.Equal("5", TextOf("Level Player Kills"));
             Assert.Empty(Host.exceptions);
         }
-    
-        // J19, J20: the enemies' bullets kill an idle player: slow motion, the cause on screen, the death in the totals, the level again.
+
+        // J19, J20: the enemies' bullets kill an idle player: the cause on screen, the death in the totals, the level again.
         [Fact]
         public void EnemiesKillTheIdlePlayerAndTheLevelStartsAgain()
         {
