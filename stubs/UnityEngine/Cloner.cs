@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly Type[] engineBases = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
         static readonly MethodInfo memberwise = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldPositionStays = false)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null) || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -34,7 +34,6 @@ namespace UnityEngine
             {
                 t.parentT = parent;
                 parent.children.Add(t);
-                if (worldPositionStays) { t.position = source.transform.position; t.rotation = source.transform.rotation; }
             }
             if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
             if (!Host.building && root.InScene && root.activeInHierarchy) Host.Activate(root);

@@ -16,14 +16,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
     }
 
     public class Behaviour : Component
@@ -47,8 +45,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine(this, routine);
@@ -60,13 +56,11 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine co in Host.coroutines) if (co.owner == this && co.Runs(routine)) co.done = true; }
         public void StopCoroutine(string methodName) { foreach (Coroutine co in Host.coroutines) if (co.owner == this && co.method == methodName) co.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine co in Host.coroutines) if (co.owner == this) co.done = true; }
 
         public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Timer(this, methodName, Time.time + time, -1f)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.invokes.Add(new Host.Timer(this, methodName, Time.time + time, repeatRate)); }
         public void CancelInvoke() { Host.invokes.RemoveAll(t => t.owner == this); }
         public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(t => t.owner == this && t.method == methodName); }
-        public bool IsInvoking(string methodName) { return Host.invokes.Exists(t => t.owner == this && t.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -78,9 +72,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -101,12 +92,10 @@ namespace UnityEngine
 
         internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
 
-        internal bool Ready(bool endOfFrame)
+        internal bool Ready()
         {
             if (done) return false;
             if (owner.destroyed || !owner.gameObject.activeInHierarchy) { done = true; return false; }
-            if (waitingOn is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             if (waitingOn is WaitForSeconds) return Time.time >= resumeAt;
             if (waitingOn is Coroutine c) return c.done;
             return Time.frameCount > yieldFrame;

@@ -115,12 +115,11 @@ namespace UnityEngine
             }
             Dispatch("Update");
             RunInvokes();
-            RunCoroutines(false);
+            RunCoroutines();
             Dispatch("LateUpdate");
             RenderCameras();
             BeginGUI();
             Dispatch("OnGUI");
-            RunCoroutines(true);
             RunDestroys();
             if (pendingLoad != null) LoadPending();
             Input.EndFrame();
@@ -215,9 +214,9 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
-            foreach (Coroutine co in coroutines.ToArray()) if (co.Ready(endOfFrame)) co.Step();
+            foreach (Coroutine co in coroutines.ToArray()) if (co.Ready()) co.Step();
             coroutines.RemoveAll(co => co.done);
         }
 

@@ -7,37 +7,33 @@ namespace UnityEngine
     public static class Time
     {
         internal const float frameLength = 1f / 60f;
-        static double now, unscaledNow;
+        static double now;
         static float frameDelta;
         internal static bool inFixedStep;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
         public static float time { get { return (float)now; } }
-        public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
-        public static float unscaledDeltaTime { get { return frameLength; } }
 
         internal static void BeginFrame()
         {
             frameCount++;
             frameDelta = frameLength * timeScale;
             now += frameDelta;
-            unscaledNow += frameLength;
         }
-        internal static void Reset() { now = unscaledNow = 0; frameCount = 0; frameDelta = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; inFixedStep = false; }
+        internal static void Reset() { now = 0; frameCount = 0; frameDelta = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; inFixedStep = false; }
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static bool fullScreen;
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width; Screen.height = height; fullScreen = fullscreen;
+            Screen.width = width; Screen.height = height;
         }
-        internal static void Reset() { width = 1280; height = 720; fullScreen = false; }
+        internal static void Reset() { width = 1280; height = 720; }
     }
 
     public static class Cursor
@@ -48,16 +44,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 }
