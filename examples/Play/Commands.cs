@@ -78,7 +78,7 @@ namespace Play
         }
 
         /// <summary>What a player would see: the scene, then each active text, image (a picture built at run time
-        /// by its size; a render texture with its count of lit pixels), sprite, slider and GUI label.</summary>
+        /// by its size; a render texture with its count of lit pixels), sprite, slider, playing sound and GUI label.</summary>
         public static void Screen(TextWriter output)
         {
             output.WriteLine("[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]");
@@ -92,6 +92,7 @@ namespace Play
                     else if (c is RawImage r && r.enabled && r.texture != null) shown = "raw image " + r.texture.width + "x" + r.texture.height + (r.texture is RenderTexture rt ? ", " + rt.GetPixels32().Count(p => p.r + p.g + p.b > 0) + " pixels lit" : "");
                     else if (c is SpriteRenderer s && s.enabled) shown = "sprite " + (s.sprite != null ? s.sprite.name : "none");
                     else if (c is Slider sl) shown = "slider " + sl.value.ToString("0.##", CultureInfo.InvariantCulture);
+                    else if (c is AudioSource a && a.isPlaying) shown = "playing " + a.clip.name;
                     if (shown != null) output.WriteLine("  " + Where(c) + " " + shown);
                 }
             foreach (string label in GUI.labels) output.WriteLine("  gui \"" + label + "\"");
