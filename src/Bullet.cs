@@ -103,6 +103,7 @@ public class Bullet : MonoBehaviour {
 	/// </summary>
 	private int bulletBelongsTo;
 	private string bulletBelongsToString;
+	private bool skillBonusAdded;
 	
 	public float Speed {
 		get {
@@ -131,7 +132,6 @@ public class Bullet : MonoBehaviour {
 			skillBonusAdded = true;
 		}
 	}
-	private bool skillBonusAdded;
 	
 	
 	void Awake () {

@@ -2,30 +2,32 @@ using UnityEngine;
 using Steamworks;
 
 /// <summary>
-/// Connects the game to Steam: starts the Steam API once, keeps itself across scenes and runs
-/// Steam's callbacks every frame, which is how SteamStatsAndAchievements hears its results.
+/// Starts the Steam API once for the whole run and, every frame, hands Steam's results to their
+/// callbacks; SteamStatsAndAchievements asks nothing of Steam until Initialized is true.
 /// </summary>
 public class SteamManager : MonoBehaviour
 {
-	private static SteamManager s_instance;
-	private bool m_bInitialized;
+	// The manager that started Steam. It is kept across scene loads, so a later scene's manager
+	// finds it and steps aside.
+	private static SteamManager running;
 
 	public static bool Initialized {
-		get { return s_instance != null && s_instance.m_bInitialized; }
+		get { return running != null; }
 	}
 
 	void Awake(){
-		if (s_instance != null) {
+		if (Initialized) {
 			Destroy(gameObject);
 			return;
 		}
-		s_instance = this;
-		DontDestroyOnLoad(gameObject);
-		m_bInitialized = SteamAPI.Init();
+		if (SteamAPI.Init()) {
+			running = this;
+			DontDestroyOnLoad(gameObject);
+		}
 	}
 
 	void Update(){
-		if (m_bInitialized)
+		if (running == this)
 			SteamAPI.RunCallbacks();
 	}
 }

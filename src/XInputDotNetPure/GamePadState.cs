@@ -3,20 +3,21 @@ using System.Runtime.InteropServices;
 
 namespace XInputDotNetPure
 {
-	// The state of one pad as GamePad.GetState reads it from the native XInput call.
+	// What GamePad.GetState hands back for one pad: whether the native XInput call found it.
 	public struct GamePadState
 	{
-		// Laid out as XInput's XINPUT_STATE, so Marshal can copy it from the native buffer.
+		// The native buffer that XInput fills, field for field as its XINPUT_STATE: a packet
+		// number, then the pad's XINPUT_GAMEPAD. GamePad sizes the buffer by it and copies it out.
 		[StructLayout(LayoutKind.Sequential)]
 		internal struct RawState
 		{
 			public uint dwPacketNumber;
-			public GamePad Gamepad;
+			public Pad Gamepad;
 
 			[StructLayout(LayoutKind.Sequential)]
-			public struct GamePad
+			public struct Pad
 			{
-				public ushort dwButtons;
+				public ushort wButtons;
 				public byte bLeftTrigger;
 				public byte bRightTrigger;
 				public short sThumbLX;
@@ -26,16 +27,16 @@ namespace XInputDotNetPure
 			}
 		}
 
-		bool isConnected;
+		bool found;
 
-		internal GamePadState(bool isConnected, RawState rawState)
+		internal GamePadState(bool found, RawState state)
 		{
-			this.isConnected = isConnected;
+			this.found = found;
 		}
 
 		public bool IsConnected
 		{
-			get { return isConnected; }
+			get { return found; }
 		}
 	}
 }

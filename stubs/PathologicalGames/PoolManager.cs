@@ -6,10 +6,10 @@ namespace PathologicalGames
 {
     public static class PoolManager
     {
-        public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
+        public static readonly PoolsByName Pools = new PoolsByName();
     }
 
-    public class SpawnPoolsDict
+    public class PoolsByName
     {
         readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
@@ -23,11 +23,11 @@ namespace PathologicalGames
             }
         }
 
-        internal void Add(SpawnPool pool) { pools[pool.poolName] = pool; }
+        internal void Add(SpawnPool pool) { pools[pool.name] = pool; }
         internal void Remove(SpawnPool pool)
         {
             SpawnPool found;
-            if (pools.TryGetValue(pool.poolName, out found) && ReferenceEquals(found, pool)) pools.Remove(pool.poolName);
+            if (pools.TryGetValue(pool.name, out found) && ReferenceEquals(found, pool)) pools.Remove(pool.name);
         }
     }
 }

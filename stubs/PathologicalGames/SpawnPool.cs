@@ -11,16 +11,15 @@ namespace PathologicalGames
     {
         class Entry { internal Transform prefab, instance; internal bool spawned; internal int serial; }
 
-        public string poolName = "";
-        public readonly PrefabsDict prefabs = new PrefabsDict();
+        public readonly PrefabsByName prefabs = new PrefabsByName();
         readonly List<Entry> entries = new List<Entry>();
         int created, serials;
 
-        // For the host: a pool object in the scene being built, registered under its name.
-        public static SpawnPool Create(string poolName)
+        // For the host: a pool object in the scene being built, registered under its object's name now,
+        // as the scene's builders fill it before its Awake runs.
+        public static SpawnPool Create(string name)
         {
-            var pool = new GameObject(poolName).AddComponent<SpawnPool>();
-            pool.poolName = poolName;
+            var pool = new GameObject(name).AddComponent<SpawnPool>();
             PoolManager.Pools.Add(pool);
             return pool;
         }
@@ -28,11 +27,7 @@ namespace PathologicalGames
         // For the host: a prefab the pool serves, by its name (as the pool's inspector list does).
         public void AddPrefab(Transform prefab) { prefabs.Add(prefab); }
 
-        void Awake()
-        {
-            if (poolName == "") poolName = gameObject.name;
-            PoolManager.Pools.Add(this);
-        }
+        void Awake() { PoolManager.Pools.Add(this); }
 
         void OnDestroy() { PoolManager.Pools.Remove(this); }
 
@@ -64,7 +59,7 @@ namespace PathologicalGames
         public void Despawn(Transform instance)
         {
             Entry entry = entries.Find(e => ReferenceEquals(e.instance, instance) && e.spawned);
-            if (entry == null) { Debug.LogError("SpawnPool " + poolName + ": " + instance.name + " is not a spawned instance of this pool"); return; }
+            if (entry == null) { Debug.LogError("SpawnPool " + name + ": " + instance.name + " is not a spawned instance of this pool"); return; }
             entry.spawned = false;
             instance.gameObject.SetActive(false);
             if (instance.parent != transform) instance.SetParent(transform, true);
@@ -84,7 +79,7 @@ namespace PathologicalGames
         }
     }
 
-    public class PrefabsDict
+    public class PrefabsByName
     {
         readonly Dictionary<string, Transform> byName = new Dictionary<string, Transform>();
 

@@ -7,19 +7,19 @@ using System.Linq;
 
 namespace Steamworks
 {
-    public enum EResult { k_EResultOK = 1, k_EResultInvalidParam = 8 }
+    public enum EResult { k_EResultOK, k_EResultInvalidParam }
 
     public struct AppId_t
     {
-        internal uint m_AppId;
-        internal AppId_t(uint value) { m_AppId = value; }
+        internal uint id;
+        internal AppId_t(uint id) { this.id = id; }
     }
 
     public struct CGameID
     {
-        internal ulong m_GameID;
-        public CGameID(AppId_t nAppID) { m_GameID = nAppID.m_AppId; }
-        public static explicit operator ulong(CGameID that) { return that.m_GameID; }
+        readonly ulong id;
+        public CGameID(AppId_t app) { id = app.id; }
+        public static explicit operator ulong(CGameID game) { return game.id; }
     }
 
     public struct UserStatsReceived_t
@@ -36,7 +36,7 @@ namespace Steamworks
 
     public static class SteamAPI
     {
-        internal const uint LocalAppId = 480;
+        internal const uint LocalAppId = 1; // this game, as the local stand-in numbers it
         internal static bool initialized;
         static readonly List<Action> pending = new List<Action>();
         internal static readonly List<object> callbacks = new List<object>();
@@ -95,63 +95,61 @@ namespace Steamworks
         }
 
         // A stat never set reads 0.
-        public static bool GetStat(string pchName, out int pData)
+        public static bool GetStat(string name, out int value)
         {
             SteamAPI.Check();
-            stats.TryGetValue(pchName, out pData);
+            stats.TryGetValue(name, out value);
             return true;
         }
 
-        public static bool SetStat(string pchName, int nData)
+        public static bool SetStat(string name, int value)
         {
             SteamAPI.Check();
-            stats[pchName] = nData;
-            Console.WriteLine("steam: stat " + pchName + " = " + nData);
+            stats[name] = value;
+            Console.WriteLine("steam: stat " + name + " = " + value);
             return true;
         }
 
-        public static bool GetAchievement(string pchName, out bool pbAchieved)
+        public static bool GetAchievement(string name, out bool achieved)
         {
             SteamAPI.Check();
-            pbAchieved = achievements.Contains(pchName);
+            achieved = achievements.Contains(name);
             return true;
         }
 
-        public static bool SetAchievement(string pchName)
+        public static bool SetAchievement(string name)
         {
             SteamAPI.Check();
-            achievements.Add(pchName);
-            Console.WriteLine("steam: achievement " + pchName + " set");
+            achievements.Add(name);
+            Console.WriteLine("steam: achievement " + name + " set");
             return true;
         }
 
         // There is no achievement list from Steam here: "name" gives the api name, anything else "".
-        public static string GetAchievementDisplayAttribute(string pchName, string pchKey)
+        public static string GetAchievementDisplayAttribute(string name, string key)
         {
             SteamAPI.Check();
-            return pchKey == "name" ? pchName : "";
+            return key == "name" ? name : "";
         }
 
-        public static bool ResetAllStats(bool bAchievementsToo)
+        public static bool ResetAllStats(bool achievementsToo)
         {
             SteamAPI.Check();
             stats.Clear();
-            if (bAchievementsToo) achievements.Clear();
-            Console.WriteLine(bAchievementsToo ? "steam: stats and achievements reset" : "steam: stats reset");
+            if (achievementsToo) achievements.Clear();
+            Console.WriteLine(achievementsToo ? "steam: stats and achievements reset" : "steam: stats reset");
             return true;
         }
     }
 
     public sealed class Callback<T>
     {
-        public delegate void DispatchDelegate(T param);
+        readonly Action<T> handler;
+        Callback(Action<T> handler) { this.handler = handler; }
 
-        readonly DispatchDelegate func;
-        Callback(DispatchDelegate func) { this.func = func; }
-
-        public static Callback<T> Create(DispatchDelegate func)
+        public static Callback<T> Create(Action<T> handler)
         {
-            var callback = new Callback<T>(func);
+            var callback = new Callback<T>(handler);
             SteamAPI.callbacks.Add(callback);
             return callback;
         }
@@ -161,8 +159,8 @@ namespace Steamworks
         {
             foreach (Callback<T> callback in SteamAPI.callbacks.OfType<Callback<T>>().ToArray())
             {
-                if (callback.func.Target is UnityEngine.Object owner && owner == null) { SteamAPI.callbacks.Remove(callback); continue; }
-                callback.func(result);
+                if (callback.handler.Target is UnityEngine.Object owner && owner == null) { SteamAPI.callbacks.Remove(callback); continue; }
+                callback.handler(result);
             }
         }
     }

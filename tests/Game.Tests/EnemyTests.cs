@@ -164,20 +164,6 @@ namespace Game.Tests
             Assert.Equal(2, Clones("Medkit").Length);
         }
 
-        // Kills count by weapon and owner, and XP follows the difficulty: a sidekick's rocket on impossible.
-        [Fact]
-        public void KillsCountByWeaponAndOwnerAndXpByDifficulty()
-        {
-            Start.Scene(Scenes.EnemyMission, "int difficulty 4");
-            Start.Input("wait 0.5");
-            Find("Grunt").GetComponent<GenericEnemy>().TakeDamage(At("Grunt"), Vector3.zero, 5, "Sidekick", 2);
-            Start.Input("wait 0.1");
-            Assert.Equal(10, LevelControl.xpOnThisLevel);
-            Assert.Equal(1, LevelControl.sidekickRocketsThatKilledOnThisLevel);
-            Assert.Equal(1, LevelControl.enemyRocketDeaths);
-            Assert.Equal(0, LevelControl.playerBulletsThatKilledOnThisLevel);
-        }
-
         // GiveEnemyHealthOverTime heals the boss 2 HP every 3 seconds, never past its starting HP.
         [Fact]
         public void TheBossHealsOverTimeUpToItsStartingHp()

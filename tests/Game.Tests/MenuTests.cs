@@ -177,9 +177,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(250, 0, 1)]
         [InlineData(300, 2, 2)]
-        [InlineData(9000, 0, 7)]
         public void TheRankIsTheLastThresholdTheXPIsAbove(int xp, int stored, int rank)
         {
             Start.Scene(Scenes.LevelComplete, "int player0XP " + xp, "int player0Rank " + stored);

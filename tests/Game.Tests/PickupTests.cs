@@ -345,11 +345,14 @@ namespace Game.Tests
             Start.Input("wait 0.5");
             Assert.Equal(windmill.z + 45f, GameObject.Find("Windmill").transform.eulerAngles.z, 0);
             Assert.NotEqual(drone, GameObject.Find("Drone").transform.position);
-            Assert.InRange(GameObject.Find("Bush").transform.localScale.x, 0.85f, 1.15f);
+            Vector3 bush = GameObject.Find("Bush").transform.localScale;
+            Assert.True(bush.x != 1f && bush.x == bush.y && bush.y == bush.z);
+            Assert.InRange(bush.x, 0.85f, 1.15f);
             Assert.Equal(1.1f, GameObject.Find("Lamp").transform.localScale.x, 3);
             Assert.InRange(GameObject.Find("Cloud 1").transform.localPosition.z, 1f, 3f);
-            foreach (string f in new[] { "Flower 1", "Flower 2", "Flower 3" })
-                Assert.InRange(GameObject.Find(f).transform.localPosition.magnitude, 0f, 1.5f);
+            Vector3[] flowers = new[] { "Flower 1", "Flower 2", "Flower 3" }.Select(f => GameObject.Find(f).transform.localPosition).ToArray();
+            Assert.Equal(3, flowers.Distinct().Count());
+            Assert.All(flowers, f => Assert.InRange(f.magnitude, 0.001f, 1.5f));
             Walk(100, 0.5f);
             Start.Input("aim 1 0", "wait 1");
             foreach (string f in new[] { "Player Aura", "Player Light", "Player Flashlight" })
@@ -377,8 +380,10 @@ namespace Game.Tests
             Assert.Equal(stopped, body.position);
             Start.Input("press Reset Position");
             Assert.Equal(Vector3.zero, body.position);
-            Start.Input("press Apply Speed", "wait 10.5");
-            Assert.InRange(body.position.z, 0f, 10f);
+            Start.Input("press Apply Speed", "wait 9.8");
+            Assert.InRange(body.position.z, 65f, 70f);
+            Start.Input("wait 0.7");
+            Assert.InRange(body.position.z, 0.1f, 5f);
             Assert.Empty(Host.exceptions);
         }
     }
