@@ -200,8 +200,8 @@ namespace Play
             MakeEventSystem();
             Transform canvas = MakeCanvas("LevelComplete Canvas").transform;
 
-            // StatsLevelComplete keeps itself across scenes, so the texts it fills are its own children.
-            var stats = Make("StatsLevelComplete", Vector3.zero).AddComponent<StatsLevelComplete>();
+            // On the canvas, as the screen's other parts: a child, so its DontDestroyOnLoad is ignored and it goes with the screen.
+            var stats = Make("StatsLevelComplete", Vector3.zero, canvas).AddComponent<StatsLevelComplete>();
             MakeCard(stats, "Level Player", new Vector3(-200, 200, 0), stats.transform);
             Text[] t = Column(stats.transform, new Vector3(200, 200, 0), "Level Enemies Killed", "Level Player Kills", "Level Player Kill Share", "Level Sidekick Kills",
                 "Level Sidekick Kill Share", "Level Sidekicks Rescued", "Level Sidekicks Killed", "Level Sidekick Survival");
