@@ -92,7 +92,7 @@ namespace Play
 
             var levelObject = Make("LevelControl", Vector3.zero);
             var level = levelObject.AddComponent<LevelControl>();
-            levelObject.AddComponent<SteamStatsAndAchievements>();
+            levelObject.AddComponent<SteamStatsAndAchievements>().checkForAchievements = true;
             level.thisLevelNumberIs = levelNumber;
             level.winConditionType = winCondition;
             level.missionPackType = LevelControl.LevelIsInMissionPack.MissionPack1;
@@ -114,6 +114,7 @@ namespace Play
             var keys = Make("KeyInventory", Vector3.zero, hud.transform).AddComponent<KeyInventory>();
             Set(keys, "keyList", Enumerable.Range(1, 5).Select(k => Picture("Key " + k, new Vector3(-600, 200, 0), hud.transform, Blank("key " + k)).gameObject).ToArray());
             Make("ResetTheThings", Vector3.zero).AddComponent<ResetTheThings>();
+            Make("DestroyMenuMusic", Vector3.zero).AddComponent<DestroyMenuMusic>();
 
             PlayerData data = MakePlayerData();
             var spawn = Make("Player Spawn Point", Vector3.zero);

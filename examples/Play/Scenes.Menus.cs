@@ -1,12 +1,13 @@
 // The menu scenes: the hub (build index 1) with the character screen and the stats screen as panels
 // of it, opened by its "Characters" and "Stats" buttons and closed by their own buttons, as Unity's
 // onClick wired to GameObject.SetActive in the inspector does; "Character" and "Stats" are the hub
-// with that panel already open. "LevelComplete-001" shows the level's stats and the rank promotion.
+// with that panel already open; a button a mission loads it. "LevelComplete-001" shows the level's stats and the rank promotion.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Play
@@ -86,6 +87,12 @@ namespace Play
             characters.spriteState = new SpriteState { highlightedSprite = Blank("characters highlighted"), pressedSprite = Blank("characters pressed"), disabledSprite = Blank("characters disabled") };
             characters.onClick.AddListener(() => characterPanel.SetActive(true));
             MakeButton("Stats", new Vector3(300, 90, 0), canvas).onClick.AddListener(() => statsPanel.SetActive(true));
+            // A button a mission, its onClick loading the mission's scene.
+            for (int i = 0; i < Missions.Length; i++)
+            {
+                string mission = Missions[i];
+                MakeButton(mission, new Vector3(550, 250 - 40 * i, 0), canvas).onClick.AddListener(() => SceneManager.LoadScene(mission));
+            }
 
             var alert = Make("SkillPointRedHolder", new Vector3(340, 150, 0), canvas).AddComponent<SkillPointRedHolderAnimate>();
             alert.SkillPointAnimator = alert.gameObject.AddComponent<Animator>();

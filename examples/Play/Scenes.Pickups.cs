@@ -249,12 +249,7 @@ namespace Play
         /// <summary>A blue key and its door, a red door whose key is nowhere (it shows a hint), and a shutter that opens to a shot.</summary>
         static void MakeDoorsAndKeys()
         {
-            GameObject jingle = SpriteObject("Key Jingle", Vector3.zero);
-            var pitch = Set(jingle.AddComponent<RndAudioOnAwakePitch>(), "source", jingle.AddComponent<AudioSource>());
-            Set(pitch, "clips", new[] { Clip("key jingle") });
-            GameObject key = Solid("Blue Key", Ring(15, 10), 0.6f);
-            key.AddComponent<KeyPickup>().keyType = KeyPickup.Keys.BlueKey;
-            Set(key.GetComponent<KeyPickup>(), "sfxPrefab", Host.Prefab(jingle));
+            MakeKey("Blue Key", Ring(15, 10), KeyPickup.Keys.BlueKey);
 
             GameObject dust = Host.Prefab(SpriteObject("Door Dust", Vector3.zero));
             GameObject message = Make("Locked Door Message", Vector3.zero);
@@ -277,6 +272,17 @@ namespace Play
             Set(Door("Blue Door", Ring(15, 14), DoorTouchToOpen.Keys.BlueKey, true), "playAnimationOnOpen", true);
             Door("Red Door", Ring(45, 12), DoorTouchToOpen.Keys.RedKey, true);
             Door("Shutter", Ring(75, 12), DoorTouchToOpen.Keys.BlueKey, false).openWithBullet = true;
+        }
+
+        /// <summary>A key to bump into, that jingles when taken.</summary>
+        static KeyPickup MakeKey(string name, Vector3 position, KeyPickup.Keys type)
+        {
+            GameObject jingle = SpriteObject("Key Jingle", Vector3.zero);
+            var pitch = Set(jingle.AddComponent<RndAudioOnAwakePitch>(), "source", jingle.AddComponent<AudioSource>());
+            Set(pitch, "clips", new[] { Clip("key jingle") });
+            var key = Solid(name, position, 0.6f).AddComponent<KeyPickup>();
+            key.keyType = type;
+            return Set(key, "sfxPrefab", Host.Prefab(jingle));
         }
 
         /// <summary>Two zones that push what stands in them: one along its up axis (south), one along its forward axis (north).</summary>
