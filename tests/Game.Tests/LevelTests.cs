@@ -139,6 +139,7 @@ namespace Game.Tests
             foreach (string line in new[] { "int highestLevel 1", "int level1 1", "int totalEnemiesKilled 5", "int totalPlayerBulletsKills 5", "int player0TotalKills 5", "int player0XP 75", "int currentMissionPack 1" })
                 Assert.Contains(line, prefs);
             Assert.Contains("analytics: missionComplete {levelNumber=1", Start.Output.ToString());
+            Assert.Contains("steam: achievement NEW_ACHIEVEMENT_66_20_TutorialComplete set", Start.Output.ToString());
             Assert.Equal("5", TextOf("Level Enemies Killed"));
             Assert.Equal("5", TextOf("Level Player Kills"));
             Assert.Empty(Host.exceptions);
@@ -202,13 +203,15 @@ namespace Game.Tests
             Assert.Contains("int level2 1", Prefs());
         }
 
-        // J18: with the guards down the gate goes, the way out shows and their elite comes; the mission
+        // J18: from the hub (so the mission's DestroyMenuMusic takes the music, not the gate), with the guards down
+        // the gate goes, the way out shows and their elite comes; the mission
         // summary's Continue goes straight to the level-complete screen, time running again, nothing saved.
         [Fact]
         public void ClearedGuardsBringTheEliteAndContinueSkipsToTheSummary()
         {
-            Start.Scene(Scenes.ExitMission);
-            Start.Input("wait 3");
+            Start.Scene(Scenes.Hub);
+            Start.Input("press " + Scenes.ExitMission, "wait 3");
+            Assert.NotNull(GameObject.Find("Gate"));
             ShootEnemies(() => GameObject.FindGameObjectsWithTag("Enemy").Length == 0, 30f);
             Start.Input("wait 0.5");
             Assert.Null(GameObject.Find("Gate"));
@@ -224,49 +227,24 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        static void Level(LevelControl.WinConditions win, string field = null, object value = null)
+        // J16: each win condition's mission is won once its whole goal is met, and not before.
+        [Theory]
+        [InlineData(Scenes.KillAllMission, 4, "aim 1 0|wait 0.3|pad Action1 1|wait 9", "aim 0 1|wait 0.3|pad Action1 1")]
+        [InlineData(Scenes.WavesAndKillMission, 5, "wait 14|aim 1 0|pad Action1 5", "aim -1 0|wait 0.3|pad Action1 1")]
+        [InlineData(Scenes.BossMission, 6, "aim 1 0|wait 0.3|pad Action1 1", "pad Action1 1")]
+        [InlineData(Scenes.BossAndExitMission, 7, "aim 1 0|wait 0.3|pad Action1 2", "stick -1 0|wait 1")]
+        [InlineData(Scenes.KeysMission, 8, "stick 1 0|wait 0.7", "stick -1 0|wait 1.2")]
+        [InlineData(Scenes.KillCountMission, 9, "aim 1 0|wait 0.3|pad Action1 1", "aim 0 1|wait 0.3|pad Action1 1")]
+        public void EachWinConditionCompletesTheLevelWhenItsGoalIsMet(string scene, int level, string part, string rest)
         {
-            Start.Scene(Scenes.Mission);
-            LevelControl level = GameObject.Find("LevelControl").GetComponent<LevelControl>();
-            level.winConditionType = win;
-            if (field != null) Scenes.Set(level, field, value);
-            Host.Send(level, "Awake");
-            Start.Input("wait 0.1");
-        }
-
-        // The win conditions LevelControl checks each frame; the sandbag is tagged "Enemy".
-        [Fact]
-        public void EachWinConditionCompletesTheLevelWhenItsGoalIsMet()
-        {
-            Level(LevelControl.WinConditions.KillNumberOfEnemies, "KillNumberOfEnemies", 2);
-            LevelControl.IncrementKillTotal();
-            Start.Input("wait 0.1");
+            Start.Scene(scene);
+            Start.Input(part.Split('|'));
+            Start.Input("wait 0.5");
             Assert.False(LevelControl.isLevelComplete);
-            LevelControl.IncrementKillTotal();
-            Start.Input("wait 0.1");
-            Assert.True(LevelControl.isLevelComplete);
-
-            Level(LevelControl.WinConditions.KillSpecificEnemy, "killSpecificEnemyGameObject", "Sandbag");
-            Assert.False(LevelControl.isLevelComplete);
-            UnityEngine.Object.Destroy(GameObject.Find("Sandbag"));
-            Start.Input("wait 0.1");
-            Assert.True(LevelControl.isLevelComplete);
-
-            Level(LevelControl.WinConditions.CollectKeys, "keyNumsToCollectList", new[] { 2, 4 });
-            KeyInventory.checkIfPlayerHasKeys(4);
-            Start.Input("wait 0.1");
-            Assert.False(LevelControl.isLevelComplete);
-            KeyInventory.checkIfPlayerHasKeys(2);
-            Start.Input("wait 0.1");
-            Assert.True(LevelControl.isLevelComplete);
-
-            Level(LevelControl.WinConditions.KillAllEnemies);
-            Start.Input("wait 8.5");
-            Assert.Equal(1, LevelControl.numEnemiesOnScene);
-            Assert.False(LevelControl.isLevelComplete);
-            UnityEngine.Object.Destroy(GameObject.Find("Sandbag"));
-            Start.Input("wait 0.1");
-            Assert.True(LevelControl.isLevelComplete);
+            Start.Input(rest.Split('|'));
+            Start.Input("wait 1.5");
+            Assert.Equal(Scenes.LevelComplete, Start.ActiveScene);
+            Assert.Contains("int level" + level + " 1", Prefs());
             Assert.Empty(Host.exceptions);
         }
 
@@ -344,32 +322,47 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("Sandbag"));
         }
 
-        // A new level clears the timed power-ups that outlive a level, rapid fire among them.
+        // J15: a new mission clears the timed power-ups that outlive a level, rapid fire among them.
         [Fact]
         public void ResetTheThingsClearsTheTimedPowerUps()
         {
-            Start.Scene(Scenes.Title);
-            Player.rapidFireEnabled = Player.rapidSpeedEnabled = Player.invincibilityEnabled = Player.changeWeaponEnabled = true;
-            new GameObject("ResetTheThings").AddComponent<ResetTheThings>();
-            Start.Input("wait 0.1");
-            Assert.False(Player.rapidFireEnabled || Player.rapidSpeedEnabled || Player.invincibilityEnabled || Player.changeWeaponEnabled);
+            Start.Scene(Scenes.PickupMission);
+            Start.Input("stick 1 0", "wait 0.8", "stick 0 0", "press Pause", "press Home");
+            Assert.True(Player.rapidFireEnabled);
+            Start.Input("press " + Scenes.Mission, "wait 0.1");
+            Assert.False(Player.rapidFireEnabled);
         }
 
-        // CountEnemiesOnScene: after its wait, once no more than its number of enemies is left, its scene loads.
+        // J18: with no win condition, the mission's CountEnemiesOnScene loads its scene once, after its wait, the enemies are gone; nothing is saved.
         [Fact]
         public void CountEnemiesOnSceneLoadsItsSceneWhenTheEnemiesAreGone()
         {
-            Start.Scene(Scenes.Title);
-            var count = new GameObject("CountEnemiesOnScene").AddComponent<CountEnemiesOnScene>();
-            count.wantToCountEnemiesOnScene = true;
-            count.timeToWaitBeforeCountingBegins = 1f;
-            count.gotoSceneNameOnComplete = Scenes.LevelComplete;
-            var enemy = new GameObject("Enemy") { tag = "Enemy" };
-            Start.Input("wait 2.5");
-            Assert.Equal(Scenes.Title, Start.ActiveScene);
-            UnityEngine.Object.Destroy(enemy);
-            Start.Input("wait 1.2");
+            Start.Scene(Scenes.ClearMission);
+            Start.Input("aim 1 0", "wait 0.3", "pad Action1 1", "wait 6");
+            Assert.Equal(Scenes.ClearMission, Start.ActiveScene);
+            Start.Input("aim 0 1", "wait 0.3", "pad Action1 1", "wait 1.2");
             Assert.Equal(Scenes.LevelComplete, Start.ActiveScene);
+            Assert.DoesNotContain("highestLevel", Prefs());
+        }
+
+        // J13, J18, J11: from the boot through the title the hub's button leads into a mission, which takes the menu
+        // music away; won, it unlocks its character; Continue goes back to the hub, its music and no level stats.
+        [Fact]
+        public void FromBootTheHubLeadsIntoAMissionAndItsWinBackToTheHub()
+        {
+            Start.Scene(Scenes.Boot);
+            Start.Input("wait 1", "click", "wait 0.5", "click", "wait 0.5", "click", "wait 0.5", "click", "wait 0.5", "click", "wait 1");
+            Assert.Contains("playing menu music", Start.Input("screen"));
+            Assert.DoesNotContain("playing menu music", Start.Input("press " + Scenes.BossMission, "wait 0.5", "screen"));
+            Start.Input("aim 1 0", "wait 0.3", "pad Action1 2");
+            Assert.True(LevelControl.isLevelComplete);
+            Assert.Contains("int player2Unlocked 1", Prefs());
+            Assert.Contains("Level Enemies Killed", Start.Input("wait 1.5", "screen"));
+            string hub = Start.Input("press Continue", "wait 0.5", "screen");
+            Assert.Equal(Scenes.Hub, Start.ActiveScene);
+            Assert.Contains("playing menu music", hub);
+            Assert.DoesNotContain("Level ", hub);
+            Assert.Empty(Host.exceptions);
         }
 }
 }
