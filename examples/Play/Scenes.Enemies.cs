@@ -16,7 +16,7 @@ namespace Play
         const int MapRows = 40, MapColumns = 100;
         const float MapLeft = -50f, MapTop = 20f;
         static char[][] navRows;
-        // The layers Sidekick puts a free sidekick (11) and a prisoner (18) on; the sidekicks' bullets pass both.
+        // The layers Sidekick puts a free sidekick (11) and a prisoner (18) on; the sidekicks' bullets pass both, and the player.
         const int FreeSidekickLayer = 11, PrisonerLayer = 18;
 
         static void BuildEnemyMission()
@@ -112,7 +112,7 @@ namespace Play
         static void MakeHostages(GameObject medkit)
         {
             Bullet bullet = MakeBullet("Sidekick Bullet", Bullet.BulletType.Bullet, Bullet.WhoShootsThisBullet.Sidekick, 20f, 1, false, 1.5f);
-            Set(bullet, "layerMask", (LayerMask)(ShotMask & ~(1 << FreeSidekickLayer | 1 << PrisonerLayer)));
+            Set(bullet, "layerMask", (LayerMask)(ShotMask & ~(1 << FreeSidekickLayer | 1 << PrisonerLayer | 1 << PlayerLayer)));
             Host.Prefab(bullet.gameObject);
             MakeSidekick("Sidekick", new Vector3(-2, -1, 0), false, bullet);
             MakeSidekick("VIP", new Vector3(2, -1, 0), false, bullet).gameIsOverIfThisSidekickDies = true;

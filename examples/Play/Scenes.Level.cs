@@ -18,8 +18,9 @@ namespace Play
         public const WeaponType MissionWeapon = WeaponType.Gun;
 
         // Layers: everything on Default, but projectiles that carry a collider are on "Ignore Raycast"
-        // so that the rays of bullets and of the enemies' sight pass them.
-        const int IgnoreRaycast = 2;
+        // so that the rays of bullets and of the enemies' sight pass them, and the player is on its own
+        // layer, which the enemies' wall checks (Default) pass and the sidekicks' bullets leave out.
+        const int IgnoreRaycast = 2, PlayerLayer = 10;
         static readonly int ShotMask = ~((1 << IgnoreRaycast) | (1 << 8));
 
         /// <summary>The projectiles and effects of the level being built, registered in its "Projectiles" pool.</summary>
@@ -27,7 +28,7 @@ namespace Play
 
         class Arsenal
         {
-            public Bullet[] player = new Bullet[10];
+            public Component[] player = new Component[10];
             public Bullet enemyBullet;
             public GameObject blood, brass, xpNumber, explosion, spawnEffect;
         }
@@ -174,18 +175,24 @@ namespace Play
         /// <summary>A projectile that moves along its up axis and damages what its ray meets.</summary>
         static Bullet MakeBullet(string name, Bullet.BulletType type, Bullet.WhoShootsThisBullet owner, float speed, int damage, bool pooled, float lifetime)
         {
-            GameObject go = SpriteObject(name, Vector3.zero);
-            var bullet = go.AddComponent<Bullet>();
+            var bullet = Shot<Bullet>(name, speed, damage);
             bullet.bulletType = type;
             bullet.whoShootsThisBullet = owner;
-            Set(bullet, "speed", speed);
             Set(bullet, "minSpeed", speed);
             Set(bullet, "maxSpeed", speed);
-            Set(bullet, "damageInflicted", damage);
-            Set(bullet, "layerMask", (LayerMask)ShotMask);
             Set(bullet, "isBulletPooled", pooled);
-            Lifetime(go, lifetime, pooled);
+            Lifetime(bullet.gameObject, lifetime, pooled);
             return bullet;
+        }
+
+        /// <summary>A shot of some kind (Bullet, BulletFlame, BulletUsedForTouchDamage): its speed, its damage and the mask its ray hits.</summary>
+        static T Shot<T>(string name, float speed, int damage) where T : MonoBehaviour
+        {
+            var shot = SpriteObject(name, Vector3.zero).AddComponent<T>();
+            Set(shot, "speed", speed);
+            Set(shot, "damageInflicted", damage);
+            Set(shot, "layerMask", (LayerMask)ShotMask);
+            return shot;
         }
 
         /// <summary>A collider ahead of the projectile, on "Ignore Raycast".</summary>
@@ -241,7 +248,9 @@ namespace Play
             Set(rocket, "hitWallFxPrefab", Host.Prefab(blast));
             a.player[(int)WeaponType.RocketLauncher] = Pooled(pool, rocket);
 
-            a.player[(int)WeaponType.Flamethrower] = Pooled(pool, MakeBullet("Flame", Bullet.BulletType.Flame, player, 8f, 1, true, 0.4f));
+            var flame = Shot<BulletFlame>("Flame", 8f, 1);
+            Lifetime(flame.gameObject, 0.4f, true);
+            a.player[(int)WeaponType.Flamethrower] = Pooled(pool, flame);
 
             // A grenade flies for a second, then its trigger is the blast; the blast sets off shrapnel.
             Bullet grenade = MakeBullet("Grenade", Bullet.BulletType.Grenade, player, 5f, 3, true, 3f);
@@ -360,6 +369,7 @@ namespace Play
         public static GameObject MakePlayerPrefab(string name)
         {
             GameObject go = MakeBody(name, "Player", Vector3.zero);
+            go.layer = PlayerLayer;
             go.AddComponent<SimpleMotor>();
             Transform t = go.transform;
 

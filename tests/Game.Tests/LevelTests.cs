@@ -144,17 +144,17 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J19, J20: the enemies' bullets kill an idle player: the cause on screen, the death in the totals, the level again.
+        // J19, J20: the enemies walk into an idle player and kill it: the cause on screen, the death in the totals, the level again.
         [Fact]
         public void EnemiesKillTheIdlePlayerAndTheLevelStartsAgain()
         {
             Start.Scene(Scenes.Mission);
             for (int i = 0; i < 120 && TextOf("Game Over Text") == ""; i++) Start.Input("wait 1");
-            Assert.Equal("Shot down in a Blaze of Glory!", TextOf("Game Over Text"));
+            Assert.Equal("You've been Bitch Slapped!", TextOf("Game Over Text"));
             Assert.True(LevelControl.hasPlayerLostTheGame);
             Assert.Null(GameObject.Find("PLAYER"));
-            Assert.Contains("int totalPlayerDeathsByBullets 1", Prefs());
-            Assert.Contains("int totalEnemyBulletsKills 1", Prefs());
+            Assert.Contains("int totalPlayerDeathsByEnemyTouch 1", Prefs());
+            Assert.Contains("int totalEnemyTouchedKills 1", Prefs());
             Assert.Contains("analytics: missionFailed {levelNumber=1", Start.Output.ToString());
             Start.Input("wait 3");
             Assert.Equal(2, Start.Output.ToString().Split("scene: Mission-001").Length - 1);
