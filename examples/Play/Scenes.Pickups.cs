@@ -1,8 +1,8 @@
 // "Mission-Pickups": power-ups, hazards, doors and keys, the camera's glide, follow, shake and boundary,
 // cash and a magnet, helicopter flyovers, show/hide triggers and the cosmetic helpers; and "Tools", the
 // on-screen tools. The player starts at (0, 0); the power-ups and hazards stand on a ring of radius 6
-// around it, one every 30 degrees (Ring), and the rest lie further out between them, so each one is a
-// straight walk from the start: `stick cos(a) sin(a)` then `wait` (8 units a second).
+// around it, one every 30 degrees (Ring), the rest lie further out between them and the other weapons on an
+// arc far out, so each one is a straight walk from the start: `stick cos(a) sin(a)` then `wait` (8 units a second).
 using System.Linq;
 using PathologicalGames;
 using Rotorz.FreeScripts;
@@ -64,6 +64,25 @@ namespace Play
             GameObject sentry = MakeEnemyPrefab("Sentry", 1, false);
             Set(sentry.GetComponent<GenericEnemy>(), "isEnemyStationary", true);
             for (int i = 0; i < 3; i++) Object.Instantiate(sentry, Ring(255, 16) + new Vector3(2 * i - 2, 0, 0), Quaternion.identity).name = "Sentry " + (i + 1);
+            // A dummy on the line of the shuriken pickup's second star (the stars fly out every 72 degrees).
+            Object.Instantiate(sentry, Ring(240, 6) + Ring(234, 7), Quaternion.identity).name = "Shuriken Dummy";
+
+            // Far out to the south-east, past the garden, an arc 24 out: the other eight weapons, every 3.5
+            // degrees from 312, each with a dummy in its reach behind it; then, at 340, a tripwire that sets off
+            // a dart 2 further out, pointing back at the start, whose 10-unit ray hurts what it meets before it goes.
+            var armoury = new[] { (WeaponType.MachineGun, 1.7f), (WeaponType.SuperShotgun, 1.7f), (WeaponType.RocketLauncher, 5f), (WeaponType.Knife, 1.7f),
+                (WeaponType.Chainsaw, 1.7f), (WeaponType.Flamethrower, 1.7f), (WeaponType.Grenade, 4.5f), (WeaponType.Lightning, 1.7f) };
+            for (int i = 0; i < armoury.Length; i++)
+            {
+                var (weapon, reach) = armoury[i];
+                Set(Timed<PowerUpChangeWeapon>(weapon.ToString(), Ring(312 + 3.5f * i, 24), poof), "_weaponType", weapon);
+                Object.Instantiate(sentry, Ring(312 + 3.5f * i, 24 + reach), Quaternion.identity).name = weapon + " Dummy";
+            }
+            var dart = Shot<BulletUsedForTouchDamage>("Dart", 20f, 2);
+            dart.transform.position = Ring(340, 26);
+            dart.transform.rotation = Quaternion.Euler(0, 0, 70);
+            dart.gameObject.SetActive(false);
+            Zone("Tripwire", Ring(340, 24), 1f).AddComponent<ActivateOnPlayerCollision>().activateThis = dart.gameObject;
 
             MakeSpawner(poof);
             MakeDoorsAndKeys();
@@ -298,7 +317,8 @@ namespace Play
             spawner.tag = "CashSpawnerMixed";
             Make("Gold Drop", spot + new Vector3(-3, 0, 0)).tag = "CashSpawnerGold";
             Make("Green Drop", spot + new Vector3(0, 3, 0)).tag = "CashSpawnerGreen";
-            Make("Silver Drop", spot + new Vector3(3, 0, 0)).tag = "CashSpawnerSilver";
+            // The silver coins fall about the pit round the wreck (MakeGround): those off the ground go.
+            Make("Silver Drop", Ring(345, 17)).tag = "CashSpawnerSilver";
             GameObject sparkle = Host.Prefab(SpriteObject("Coin Sparkle", Vector3.zero));
             GameObject Coin<T>(string name) where T : MonoBehaviour
             {

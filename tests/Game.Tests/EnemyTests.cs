@@ -110,6 +110,16 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
+        // J34: the sidekicks' bullets pass the player: firing with them across it leaves it unhurt.
+        [Fact]
+        public void SidekickFirePassesThePlayer()
+        {
+            Start.Scene(Scenes.EnemyMission, "int difficulty 3");
+            Start.Input("aim 0.707 0.707", "pad Action1 3");
+            Assert.True(Clones("Sidekick Bullet").Length > 0);
+            Assert.Equal(Player.maxHP, Player.Current.HP);
+        }
+
         // J17: three sidekicks at the exit win the rescue level.
         [Fact]
         public void EnoughSidekicksAtTheExitWinTheRescueLevel()

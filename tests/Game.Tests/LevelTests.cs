@@ -67,34 +67,6 @@ namespace Game.Tests
             Assert.Equal(1, LevelControl.playerBulletsFiredOnThisLevel);
         }
 
-        // J23, J24: every weapon fires its own projectiles (lightning one bolt) and they hurt an enemy in front.
-        [Theory]
-        [InlineData(WeaponType.Gun, "Gun Bullet", 1)]
-        [InlineData(WeaponType.MachineGun, "Machine Gun Bullet", 1)]
-        [InlineData(WeaponType.Shotgun, "Shotgun Pellet", 3)]
-        [InlineData(WeaponType.SuperShotgun, "Shotgun Pellet", 4)]
-        [InlineData(WeaponType.RocketLauncher, "Rocket", 1)]
-        [InlineData(WeaponType.Flamethrower, "Flame", 1)]
-        [InlineData(WeaponType.Grenade, "Grenade", 1)]
-        [InlineData(WeaponType.Lightning, "Lightning Bolt", 1)]
-        [InlineData(WeaponType.Knife, "Knife Stab", 1)]
-        [InlineData(WeaponType.Chainsaw, "Chainsaw Cut", 1)]
-        public void EachWeaponFiresAndHurtsAnEnemyInFront(WeaponType weapon, string projectile, int count)
-        {
-            Start.Scene(Scenes.Mission);
-            LevelControl level = GameObject.Find("LevelControl").GetComponent<LevelControl>();
-            GameObject grunt = ((Wave[])typeof(LevelControl).GetField("waves", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level))[0].prefabEnemy1;
-            Start.Input("aim 0 1", "wait 0.5");
-            Player.Current.weaponType = weapon;
-            Player.SetPlayerWeapon();
-            Scenes.Set(UnityEngine.Object.Instantiate(grunt, new Vector3(0, 1.6f, 0), Quaternion.identity).GetComponent<GenericEnemy>(), "shoots", false);
-            Start.Input("wait 0.1", "pad Action1");
-            Assert.Equal(count, Active(projectile));
-            Start.Input("pad Action1 0.6", "wait 1");
-            Assert.True(Spawned("Blood") > 0);
-            Assert.Empty(Host.exceptions);
-        }
-
         // J24: a rocket's blast and a grenade's burst throw shrapnel; the sandbag they wreck blows up and gives XP.
         [Fact]
         public void ExplosivesThrowShrapnelAndWreckTheSandbag()

@@ -79,6 +79,31 @@ namespace Game.Tests
             Assert.False(Player.rapidFireEnabled);
         }
 
+        // J23, J24: the eight weapons on the arc: each is picked up, fires its own shots on Action1 (the super
+        // shotgun four side pellets besides), and they kill the dummy behind it (rocket and grenade by their
+        // blasts); the HUD shows the icon of those that have one.
+        [Fact]
+        public void EachWeaponOnTheArcFiresAndKillsItsDummy()
+        {
+            var weapons = new[] { (WeaponType.MachineGun, "Machine Gun Bullet", 1), (WeaponType.SuperShotgun, "Shotgun Pellet", 4),
+                (WeaponType.RocketLauncher, "Rocket", 1), (WeaponType.Knife, "Knife Stab", 1), (WeaponType.Chainsaw, "Chainsaw Cut", 1),
+                (WeaponType.Flamethrower, "Flame", 1), (WeaponType.Grenade, "Grenade", 1), (WeaponType.Lightning, "Lightning Bolt", 1) };
+            for (int i = 0; i < weapons.Length; i++)
+            {
+                var (weapon, shot, count) = weapons[i];
+                Mission();
+                Walk(312 + 3.5f * i, 3f);
+                Vector3 d = Scenes.Ring(312 + 3.5f * i, 1);
+                string shown = Start.Input("aim " + F(d.x) + " " + F(d.y), "wait 0.3", "screen", "pad Action1");
+                Assert.Equal(weapon, Player.currentWeaponType);
+                Assert.Equal(count, Count(shot + "(Clone)"));
+                Assert.Equal(weapon is WeaponType.RocketLauncher or WeaponType.Flamethrower or WeaponType.Grenade, shown.Contains(weapon + " Icon"));
+                Start.Input("pad Action1 0.5", "wait 1");
+                Assert.False(Here(weapon + " Dummy"));
+                Assert.Empty(Host.exceptions);
+            }
+        }
+
         // J27: a power-up's icon and meter show on the HUD, the meter runs down, and both go when it ends.
         [Fact]
         public void PowerUpMeterShowsAndRunsDown()
@@ -109,9 +134,9 @@ namespace Game.Tests
         public void KillAllPickupKillsEveryEnemy()
         {
             Mission();
-            Assert.Equal(3, Object.FindObjectsOfType<GenericEnemy>().Length);
+            Assert.Equal(12, Object.FindObjectsOfType<GenericEnemy>().Length);
             WalkTo("Kill All");
-            Assert.Contains("Kills (300, 330) text \"3\"", Start.Input("wait 0.1", "screen"));
+            Assert.Contains("Kills (300, 330) text \"12\"", Start.Input("wait 0.1", "screen"));
             Assert.Empty(Object.FindObjectsOfType<GenericEnemy>());
         }
 
@@ -188,6 +213,27 @@ namespace Game.Tests
             WalkTo("Sentry 2", 2.5f);
             Assert.Contains("Damage Enemy Touched Player!!!", Start.Output.ToString());
             Assert.InRange(player.HP, 1, hp - 5);
+        }
+
+        // J24, J26, J29: a silver coin that falls in the pit goes; the tripwire's dart hurts the player and goes;
+        // a shuriken kills the dummy on its line.
+        [Fact]
+        public void ThePitTheDartAndAShurikenTakeTheirToll()
+        {
+            Mission();
+            for (int i = 0; i < 30 && !Here("Silver Coin(Clone)"); i++) Start.Input("wait 0.1");
+            GameObject coin = GameObject.Find("Silver Coin(Clone)");
+            Assert.False(Pathfinder.IsPointPassable(coin.transform.position));
+            Start.Input("wait 0.6");
+            Assert.True(coin == null);
+            int hp = Player.Current.HP;
+            Walk(340, 3f);
+            Assert.Equal(hp - 2, Player.Current.HP);
+            Assert.False(Here("Dart"));
+            Mission();
+            WalkTo("Shuriken");
+            Start.Input("wait 1");
+            Assert.False(Here("Shuriken Dummy"));
         }
 
         // J29: the push zones push the player along their up (wind, south) and forward (conveyor, north) axes.
