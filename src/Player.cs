@@ -154,7 +154,7 @@ public class Player : MonoBehaviour, Damageable
 	public float rocketLauncherFireRate = 0.5f;
 	public float rocketLauncherKickBack = 0.1f;
 	
-	[SerializeField] protected BulletFlame flamethrowerBulletPrefab;
+	[SerializeField] protected Bullet flamethrowerBulletPrefab;
 	[SerializeField] protected AudioSource flamethrowerFireSFX;
 	[Space(10f, order = 0)]
 	public float flamethrowerFireRate = 0.1f;

@@ -28,7 +28,7 @@ namespace Play
 
         class Arsenal
         {
-            public Component[] player = new Component[10];
+            public Bullet[] player = new Bullet[10];
             public Bullet enemyBullet;
             public GameObject blood, brass, xpNumber, explosion, spawnEffect;
         }
@@ -249,9 +249,7 @@ namespace Play
             Set(rocket, "hitWallFxPrefab", Host.Prefab(blast));
             a.player[(int)WeaponType.RocketLauncher] = Pooled(pool, rocket);
 
-            var flame = Shot<BulletFlame>("Flame", 8f, 1);
-            Lifetime(flame.gameObject, 0.4f, true);
-            a.player[(int)WeaponType.Flamethrower] = Pooled(pool, flame);
+            a.player[(int)WeaponType.Flamethrower] = Pooled(pool, MakeBullet("Flame", Bullet.BulletType.Flame, player, 8f, 1, true, 0.4f));
 
             // A grenade flies for a second, then its trigger is the blast; the blast sets off shrapnel.
             Bullet grenade = MakeBullet("Grenade", Bullet.BulletType.Grenade, player, 5f, 3, true, 3f);

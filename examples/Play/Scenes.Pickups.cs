@@ -83,6 +83,11 @@ namespace Play
             dart.transform.rotation = Quaternion.Euler(0, 0, 70);
             dart.gameObject.SetActive(false);
             Zone("Tripwire", Ring(340, 24), 1f).AddComponent<ActivateOnPlayerCollision>().activateThis = dart.gameObject;
+            // At 352, a fire vent throws a flame (BulletFlame, 4 units' reach) in a random direction five times a second.
+            var vent = SpriteObject("Fire Vent", Ring(352, 24)).AddComponent<PrefabSpawner>();
+            vent.delayUntilSpawnerBecomesActiveInSeconds = 0f;
+            vent.spawnFrequencyInSeconds = 0.2f;
+            vent.prefab = Host.Prefab(Lifetime(Shot<BulletFlame>("Vent Flame", 4f, 1).gameObject, 1f, false)).transform;
 
             MakeSpawner(poof);
             MakeDoorsAndKeys();
@@ -323,10 +328,10 @@ namespace Play
             spawner.tag = "CashSpawnerMixed";
             Make("Gold Drop", spot + new Vector3(-3, 0, 0)).tag = "CashSpawnerGold";
             Make("Green Drop", spot + new Vector3(0, 3, 0)).tag = "CashSpawnerGreen";
-            // The silver coins fall about the pit round the wreck (MakeGround): those off the ground go.
+            // The silver coins fall in the pit round the wreck (MakeGround), so they go.
             Make("Silver Drop", Ring(345, 17)).tag = "CashSpawnerSilver";
             GameObject sparkle = Host.Prefab(SpriteObject("Coin Sparkle", Vector3.zero));
-            GameObject Coin<T>(string name) where T : MonoBehaviour
+            GameObject Coin<T>(string name, float spread = 2f) where T : MonoBehaviour
             {
                 GameObject go = SpriteObject(name, Vector3.zero);
                 go.tag = "Coin";
@@ -340,14 +345,14 @@ namespace Play
                 random.DestroyInSecondsRangeLow = 40f;
                 random.DestroyInSecondsRangeHigh = 50f;
                 T move = go.AddComponent<T>();
-                foreach (var (field, value) in new[] { ("minX", -2f), ("minY", -2f), ("maxX", 2f), ("maxY", 2f), ("minZ", 0f), ("maxZ", 0f) }) Set(move, field, value);
+                foreach (var (field, value) in new[] { ("minX", -spread), ("minY", -spread), ("maxX", spread), ("maxY", spread), ("minZ", 0f), ("maxZ", 0f) }) Set(move, field, value);
                 return Host.Prefab(go);
             }
             var cash = spawner.AddComponent<SpawnCash>();
             cash.myPrefabs = new[]
             {
                 Coin<MoveMeToRandomXYZOffsetCashGold>("Gold Coin"), Coin<MoveMeToRandomXYZOffsetCashGreen>("Green Coin"),
-                Coin<MoveMeToRandomXYZOffsetCashSilver>("Silver Coin"), Coin<MoveMeToRandomXYZOffsetCashMixed>("Mixed Coin"),
+                Coin<MoveMeToRandomXYZOffsetCashSilver>("Silver Coin", 1f), Coin<MoveMeToRandomXYZOffsetCashMixed>("Mixed Coin"),
                 Coin<MoveMeToRandomXYZOffset>("Green Bill"),
             }.Select(c => c.transform).ToArray();
             cash.delayUntilSpawnerBecomesActiveInSeconds = 2f;

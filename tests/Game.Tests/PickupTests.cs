@@ -216,20 +216,24 @@ namespace Game.Tests
         }
 
         // J24, J26, J29: a silver coin that falls in the pit goes; the tripwire's dart hurts the player and goes;
-        // a shuriken kills the dummy on its line.
+        // the fire vent's flames hurt it; a shuriken kills the dummy on its line.
         [Fact]
         public void ThePitTheDartAndAShurikenTakeTheirToll()
         {
             Mission();
             for (int i = 0; i < 30 && !Here("Silver Coin(Clone)"); i++) Start.Input("wait 0.1");
-            GameObject coin = GameObject.Find("Silver Coin(Clone)");
-            Assert.False(Pathfinder.IsPointPassable(coin.transform.position));
+            GameObject coin = Host.SceneObjects().First(c => c.name == "Silver Coin(Clone)" && !Pathfinder.IsPointPassable(c.transform.position));
             Start.Input("wait 0.6");
             Assert.True(coin == null);
             int hp = Player.Current.HP;
             Walk(340, 3f);
             Assert.Equal(hp - 2, Player.Current.HP);
             Assert.False(Here("Dart"));
+            Mission();
+            Walk(352, 2.8f);
+            hp = Player.Current.HP;
+            for (int i = 0; i < 20 && Player.Current.HP == hp; i++) Start.Input("wait 0.5");
+            Assert.True(Player.Current.HP < hp);
             Mission();
             WalkTo("Shuriken");
             Start.Input("wait 1");
