@@ -214,6 +214,8 @@ namespace Play
             check.skillPointsAwardedPerLevel = 3;
             check.PopupGameObject = Picture("Promotion Popup", Vector3.zero, promotion.transform, Blank("promotion popup")).gameObject;
             check.PopupAnimator = check.PopupGameObject.AddComponent<Animator>();
+            // Its states vary their speed by a random "FudgeFactor".
+            check.PopupAnimator.behaviours.Add(ScriptableObject.CreateInstance<RandomFudgeFactor>());
             Transform popup = check.PopupGameObject.transform;
             check.PlayerPortraitSpriteUI = Picture("Promotion Portrait", new Vector3(0, 60, 0), popup);
             check.PlayerRankSpriteUI = Picture("Promotion Rank Icon", new Vector3(-60, 0, 0), popup);

@@ -25,15 +25,17 @@ namespace UnityEngine
         internal static void Reset() { now = 0; frameCount = 0; frameDelta = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; inFixedStep = false; }
     }
 
+    // The player starts in a 1920x1080 window; SetResolution changes its size and mode.
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; private set; }
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width; Screen.height = height;
+            Screen.width = width; Screen.height = height; fullScreen = fullscreen;
         }
-        internal static void Reset() { width = 1280; height = 720; }
+        internal static void Reset() { width = 1920; height = 1080; fullScreen = false; }
     }
 
     public static class Cursor

@@ -14,6 +14,7 @@ namespace Game.Tests
             Assert.Equal(Scenes.Title, Start.ActiveScene);
             Assert.Equal(1280, UnityEngine.Screen.width);
             Assert.Equal(720, UnityEngine.Screen.height);
+            Assert.True(UnityEngine.Screen.fullScreen);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine's Animator, StateMachineBehaviour and the legacy Animation component (the
-// Unity engine is not here): no state machine runs; parameters and triggers are stored and readable,
-// and Animation remembers the clip last asked for.
+// Unity engine is not here): no state machine runs; parameters and triggers are stored and readable, a
+// trigger takes the animator to the state of its name (running its behaviours' OnStateEnter), and
+// Animation remembers the clip last asked for and the speeds set.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,6 +11,13 @@ namespace UnityEngine
     {
         readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
         readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+        static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+
+        // For the host: the behaviours on the states of the animator's controller (an asset in Unity).
+        public readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+        // For the host: the state last entered, and the float parameters set, by name.
+        public string state { get; private set; }
+        public IEnumerable<KeyValuePair<string, float>> floatsSet { get { return floats.Select(f => new KeyValuePair<string, float>(names[f.Key], f.Value)); } }
 
         public static int StringToHash(string name)
         {
@@ -16,13 +25,21 @@ namespace UnityEngine
             {
                 uint h = 2166136261;
                 foreach (char c in name) { h ^= c; h *= 16777619; }
+                names[(int)h] = name;
                 return (int)h;
             }
         }
 
-        // A trigger is a bool that stays set until ResetTrigger (nothing here consumes it).
+        // A trigger is a bool that stays set until ResetTrigger (nothing here consumes it); an active
+        // animator goes to the state of the trigger's name.
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public void SetTrigger(int id) { bools[id] = true; }
+        public void SetTrigger(int id)
+        {
+            bools[id] = true;
+            if (!isActiveAndEnabled) return;
+            state = names[id];
+            foreach (StateMachineBehaviour b in behaviours) b.OnStateEnter(this, new AnimatorStateInfo(), 0);
+        }
         public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { bools[id] = false; }
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
@@ -56,6 +73,9 @@ namespace UnityEngine
         public void CrossFade(string animation) { clipAsked = animation; }
 
         public AnimationState this[string name] { get { return name == null ? null : new AnimationState(this, name); } }
+
+        // For the host: the clips whose speed was set.
+        public IEnumerable<string> clipsWithSpeed { get { return speeds.Keys; } }
 
         internal float Speed(string name) { return speeds.TryGetValue(name, out float s) ? s : 1f; }
         internal void SetSpeed(string name, float value) { speeds[name] = value; }
