@@ -35,6 +35,7 @@ namespace Play
                 case "key": Host.PressKey(Key(w[1])); Host.Frame(); Host.ReleaseKey(Key(w[1])); break;
                 case "hold": Host.PressKey(Key(w[1])); Host.Run(F(w[2])); Host.ReleaseKey(Key(w[1])); break;
                 case "press": Press(string.Join(" ", w.Skip(1)), output); break;
+                case "type": GUI.Type(int.Parse(w[1]), string.Join(" ", w.Skip(2))); Host.Frame(); break;
                 case "slide": Slide(w[1], F(w[2]), output); break;
                 case "stick": InControl.InputManager.SetStick(new Vector2(F(w[1]), F(w[2]))); break;
                 case "aim": InControl.InputManager.SetAim(new Vector2(F(w[1]), F(w[2]))); break;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input (the Unity engine is not here): keyboard and mouse state, fed by the
-// start's input commands through Host.
+// start's input commands through Host; the joysticks named in the environment variable JOYSTICKS.
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +25,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axisName)
         {
             switch (axisName)
@@ -34,7 +35,11 @@ namespace UnityEngine
             }
             throw new ArgumentException("Input Axis " + axisName + " is not setup.");
         }
-        public static string[] GetJoystickNames() { return new string[0]; }
+        // Joysticks are devices: their names come from the environment variable JOYSTICKS (comma-separated).
+        public static string[] GetJoystickNames()
+        {
+            return (Environment.GetEnvironmentVariable("JOYSTICKS") ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        }
 
         internal static void Press(KeyCode key) { if (held.Add(key)) down.Add(key); }
         internal static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }

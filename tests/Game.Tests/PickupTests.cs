@@ -381,5 +381,16 @@ namespace Game.Tests
             Assert.InRange(body.position.z, 0f, 10f);
             Assert.Empty(Host.exceptions);
         }
+
+        // J45: a speed typed into the panel, with acceleration switched on and typed, drives the motor.
+        [Fact]
+        public void ToolsPanelTakesATypedSpeedAndAFlippedToggle()
+        {
+            Start.Scene(Scenes.Tools);
+            Transform body = GameObject.Find("Motion Tester").transform;
+            Start.Input("wait 0.5", "type 4 2", "press Enable Acceleration", "type 2 4", "press Apply Speed", "wait 1");
+            // 2 units a second, reached at 4 units a second squared after 0.5 s: 1.5 units in the second.
+            Assert.Equal(1.5f, body.position.magnitude, 1);
+        }
     }
 }
