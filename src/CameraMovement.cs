@@ -35,6 +35,8 @@ public class CameraMovement : MonoBehaviour {
         TotalDistance       = Vector3.Distance(SourcePosition, TargetPosition);
         MovementDirection   = Vector3.Normalize(TargetPosition - SourcePosition);
         IsMoving            = true;
+        // The controller would put the view back on the player each frame; Update re-enables it at the end.
+        GetComponent<CameraController>().enabled = false;
     }
 
     private void Update() {

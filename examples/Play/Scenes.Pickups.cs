@@ -195,8 +195,11 @@ namespace Play
             GameObject glide = Make("Intro Glide", Vector3.zero);
             SpriteObject("target", new Vector3(0, 1.6f, 0), glide.transform);
             glide.AddComponent<TriggerMovement>();
-            GameObject trampoline = Make("Trampoline", Ring(345, 9));
-            SpriteObject("target", new Vector3(0, 4, 0), trampoline.transform);
+            // A click on the trampoline (InputUpSender on the camera) glides the view to its target.
+            camera.AddComponent<InputUpSender>();
+            GameObject trampoline = Solid("Trampoline", Ring(345, 9), 1f);
+            trampoline.GetComponent<BoxCollider>().isTrigger = true;
+            SpriteObject("target", new Vector3(0, 4, -10), trampoline.transform);
             trampoline.AddComponent<TrampolineMovement>();
 
             GameObject bounds = Make("Level Bounds", Vector3.zero);

@@ -1,11 +1,13 @@
 // Stand-in for UnityEngine.GameObject (the Unity engine is not here): active flags, tag, layer,
-// components (interfaces included) and the static Find calls over the loaded scene.
+// components (interfaces included), SendMessage and the static Find calls over the loaded scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions { DontRequireReceiver = 1 }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -47,6 +49,12 @@ namespace UnityEngine
         }
 
         public bool CompareTag(string tag) { return this.tag == tag; }
+
+        // Calls the method of that name on every script of the object (none need have it).
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            foreach (Component c in components.ToArray()) if (c is MonoBehaviour && !c.destroyed) Host.Send(c, methodName, value);
+        }
 
         internal Component Attach(Component c)
         {

@@ -259,6 +259,21 @@ namespace Game.Tests
             Assert.InRange(cam.position.y - p.y, 1.5f, 2f);
         }
 
+        // J39: a click on the trampoline glides the view to its target, then the view follows the player again.
+        [Fact]
+        public void AClickOnTheTrampolineGlidesTheViewToItsTarget()
+        {
+            Mission();
+            Transform cam = Camera.main.transform;
+            Vector3 target = GameObject.Find("Trampoline").transform.Find("target").position;
+            Start.Input("mouse 0.8 0.38", "wait 1", "click");
+            float nearest = float.MaxValue;
+            for (int i = 0; i < 30; i++) { Host.Frame(); nearest = Mathf.Min(nearest, Vector3.Distance(cam.position, target)); }
+            Assert.InRange(nearest, 0f, 0.5f);
+            Assert.True(cam.GetComponent<CameraController>().enabled);
+            Assert.Empty(Host.exceptions);
+        }
+
         // J39: the view stays inside the level's bounds, and the statues turn to the camera.
         [Fact]
         public void CameraStaysInTheBoundsAndStatuesWatchIt()

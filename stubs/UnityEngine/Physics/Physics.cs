@@ -13,6 +13,10 @@ namespace UnityEngine
         // off, since Unity's default (0, -9.81, 0) would pull bodies down the screen. Hosts may set it.
         public static Vector3 gravity = Vector3.zero;
 
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            return Cast(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
+        }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
             return Cast(origin, direction, maxDistance, layerMask, out RaycastHit hit);
