@@ -112,7 +112,8 @@ namespace Play
             Set(level, "hud", hud);
 
             var keys = Make("KeyInventory", Vector3.zero, hud.transform).AddComponent<KeyInventory>();
-            Set(keys, "keyList", Enumerable.Range(1, 5).Select(k => Picture("Key " + k, new Vector3(-600, 200, 0), hud.transform, Blank("key " + k)).gameObject).ToArray());
+            Transform keyPanel = Make("Key Panel", new Vector3(-600, 200, 0), hud.transform).transform;
+            Set(keys, "keyList", Enumerable.Range(1, 5).Select(k => Picture("Key " + k, Vector3.zero, keyPanel, Blank("key " + k)).gameObject).ToArray());
             Make("ResetTheThings", Vector3.zero).AddComponent<ResetTheThings>();
 
             PlayerData data = MakePlayerData();

@@ -52,6 +52,7 @@ namespace Play
             }
 
             TileSystem map = MakeTileMap("Terrain Tiles", MiniMapSpot('@') + new Vector3(-1.5f, 1.5f, 0f), MiniMapRows);
+            map.SolidTilesHaveColliders = true;
             for (int r = 0; r < MiniMapRows.Length; r++)
                 for (int c = 0; c < MiniMapRows[r].Length; c++)
                 {

@@ -1,6 +1,7 @@
 // Stand-in for Rotorz Tile System (namespace Rotorz.Tile; asset-store library, not here): a grid of
 // tiles on a MonoBehaviour. Rows run down along the object's -y and columns along its +x from the
-// object's transform, one cell being CellSize; tiles keep their solid flag and 16 user flags.
+// object's transform, one cell being CellSize; tiles keep their solid flag and 16 user flags, and solid
+// tiles may have colliders.
 using System;
 using UnityEngine;
 
@@ -42,6 +43,10 @@ namespace Rotorz.Tile
         Vector3 cellSize = Vector3.one;
         TileData[] tiles = new TileData[0];
 
+        // For the host: the solid tiles are painted with a brush whose prefab has a collider, so each
+        // one gets a box collider the size of its cell, on a child object, when the tile system starts.
+        public bool SolidTilesHaveColliders;
+
         public int RowCount { get { return rows; } }
         public int ColumnCount { get { return columns; } }
 
@@ -60,6 +65,22 @@ namespace Rotorz.Tile
         {
             if (!InBounds(new TileIndex(row, column))) throw new ArgumentOutOfRangeException("row", "Tile (" + row + ", " + column + ") is outside the tile system.");
             tiles[row * columns + column] = tile;
+        }
+
+        void Start()
+        {
+            if (!SolidTilesHaveColliders) return;
+            for (int row = 0; row < rows; row++)
+                for (int column = 0; column < columns; column++)
+                {
+                    var index = new TileIndex(row, column);
+                    TileData tile = GetTileOrNull(index);
+                    if (tile == null || !tile.SolidFlag) continue;
+                    var go = new GameObject("Tile " + index);
+                    go.transform.SetParent(transform, false);
+                    go.transform.position = WorldPositionFromTileIndex(index);
+                    go.AddComponent<BoxCollider>().size = cellSize;
+                }
         }
 
         public bool InBounds(TileIndex index)

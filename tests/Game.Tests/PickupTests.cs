@@ -215,7 +215,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Key 1", Start.Input("screen"));
             Walk(15, 2f);
             Assert.False(Here("Blue Key"));
-            Assert.Contains("Key 1 (0, 0) image key 1", Start.Input("screen"));
+            Assert.Contains("Key 1 (-600, 200) image key 1", Start.Input("screen"));
             Assert.True(KeyInventory.myListOfKeyValues[0]);
             Assert.Null(GameObject.Find("Blue Door").GetComponent<Collider>());
             Assert.True(GameObject.Find("Blue Door").GetComponent<Animator>().GetBool("IsOpening"));
