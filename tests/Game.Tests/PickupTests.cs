@@ -265,7 +265,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Key 1", Start.Input("screen"));
             Walk(15, 2f);
             Assert.False(Here("Blue Key"));
-            Assert.Contains("Key 1 (0, 0) image key 1", Start.Input("screen"));
+            Assert.Contains("Key 1 (-600, 200) image key 1", Start.Input("screen"));
             Assert.True(KeyInventory.myListOfKeyValues[0]);
             Assert.Null(GameObject.Find("Blue Door").GetComponent<Collider>());
             Assert.True(GameObject.Find("Blue Door").GetComponent<Animator>().GetBool("IsOpening"));
@@ -307,6 +307,21 @@ namespace Game.Tests
             Vector3 p = PlayerAt.position;
             Assert.Equal(p.x, cam.position.x, 1);
             Assert.InRange(cam.position.y - p.y, 1.5f, 2f);
+        }
+
+        // J39: a click on the trampoline glides the view to its target, then the view follows the player again.
+        [Fact]
+        public void AClickOnTheTrampolineGlidesTheViewToItsTarget()
+        {
+            Mission();
+            Transform cam = Camera.main.transform;
+            Vector3 target = GameObject.Find("Trampoline").transform.Find("target").position;
+            Start.Input("mouse 0.8 0.38", "wait 1", "click");
+            float nearest = float.MaxValue;
+            for (int i = 0; i < 30; i++) { Host.Frame(); nearest = Mathf.Min(nearest, Vector3.Distance(cam.position, target)); }
+            Assert.InRange(nearest, 0f, 0.5f);
+            Assert.True(cam.GetComponent<CameraController>().enabled);
+            Assert.Empty(Host.exceptions);
         }
 
         // J39: the view stays inside the level's bounds, and the statues turn to the camera.
@@ -435,6 +450,17 @@ namespace Game.Tests
             Start.Input("wait 0.7");
             Assert.InRange(body.position.z, 0.1f, 5f);
             Assert.Empty(Host.exceptions);
+        }
+
+        // J45: a speed typed into the panel, with acceleration switched on and typed, drives the motor.
+        [Fact]
+        public void ToolsPanelTakesATypedSpeedAndAFlippedToggle()
+        {
+            Start.Scene(Scenes.Tools);
+            Transform body = GameObject.Find("Motion Tester").transform;
+            Start.Input("wait 0.5", "type 4 2", "press Enable Acceleration", "type 2 4", "press Apply Speed", "wait 1");
+            // 2 units a second, reached at 4 units a second squared after 0.5 s: 1.5 units in the second.
+            Assert.Equal(1.5f, body.position.magnitude, 1);
         }
     }
 }
