@@ -21,9 +21,7 @@ namespace Play
 
         static void BuildEnemyMission()
         {
-            LevelControl level = MakeLevel(3, LevelControl.WinConditions.TouchGameObject);
-            level.showStartTextForNoneWaveLevel = true;
-            level.startTextForNoneWaveLevel = "Bring three hostages to the exit!";
+            MakeLevel(3, LevelControl.WinConditions.TouchGameObject, "Bring three hostages to the exit!");
             navRows = Enumerable.Range(0, MapRows).Select(r => new string('.', MapColumns).ToCharArray()).ToArray();
             Wall("Border North", -50, 19, 50, 20, 0);
             Wall("Border South", -50, -20, 50, -19, 0);

@@ -35,15 +35,13 @@ namespace Play
 
         static void BuildMission()
         {
-            LevelControl level = MakeLevel(1, LevelControl.WinConditions.DefeatAllWaves);
+            LevelControl level = MakeLevel(1, LevelControl.WinConditions.DefeatAllWaves, "Defeat all the waves!");
             GameObject grunt = MakeEnemyPrefab("Grunt");
             Set(level, "waves", new[]
             {
                 new Wave { text = "Here they come!", prefabEnemy1 = grunt, numEnemy1 = 2 },
                 new Wave { text = "More of them!", prefabEnemy1 = grunt, numEnemy1 = 3 },
             });
-            level.showStartTextForNoneWaveLevel = true;
-            level.startTextForNoneWaveLevel = "Defeat all the waves!";
             Object.FindObjectOfType<SpawnPlayerOnStartLevel>().WeaponType = MissionWeapon;
 
             var remaining = Make("LevelControlEnemiesRemaining", Vector3.zero).AddComponent<LevelControlEnemiesRemaining>();
@@ -58,17 +56,11 @@ namespace Play
 
         static void BuildExitMission()
         {
-            LevelControl level = MakeLevel(2, LevelControl.WinConditions.TouchGameObject);
-            level.showStartTextForNoneWaveLevel = true;
-            level.startTextForNoneWaveLevel = "Reach the exit!";
+            MakeLevel(2, LevelControl.WinConditions.TouchGameObject, "Reach the exit!");
             GameObject guard = MakeEnemyPrefab("Guard");
             for (int i = 0; i < 3; i++) Object.Instantiate(guard, new Vector3(9, 3 * i - 3, 0), Quaternion.identity);
 
-            GameObject exit = SpriteObject("Exit", new Vector3(-6, 0, 0));
-            exit.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-            var touch = exit.AddComponent<LevelControlPlaceScriptOnTouchToWinObject>();
-            Set(touch, "playerTouchesObjectToWin", true);
-            Set(touch, "specificSidekickGameObjectName", "");
+            MakeExit(new Vector3(-6, 0, 0), 2f);
 
             // Once the guards are down the gate opens and their elite comes for the player.
             SpriteObject("Gate", new Vector3(9, 6, 0)).tag = "DestroyThis";
@@ -79,12 +71,21 @@ namespace Play
             Set(count, "eliteEnemyPrefab", MakeEnemyPrefab("Elite", 6));
         }
 
+        /// <summary>An exit (a cube of that size) that wins a touch-to-win level when the player walks into it.</summary>
+        static GameObject MakeExit(Vector3 position, float size)
+        {
+            GameObject exit = SpriteObject("Exit", position);
+            exit.AddComponent<BoxCollider>().size = Vector3.one * size;
+            Set(Set(exit.AddComponent<LevelControlPlaceScriptOnTouchToWinObject>(), "playerTouchesObjectToWin", true), "specificSidekickGameObjectName", "");
+            return exit;
+        }
+
         /// <summary>
         /// Everything every mission level needs; returns the LevelControl (on the object "LevelControl")
-        /// for the caller to set waves and win-condition fields. The enemies of the waves appear at the
-        /// object "Enemy Spawn Point" (8, 0); the player spawns at (0, 0).
+        /// for the caller to set waves and win-condition fields; the objective shows at the start. The enemies
+        /// of the waves appear at the object "Enemy Spawn Point" (8, 0); the player spawns at (0, 0).
         /// </summary>
-        public static LevelControl MakeLevel(int levelNumber, LevelControl.WinConditions winCondition)
+        public static LevelControl MakeLevel(int levelNumber, LevelControl.WinConditions winCondition, string objective)
         {
             MakeEventSystem();
             Camera camera = MakeMainCamera();
@@ -102,6 +103,8 @@ namespace Play
             level.successMusic = Clip("success music");
             level.failureMusic = Clip("failure music");
             level.timeToWaitBeforeCountingBegins = 5f;
+            level.showStartTextForNoneWaveLevel = true;
+            level.startTextForNoneWaveLevel = objective;
             Set(level, "waves", new Wave[0]);
             Set(level, "keyNumsToCollectList", new int[0]);
             Set(level, "killSpecificEnemyGameObject", "");

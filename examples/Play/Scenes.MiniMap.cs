@@ -40,9 +40,7 @@ namespace Play
         {
             // The mini map first: a marker asks its viewport for its place in its Awake.
             MakeMiniMapUI();
-            LevelControl level = MakeLevel(3, LevelControl.WinConditions.TouchGameObject);
-            level.showStartTextForNoneWaveLevel = true;
-            level.startTextForNoneWaveLevel = "Cross the grass and the mud to the exit!";
+            MakeLevel(3, LevelControl.WinConditions.TouchGameObject, "Cross the grass and the mud to the exit!");
             SimpleMotorPresetAsset[] terrains = { TerrainPreset("floor", 8f, 0f), TerrainPreset("grass", 4f, 10f), TerrainPreset("mud", 2f, 5f) };
             foreach (Transform prefab in Object.FindObjectOfType<SpawnPlayerOnStartLevel>().playerPrefabs)
             {
@@ -77,10 +75,7 @@ namespace Play
             box.isTrigger = true;
             Set(Set(zone.AddComponent<SimpleMotorModifier>(), "_acceleration", 4f), "_deceleration", 4f);
 
-            GameObject exit = SpriteObject("Exit", MiniMapSpot('E'));
-            exit.AddComponent<BoxCollider>();
-            Set(Set(exit.AddComponent<LevelControlPlaceScriptOnTouchToWinObject>(), "playerTouchesObjectToWin", true), "specificSidekickGameObjectName", "");
-            AddMarker(exit, "exit marker");
+            AddMarker(MakeExit(MiniMapSpot('E'), 1f), "exit marker");
             GameObject sentry = Object.Instantiate(MakeEnemyPrefab("Sentry", 2, false), MiniMapSpot('e'), Quaternion.identity);
             Set(Set(sentry.GetComponent<GenericEnemy>(), "isEnemyStationary", true), "isEnemyAggressive", false);
             AddMarker(sentry, "enemy marker");

@@ -15,15 +15,6 @@ namespace Play
         public static readonly string[] Missions = { Mission, ExitMission, EnemyMission, PickupMission, MiniMapMission,
             KillAllMission, WavesAndKillMission, BossMission, BossAndExitMission, KeysMission, KillCountMission, ClearMission };
 
-        /// <summary>A mission whose objective shows at the start.</summary>
-        static LevelControl ObjectiveLevel(int levelNumber, LevelControl.WinConditions winCondition, string objective)
-        {
-            LevelControl level = MakeLevel(levelNumber, winCondition);
-            level.showStartTextForNoneWaveLevel = true;
-            level.startTextForNoneWaveLevel = objective;
-            return level;
-        }
-
         /// <summary>An enemy (tag "Enemy") that stands still and holds its fire, placed under its own name.</summary>
         static GameObject Target(string name, Vector3 position, int hp = 2)
         {
@@ -36,7 +27,7 @@ namespace Play
 
         static void BuildKillAllMission()
         {
-            ObjectiveLevel(4, LevelControl.WinConditions.KillAllEnemies, "Kill them all!");
+            MakeLevel(4, LevelControl.WinConditions.KillAllEnemies, "Kill them all!");
             Target("Target East", new Vector3(6, 0, 0));
             Target("Target North", new Vector3(0, 6, 0));
         }
@@ -45,7 +36,7 @@ namespace Play
         /// with the guard down first, the level is won there and then.</summary>
         static void BuildWavesAndKillMission()
         {
-            LevelControl level = ObjectiveLevel(5, LevelControl.WinConditions.DefeatWavesAndKillEnemies, "Beat the wave, then the guard!");
+            LevelControl level = MakeLevel(5, LevelControl.WinConditions.DefeatWavesAndKillEnemies, "Beat the wave, then the guard!");
             Set(level, "waves", new[] { new Wave { text = "Here they come!", prefabEnemy1 = MakeEnemyPrefab("Grunt", 2, false), numEnemy1 = 2 } });
             Target("Guard", new Vector3(-6, 0, 0));
         }
@@ -53,7 +44,7 @@ namespace Play
         /// <summary>The boss east; beating it unlocks Doc (player 2).</summary>
         static void BuildBossMission()
         {
-            LevelControl level = ObjectiveLevel(6, LevelControl.WinConditions.KillSpecificEnemy, "Take down the boss!");
+            LevelControl level = MakeLevel(6, LevelControl.WinConditions.KillSpecificEnemy, "Take down the boss!");
             Set(level, "killSpecificEnemyGameObject", Target("Boss", new Vector3(6, 0, 0), 4).name);
             level.UnlockPlayerOnLevelComplete = true;
             level.UnlockPlayerNumber = 2;
@@ -62,17 +53,15 @@ namespace Play
         /// <summary>The boss east, the exit west.</summary>
         static void BuildBossAndExitMission()
         {
-            LevelControl level = ObjectiveLevel(7, LevelControl.WinConditions.KillSpecificEnemyAndTouchGameobject, "Take down the boss and get out!");
+            LevelControl level = MakeLevel(7, LevelControl.WinConditions.KillSpecificEnemyAndTouchGameobject, "Take down the boss and get out!");
             Set(level, "killSpecificEnemyGameObject", Target("Boss", new Vector3(6, 0, 0), 4).name);
-            GameObject exit = SpriteObject("Exit", new Vector3(-6, 0, 0));
-            exit.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
-            Set(Set(exit.AddComponent<LevelControlPlaceScriptOnTouchToWinObject>(), "playerTouchesObjectToWin", true), "specificSidekickGameObjectName", "");
+            MakeExit(new Vector3(-6, 0, 0), 2f);
         }
 
         /// <summary>The blue key (1) east, the red key (3) west.</summary>
         static void BuildKeysMission()
         {
-            LevelControl level = ObjectiveLevel(8, LevelControl.WinConditions.CollectKeys, "Find the blue and the red key!");
+            LevelControl level = MakeLevel(8, LevelControl.WinConditions.CollectKeys, "Find the blue and the red key!");
             Set(level, "keyNumsToCollectList", new[] { 1, 3 });
             MakeKey("Blue Key", new Vector3(4, 0, 0), KeyPickup.Keys.BlueKey);
             MakeKey("Red Key", new Vector3(-4, 0, 0), KeyPickup.Keys.RedKey);
@@ -81,7 +70,7 @@ namespace Play
         /// <summary>Three targets; two kills win.</summary>
         static void BuildKillCountMission()
         {
-            LevelControl level = ObjectiveLevel(9, LevelControl.WinConditions.KillNumberOfEnemies, "Kill two of them!");
+            LevelControl level = MakeLevel(9, LevelControl.WinConditions.KillNumberOfEnemies, "Kill two of them!");
             Set(level, "KillNumberOfEnemies", 2);
             Target("Target East", new Vector3(6, 0, 0));
             Target("Target North", new Vector3(0, 6, 0));
@@ -91,7 +80,7 @@ namespace Play
         /// <summary>No win condition: with the targets gone, CountEnemiesOnScene loads the level-complete screen (nothing is saved).</summary>
         static void BuildClearMission()
         {
-            ObjectiveLevel(10, LevelControl.WinConditions.None, "Clear the area!");
+            MakeLevel(10, LevelControl.WinConditions.None, "Clear the area!");
             var count = Make("CountEnemiesOnScene", Vector3.zero).AddComponent<CountEnemiesOnScene>();
             count.wantToCountEnemiesOnScene = true;
             count.timeToWaitBeforeCountingBegins = 5f;

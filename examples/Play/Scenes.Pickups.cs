@@ -27,9 +27,7 @@ namespace Play
 
         static void BuildPickupMission()
         {
-            LevelControl level = MakeLevel(3, LevelControl.WinConditions.None);
-            level.showStartTextForNoneWaveLevel = true;
-            level.startTextForNoneWaveLevel = "Try everything!";
+            MakeLevel(3, LevelControl.WinConditions.None, "Try everything!");
             Transform hud = GameObject.Find("HUD").transform;
             MakePowerUpHud(hud);
             MakeCameraWork();
