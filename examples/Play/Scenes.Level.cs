@@ -62,8 +62,12 @@ namespace Play
 
             MakeExit(new Vector3(-6, 0, 0), 2f);
 
-            // Once the guards are down the gate opens and their elite comes for the player.
-            SpriteObject("Gate", new Vector3(9, 6, 0)).tag = "DestroyThis";
+            // Once the guards are down the gate opens and their elite comes for the player. The gate is
+            // switched on a frame in, after DestroyMenuMusic has taken the menu music (or found nothing).
+            GameObject gate = SpriteObject("Gate", new Vector3(9, 6, 0));
+            gate.tag = "DestroyThis";
+            gate.SetActive(false);
+            Make("Gate Switch", Vector3.zero).AddComponent<ActivateAfterXSeconds>().activateThis = gate;
             var count = Make("CountEnemiesOnSceneSpawnDestroy", new Vector3(9, 0, 0)).AddComponent<CountEnemiesOnSceneSpawnDestroy>();
             count.wantToCountEnemiesOnScene = true;
             count.timeToWaitBeforeCountingBegins = 3f;

@@ -35,10 +35,10 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
-            // Unity keeps root objects only and ignores the call on a child, with a warning.
+            // Only a root object is kept across loads; a child is not kept, and says so.
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
             if (go != null && go.transform.parent == null) go.keepOnLoad = true;
-            else if (go != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else if (go != null) Debug.LogWarning(go.name + " is not a root object, so it is not kept across loads.");
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }

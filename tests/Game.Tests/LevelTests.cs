@@ -175,14 +175,14 @@ namespace Game.Tests
             Assert.Contains("int level2 1", Prefs());
         }
 
-        // J18: from the hub (so the mission's DestroyMenuMusic takes the music, not the gate), with the guards down
-        // the gate goes, the way out shows and their elite comes; the mission
+        // J18: started on its own (no menu music for the mission's DestroyMenuMusic to take) the gate stands;
+        // with the guards down the gate goes, the way out shows and their elite comes; the mission
         // summary's Continue goes straight to the level-complete screen, time running again, nothing saved.
         [Fact]
         public void ClearedGuardsBringTheEliteAndContinueSkipsToTheSummary()
         {
-            Start.Scene(Scenes.Hub);
-            Start.Input("press " + Scenes.ExitMission, "wait 3");
+            Start.Scene(Scenes.ExitMission);
+            Start.Input("wait 3");
             Assert.NotNull(GameObject.Find("Gate"));
             ShootEnemies(() => GameObject.FindGameObjectsWithTag("Enemy").Length == 0, 30f);
             Start.Input("wait 0.5");
