@@ -189,9 +189,7 @@ namespace UnityEngine
         }
         static void SendTo(GameObject go, string message, object arg)
         {
-            if (go.destroyed || !go.activeInHierarchy) return;
-            foreach (Component m in go.components.ToArray())
-                if (m is MonoBehaviour && !m.destroyed) Host.Send(m, message, arg);
+            if (!go.destroyed && go.activeInHierarchy) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
         }
     }
 }
