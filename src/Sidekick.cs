@@ -185,11 +185,11 @@ public class Sidekick : MonoBehaviour, Damageable {
 	
 	
 	/// <summary>
-	/// Damage is ignored while the player is invincible, the level is complete, or the main camera
-	/// is moving.
+	/// Damage is ignored once HP is 0 (a second hit in the frame of death), while the player is
+	/// invincible, the level is complete, or the main camera is moving.
 	/// </summary>
 	public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody", int whatTypeOfBullet = 0) {
-		if ((!Player.invincibilityEnabled) && !LevelControl.isLevelComplete && !GameObject.FindWithTag("MainCamera").GetComponent<CameraMovement>().IsMoving) {
+		if (HP > 0 && (!Player.invincibilityEnabled) && !LevelControl.isLevelComplete && !GameObject.FindWithTag("MainCamera").GetComponent<CameraMovement>().IsMoving) {
 			
 			if (isBloodPrefabPooled) {
 				Transform bloodPrefabPool = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(bloodPrefab, position-Vector3.forward, Quaternion.identity);
@@ -601,8 +601,9 @@ public class Sidekick : MonoBehaviour, Damageable {
 		lineRenderer.SetPosition(0, lineRenderer.transform.position);
 		lineRenderer.SetPosition(1, lineRenderer.transform.position + transform.up * lineLength);
 		
-		// Reads Player.Current without a null check, so this assumes a player exists every frame.
-		transform.rotation = TransformExt.GetLookAt2DRotation(transform, Player.Current.ReticuleTransform.position);
+		// With no player (before it spawns or after it dies) the sidekick keeps its facing.
+		if (Player.Current != null)
+			transform.rotation = TransformExt.GetLookAt2DRotation(transform, Player.Current.ReticuleTransform.position);
 		
 		// A prisoner may fire only once freed; non-prisoners always may.
 		if (!isPrisoner || sidekickHasBeenFreedByPlayerTouch) {

@@ -24,12 +24,11 @@ public class SidekickMedic : MonoBehaviour {
 	
 	
 	void Update(){
-		// Only a prisoner sidekick can change the freed state; for any other sidekick the flag
-		// keeps whatever value it already had.
+		// A prisoner sidekick's freed state is followed; any other sidekick is free from the start.
 		if(sidekickGameObject.GetComponent<Sidekick>().isPrisoner){
 			HasMedicMedicBeenFreed = sidekickGameObject.GetComponent<Sidekick>().sidekickIsFree;
 		}
-		else if( HasMedicMedicBeenFreed ){
+		else{
 			HasMedicMedicBeenFreed = true;
 		}
 		if( (dropItemAfterSomeTime == true) && (keepRepeatingTheItemDrop == true) && HasMedicMedicBeenFreed == true){

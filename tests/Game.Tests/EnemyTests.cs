@@ -132,12 +132,13 @@ namespace Game.Tests
             Assert.Equal(Scenes.LevelComplete, Start.ActiveScene);
         }
 
-        // A sidekick killed costs XP; the rescue level is lost once fewer sidekicks are left than it needs.
+        // A sidekick killed costs XP once, even by two hits in one frame; the rescue level is lost once fewer sidekicks are left than it needs.
         [Fact]
         public void AKilledSidekickCostsXpAndTooFewLeftLoseTheLevel()
         {
             Start.Scene(Scenes.EnemyMission);
             Start.Input("wait 0.5");
+            Find("Sidekick").GetComponent<Sidekick>().TakeDamage(At("Sidekick"), Vector3.zero, 5, "Enemy", 1);
             Find("Sidekick").GetComponent<Sidekick>().TakeDamage(At("Sidekick"), Vector3.zero, 5, "Enemy", 1);
             Start.Input("wait 0.5");
             Assert.Equal(-25, LevelControl.xpOnThisLevel);
@@ -172,6 +173,11 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(Clones("Medkit").Single().transform.position, At("Medic")) < 2f);
             Start.Input("wait 4.2");
             Assert.Equal(2, Clones("Medkit").Length);
+            // Linked to a sidekick that never was a prisoner, the medic drops from the start.
+            Start.Scene(Scenes.EnemyMission);
+            Find("Medic").GetComponent<SidekickMedic>().sidekickGameObject = Find("VIP");
+            Start.Input("wait 4.5");
+            Assert.Single(Clones("Medkit"));
         }
 
         // GiveEnemyHealthOverTime heals the boss 2 HP every 3 seconds, never past its starting HP.
