@@ -513,12 +513,12 @@ namespace JumpPointSearch
 		}
 
 		/// <summary>
-		/// This clears the goal but leaves the open set as it is.
+		/// This clears the goal and stops the search, but leaves the open set as it is.
 		/// </summary>
 		public void Cancel()
 		{
 			_to = TileIndex.invalid;
-			hasNextStep = true;
+			hasNextStep = false;
 		}
 
 		private float CalculateDistance(TileIndex a, TileIndex b)
