@@ -44,10 +44,12 @@ namespace Rotorz.FreeScripts {
 		private void Awake() {
 			_motor = GetComponent<SimpleMotor>();
 
-			// Create a dictionary for quick lookup of preset assets based on terrain index.
+			// Create a dictionary for quick lookup of preset assets based on terrain index; where
+			// entries share a terrain index, the first of them is used.
 			_presetsByTerrainIndex = _entries
 				.Select((entry, index) => new KeyValuePair<int, int>(index, entry.TerrainIndex))
-				.ToDictionary(entry => entry.Value, entry => entry.Key);
+				.GroupBy(entry => entry.Value)
+				.ToDictionary(group => group.Key, group => group.First().Key);
 		}
 
 		private void Update() {
