@@ -69,7 +69,7 @@ public class PrefabSpawner:MonoBehaviour {
 		}
 
 				//Test if area is clear
-				if(	Physics2D.OverlapCircle(transform.position,0.5f,1 << prefab.gameObject.layer - 1) == null) {
+				if(	Physics2D.OverlapCircle(transform.position,0.5f,1 << prefab.gameObject.layer) == null) {
 					
 					// The integer Range gives 0 to 359 degrees around z.
 					Transform newInstance = (Transform)Instantiate(prefab,transform.position,Quaternion.Euler(0,0, Random.Range(0,360))); //Spawn with a random rotation

@@ -61,12 +61,13 @@ public class PrefabSpawnerMultiplePrefabs:MonoBehaviour {
 
 
 	/// <summary>
-	/// Reuses the delay and frequency last rolled in StartSpawning. These stay at their 5 s
-	/// defaults if StartSpawning never ran.
+	/// Reuses the delay and frequency last rolled in StartSpawning. A spawner still waiting for
+	/// its alarm is left waiting.
 	/// </summary>
 	public static void ResetSpawners() {
 
 		foreach (PrefabSpawnerMultiplePrefabs spawner in Register) {
+			if (!spawner.spawningHasBegun) continue;
 			spawner.CancelInvoke("CheckSpawnPrefabs");
 			spawner.InvokeRepeating("CheckSpawnPrefabs", spawner.delayUntilSpawnerBecomesActiveInSeconds, spawner.spawnFrequencyInSeconds);
 		}
@@ -133,10 +134,10 @@ public class PrefabSpawnerMultiplePrefabs:MonoBehaviour {
     void Update()
     {
         // Sometimes We Want To Spawn Only For A Certain Amount Of Time
-        if (stopSpawningAfterTime)
+        if (stopSpawningAfterTime && spawningHasBegun)
         {
-            // The clock advances only while stopSpawningAfterTime is set. When it is off, the time
-            // check below stays at 0 and never stops spawning.
+            // The clock advances only while stopSpawningAfterTime is set, from when spawning began.
+            // When it is off, the time check below stays at 0 and never stops spawning.
             secondsSinceSpawningBegan += Time.deltaTime;
         }
 

@@ -57,12 +57,13 @@ public class PrefabSpawnerNew : MonoBehaviour
 
     /// <summary>
     /// Restarts every enabled spawner's repeating check, reusing its last rolled delay and interval
-    /// rather than rolling new ones.
+    /// rather than rolling new ones. A spawner still waiting for its alarm is left waiting.
     /// </summary>
     public static void ResetSpawners()
     {
         foreach (var spawner in Register)
         {
+            if (spawner.spawningHasBegun == false) continue;
             spawner.CancelInvoke("CheckSpawnPrefabs");
             // Cancelling first keeps a spawner from running two overlapping repeat schedules.
             spawner.InvokeRepeating("CheckSpawnPrefabs", spawner.delayUntilSpawnerBecomesActiveInSeconds, spawner.spawnFrequencyInSeconds);
@@ -125,8 +126,8 @@ public class PrefabSpawnerNew : MonoBehaviour
 
     void Update()
     {
-        // The clock runs from the first frame, even before alarm-triggered spawning has begun.
-        if (stopSpawningAfterTime == true)
+        // The clock runs from when spawning begins, so an alarm that comes late still gets the whole window.
+        if (stopSpawningAfterTime == true && spawningHasBegun == true)
          { secondsSinceSpawningBegan += Time.deltaTime; }
 
         if (spawningHasBegun == false)
@@ -174,9 +175,8 @@ public class PrefabSpawnerNew : MonoBehaviour
             return;
 
         
-        // Spawns only when nothing on the layer one below the prefab's layer lies within 0.5 units
-        // of the spawner.
-        if (Physics2D.OverlapCircle(transform.position, 0.5f, 1 << (prefab.gameObject.layer-1)) == null)
+        // Spawns only when nothing on the prefab's layer lies within 0.5 units of the spawner.
+        if (Physics2D.OverlapCircle(transform.position, 0.5f, 1 << prefab.gameObject.layer) == null)
         { 
             var instance = (Transform)Instantiate(prefab, transform.position, Quaternion.Euler(0, 0, Random.Range(0, 360))); 
             spawnFrequencyInSeconds = Random.Range(minSpawnFrequencyInSeconds, maxSpawnFrequencyInSeconds);

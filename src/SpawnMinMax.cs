@@ -66,7 +66,7 @@ public class SpawnMinMax : MonoBehaviour
 		flipCoin = UnityEngine.Random.Range(0, myPrefabs.Length);
 		// Only spawns when no collider sits within 0.5 units on the mask built from the prefab's
 		// layer.
-		if (Physics2D.OverlapCircle( transform.position, 0.5f, 1 << myPrefabs[flipCoin].gameObject.layer-1) == null)
+		if (Physics2D.OverlapCircle( transform.position, 0.5f, 1 << myPrefabs[flipCoin].gameObject.layer) == null)
 		{
             // Range(0, 0) always gives 0, so instances spawn with no Z rotation.
             Transform instance = (Transform)Instantiate(myPrefabs[flipCoin], transform.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 0)));

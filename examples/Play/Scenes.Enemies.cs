@@ -210,7 +210,7 @@ namespace Play
 
         static Transform Prop(string name) { return Host.Prefab(SpriteObject(name, Vector3.zero)).transform; }
 
-        /// <summary>West: one of each spawner kind, each with its own prop, and a pad that spawns when stepped on.</summary>
+        /// <summary>West: one of each spawner kind, each with its own prop, two waiting on a sandbag, and a pad that spawns when stepped on.</summary>
         static void MakeSpawnerYard()
         {
             var single = Make("PrefabSpawner", new Vector3(-14, 4, 0)).AddComponent<PrefabSpawner>();
@@ -237,6 +237,27 @@ namespace Play
             capped.delayUntilSpawnerBecomesActiveInSeconds = capped.spawnFrequencyInSeconds = 1f;
             capped.minSpawnCount = 2;
             capped.maxSpawnCount = 4;
+
+            // Two more wait for the yard's sandbag to be shot, then spawn for 1 + 2.5 s.
+            Sandbag yardAlarm = MakeSandbag("Yard Sandbag", new Vector3(-13, 0, 0));
+            Set(yardAlarm, "soundAlarmWhenHit", true);
+            Set(yardAlarm, "soundAlarmPrefab", Prop("Siren").gameObject);
+            var late = MakeSpawner<PrefabSpawnerNew>("Alarmed PrefabSpawnerNew", new Vector3(-18, -8, 0));
+            late.prefab = Prop("Green Crate");
+            late.startSpawningOnlyIfGameobjectIsAlarmed = true;
+            late.gameobjectThatGetsAlarmed = yardAlarm.gameObject;
+            late.minDelayUntilSpawnerBecomesActiveInSeconds = late.maxDelayUntilSpawnerBecomesActiveInSeconds = 1f;
+            late.minSpawnFrequencyInSeconds = late.maxSpawnFrequencyInSeconds = 1f;
+            late.stopSpawningAfterTime = true;
+            late.minLengthOfSpawningInSeconds = late.maxLengthOfSpawningInSeconds = 2.5f;
+            var lateMixed = MakeSpawner<PrefabSpawnerMultiplePrefabs>("Alarmed PrefabSpawnerMultiplePrefabs", new Vector3(-22, -8, 0));
+            lateMixed.prefabsToSpawn = new[] { Prop("Yellow Crate") };
+            lateMixed.startSpawningOnlyIfGameobjectIsAlarmed = true;
+            lateMixed.gameobjectThatGetsAlarmed = yardAlarm.gameObject;
+            lateMixed.minDelayUntilSpawnerBecomesActiveInSeconds = lateMixed.maxDelayUntilSpawnerBecomesActiveInSeconds = 1f;
+            lateMixed.minSpawnFrequencyInSeconds = lateMixed.maxSpawnFrequencyInSeconds = 1f;
+            lateMixed.stopSpawningAfterTime = true;
+            lateMixed.minLengthOfSpawningInSeconds = lateMixed.maxLengthOfSpawningInSeconds = 2.5f;
 
             var burst = Make("SpawnFromList", new Vector3(-14, -4, 0)).AddComponent<SpawnFromList>();
             burst.myPrefabs = new[] { Prop("Bottle"), Prop("Can") };

@@ -190,11 +190,14 @@ namespace Game.Tests
             Assert.Equal(1f, Health("Boss"));
         }
 
-        // J36: each spawner kind spawns as its fields say.
+        // J36: each spawner kind spawns as its fields say; the two waiting on the yard sandbag stay waiting through
+        // ResetSpawners, and shot late they still spawn for their whole time.
         [Fact]
         public void EachSpawnerKindSpawnsAsItsFieldsSay()
         {
             Start.Scene(Scenes.EnemyMission);
+            PrefabSpawnerNew.ResetSpawners();
+            PrefabSpawnerMultiplePrefabs.ResetSpawners();
             Start.Input("wait 0.5");
             Assert.Equal(6, Clones("Post").Length);
             Assert.All(Clones("Post"), p => Assert.Equal(1.5f, Vector3.Distance(p.transform.position, new Vector3(-18, -4, 0)), 3));
@@ -211,6 +214,11 @@ namespace Game.Tests
             Assert.Empty(Clones("Confetti"));
             Start.Input("stick -1 0", "wait 1", "stick 0 0");
             Assert.NotEmpty(Clones("Confetti"));
+            Assert.Empty(Clones("Green Crate"));
+            Assert.Empty(Clones("Yellow Crate"));
+            Start.Input("aim -1 0", "wait 0.3", "pad Action1", "wait 5");
+            Assert.Equal(3, Clones("Green Crate").Length);
+            Assert.Equal(3, Clones("Yellow Crate").Length);
             Assert.Empty(Host.exceptions);
         }
     }
