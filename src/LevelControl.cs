@@ -110,7 +110,7 @@ public class LevelControl : MonoBehaviour
     bool allWavesHaveBeenDefeated;
     /// <summary>
     /// Only set to true in Start when waves is not empty. The wave loop, and the
-    /// DefeatWavesAndKillEnemies check in Update, set it to false to stop spawning.
+    /// DefeatWavesAndKillEnemies check in Update once no wave is left, set it to false.
     /// </summary>
     bool runWavesOnThisLevel;
 
@@ -720,14 +720,14 @@ public class LevelControl : MonoBehaviour
                 {
                     if (selectedWinCondition == "DefeatWavesAndKillEnemies")
                     {
-                        // For DefeatWavesAndKillEnemies, the first frame at or under the threshold
-                        // only marks the waves as defeated and stops the wave loop. If the count
-                        // is still low on a later frame, the level completes.
+                        // For DefeatWavesAndKillEnemies, the level completes only once the wave loop
+                        // has marked the waves as defeated after the last one. A level with no waves
+                        // left to run is marked here, and completes on a later frame.
                         if (allWavesHaveBeenDefeated == true)
                         {
                             isLevelComplete = true;
                         }
-                        else
+                        else if (waveNumber >= waves.Length)
                         {
                             allWavesHaveBeenDefeated = true;
                             runWavesOnThisLevel = false;
@@ -844,10 +844,9 @@ public class LevelControl : MonoBehaviour
         // Slow motion on player death //
         if (isDeathInSlowMotion && hasPlayerLostTheGame)
         {
-            // The ramp only runs after a death. Going back up, it stops once Time.timeScale
-            // reaches 1 or more, so the last step can land a little above 1.
+            // The ramp only runs after a death. Going back up, the last step stops at 1.
             if (SlowMotion && Time.timeScale > SlowMotionTimeScale) { Time.timeScale -= SlowMotionIncrement; }
-            else if (!SlowMotion && Time.timeScale < 1) { Time.timeScale += SlowMotionIncrement; }
+            else if (!SlowMotion && Time.timeScale < 1) { Time.timeScale = Mathf.Min(Time.timeScale + SlowMotionIncrement, 1); }
         }
 
     }

@@ -32,8 +32,8 @@ namespace Play
             Target("Target North", new Vector3(0, 6, 0));
         }
 
-        /// <summary>A guard stands west; one wave of two grunts comes from the east. Counting starts before the wave:
-        /// with the guard down first, the level is won there and then.</summary>
+        /// <summary>A guard stands west; one wave of two grunts comes from the east. Counting starts before the wave;
+        /// the level is won once the wave and the guard are both down, in either order.</summary>
         static void BuildWavesAndKillMission()
         {
             LevelControl level = MakeLevel(5, LevelControl.WinConditions.DefeatWavesAndKillEnemies, "Beat the wave, then the guard!");

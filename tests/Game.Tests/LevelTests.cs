@@ -203,6 +203,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(Scenes.KillAllMission, 4, "aim 1 0|wait 0.3|pad Action1 1|wait 9", "aim 0 1|wait 0.3|pad Action1 1")]
         [InlineData(Scenes.WavesAndKillMission, 5, "wait 14|aim 1 0|pad Action1 5", "aim -1 0|wait 0.3|pad Action1 1")]
+        [InlineData(Scenes.WavesAndKillMission, 5, "aim -1 0|wait 0.3|pad Action1 1|wait 12", "aim 1 0|pad Action1 8")]
         [InlineData(Scenes.BossMission, 6, "aim 1 0|wait 0.3|pad Action1 1", "pad Action1 1")]
         [InlineData(Scenes.BossAndExitMission, 7, "aim 1 0|wait 0.3|pad Action1 2", "stick -1 0|wait 1")]
         [InlineData(Scenes.KeysMission, 8, "stick 1 0|wait 0.7", "stick -1 0|wait 1.2")]
