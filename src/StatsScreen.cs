@@ -166,8 +166,8 @@ public class StatsScreen : MonoBehaviour {
 			// 3 kills gives 66, not 66.67.
 			playerEnemyKillPercentage = (int) (totalPlayerEnemyKills/(float)enemiesKilled * 100);
 		}
-		// Built here but only displayed below when the total exceeds the summed weapon kills, and
-		// that branch replaces it with the inverted value.
+		// Shown below as it is, unless the total exceeds the summed weapon kills, where the
+		// inverted sidekick share replaces it.
 		playerEnemyKillPercentageString = "( "+playerEnemyKillPercentage+"% )"; 
 
 		// Get Sidekick Stats
@@ -197,8 +197,8 @@ public class StatsScreen : MonoBehaviour {
 		}
 		sidekickEnemyKillPercentageString = "( "+sidekickEnemyKillPercentage+"% )";
 
-		// Only runs when the saved total exceeds the summed per-weapon kills; otherwise neither
-		// kill label is written here and keeps its scene text.
+		// When the saved total exceeds the summed per-weapon kills, the kills no weapon counted go
+		// to one side; otherwise both sides show their summed kills and shares.
 		if (enemiesKilled > (totalPlayerEnemyKills + totalSidekickEnemyKills)) {
 			bool playerWinning = true;
 			// decide which side gets the remaining kills
@@ -230,6 +230,11 @@ public class StatsScreen : MonoBehaviour {
 				SidekickEnemyKillTextUI.text = sidekickEnemyKills.ToString("n0");
 				SidekickEnemyKillPercentageTextUI.text = sidekickEnemyKillPercentageString.ToString();
 			}
+		} else {
+			PlayerEnemyKillTextUI.text = totalPlayerEnemyKills.ToString("n0");
+			PlayerEnemyKillPercentageTextUI.text = playerEnemyKillPercentageString.ToString();
+			SidekickEnemyKillTextUI.text = totalSidekickEnemyKills.ToString("n0");
+			SidekickEnemyKillPercentageTextUI.text = sidekickEnemyKillPercentageString.ToString();
 		}
 
 		// sidekick rescued

@@ -194,7 +194,7 @@ namespace Play
             stats.EnemiesKilledTextUI = t[0]; stats.PlayerEnemyKillTextUI = t[1]; stats.PlayerEnemyKillPercentageTextUI = t[2];
             stats.PlayerDeathsTextUI = t[3]; stats.PlayerDeathMostCommonTypeTextUI = t[4]; stats.SidekickEnemyKillTextUI = t[5];
             stats.SidekickEnemyKillPercentageTextUI = t[6]; stats.SidekickRescuedUI = t[7]; stats.SidekickKilledUI = t[8]; stats.SidekickSurvivalPercentageUI = t[9];
-            // The kill labels' scene text, kept when the saved total has no kills beyond the weapons' sums.
+            // The kill labels' scene text, until the stats screen writes them.
             t[1].text = t[5].text = "0";
             t[2].text = t[6].text = "( 0% )";
             MakeButton("Close Stats", new Vector3(300, -280, 0), stats.transform).onClick.AddListener(() => stats.gameObject.SetActive(false));
