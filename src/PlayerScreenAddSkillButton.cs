@@ -80,9 +80,9 @@ public class PlayerScreenAddSkillButton : MonoBehaviour
         Debug.Log("Skill Button " + skillSelected + " Current Skill Level = " + currentSkillLevel);
         Debug.Log("Skill Button " + skillSelected + " Mouse Down Status = " + mouseDownStatus);
 
-        // Level is capped at 10; mouseDownStatus blocks repeat clicks until the coroutine clears
-        // it.
-        if (currentSkillLevel < 10 && mouseDownStatus == false)
+        // Level is capped at 10, a point must be left to spend; mouseDownStatus blocks repeat
+        // clicks until the coroutine clears it.
+        if (currentSkillLevel < 10 && mouseDownStatus == false && PlayerPrefs.GetInt("player" + currentPlayerSelected + "SkillPointsUsed") < PlayerPrefs.GetInt("player" + currentPlayerSelected + "SkillPointsEarned"))
             {
             currentSkillLevel++;
             

@@ -143,6 +143,9 @@ namespace Game.Tests
             Assert.Equal(3, Pref("player0Skill4"));
             Assert.Equal(2, Pref("player0SkillPointsUsed"));
             Assert.False(Shown("Add Damage") || Shown("Add Armor") || Shown("Skill Point Alert"));
+            GameObject.Find("Armor Row").GetComponent<PlayerScreenSkills>().AddSkillButton.SetActive(true);
+            Start.Input("press Add Armor");
+            Assert.Equal(2, Pref("player0SkillPointsUsed"));
             Assert.Empty(Host.exceptions);
         }
 
@@ -222,6 +225,9 @@ namespace Game.Tests
             Assert.Equal("8", Text("Stats Player Deaths"));
             Assert.Equal("most often killed by burning to death!", Text("Stats Most Common Death"));
             Assert.Equal("71%", Text("Stats Sidekick Survival"));
+            Start.Scene(Scenes.Stats, "int totalEnemiesKilled 10", "int totalPlayerBulletsKills 7", "int totalSidekickBulletsKills 3");
+            Start.Input("wait 0.1");
+            Assert.Equal("7 ( 70% ) 3 ( 30% )", string.Join(" ", Text("Stats Player Kills"), Text("Stats Player Kill Share"), Text("Stats Sidekick Kills"), Text("Stats Sidekick Kill Share")));
         }
 
         [Fact]
