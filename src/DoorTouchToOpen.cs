@@ -34,7 +34,8 @@ public class DoorTouchToOpen : MonoBehaviour
 	private float secondsSinceLastDamage = 0f;
 
 	/// <summary>
-	/// Set in Start from the openWith flags; CheckIfDoorCanBeOpened does nothing unless it is true.
+	/// Set in Start from the openWith flags; CheckIfDoorCanBeOpened does nothing unless it or
+	/// canDoorBeOpenedByEnemyProjectile is true.
 	/// </summary>
 	private bool canDoorBeOpenedByProjectile = false;
 	public bool openWithBullet;
@@ -101,9 +102,8 @@ public class DoorTouchToOpen : MonoBehaviour
 		else if(keyTypeRequiredToOpen==Keys.Key31)	keyTypeRequiredIs = 31;
 		else if(keyTypeRequiredToOpen==Keys.Key32)	keyTypeRequiredIs = 32;
 
-		// Only the player-projectile flags set this, so a door set to open with enemy projectiles
-		// alone never opens from a hit.
 		if(openWithBullet||openWithRocket||openWithGrenade||openWithFlame||openWithKnife)	canDoorBeOpenedByProjectile = true;
+		if(openWithEnemyBullet||openWithEnemyRocket||openWithEnemyGrenade||openWithEnemyFlame||openWithEnemyKnife)	canDoorBeOpenedByEnemyProjectile = true;
 	}
 
 	void Update()
@@ -173,7 +173,7 @@ public class DoorTouchToOpen : MonoBehaviour
 	/// </summary>
 	public void CheckIfDoorCanBeOpened(int BulletType, int WhoShotBullet)
 	{
-		if (canDoorBeOpenedByProjectile && !doorRequiresKey)
+		if ((canDoorBeOpenedByProjectile || canDoorBeOpenedByEnemyProjectile) && !doorRequiresKey)
 		{
 			if (WhoShotBullet == 3) 
 			{

@@ -272,7 +272,7 @@ namespace Game.Tests
             Assert.InRange(PlayerAt.position.magnitude, 15f, 17f);
         }
 
-        // J37: a door whose key the player lacks stays shut and shows the hint; the shutter opens to a shot.
+        // J37: a door whose key the player lacks stays shut and shows the hint; the shutter opens to a shot, or set for enemy bullets only, to an enemy's.
         [Fact]
         public void LockedDoorShowsTheHintAndTheShutterOpensToAShot()
         {
@@ -285,6 +285,14 @@ namespace Game.Tests
             Start.Input("wait 1", "aim " + F(d.x) + " " + F(d.y), "wait 0.3", "pad Action1", "wait 1");
             Assert.False(Here("Shutter"));
             Assert.True(Here("Door Dust(Clone)"));
+            Start.Scene(Scenes.PickupMission);
+            DoorTouchToOpen shutter = GameObject.Find("Shutter").GetComponent<DoorTouchToOpen>();
+            shutter.openWithBullet = false;
+            shutter.openWithEnemyBullet = true;
+            Start.Input("wait 0.1");
+            shutter.CheckIfDoorCanBeOpened(1, 3);
+            Start.Input("wait 0.1");
+            Assert.False(Here("Shutter"));
         }
 
         // J39: the camera glides in, then follows the player, and a shot shakes it.
