@@ -32,8 +32,11 @@ public class AnarchyColorFadeTimeChange : MonoBehaviour
         // t is read before duration changes, so this frame uses the old value.
         float t = Mathf.PingPong(Time.time, duration) / duration;
         // Shrinks duration every frame at a rate tied to frame count; at -0.0001 and 60 fps it
-        // drops 0.006 per second and, left running, reaches zero or below.
-        duration += timeChange;
+        // drops 0.006 per second, and stops before it would reach zero.
+        if (duration + timeChange > 0f)
+        {
+            duration += timeChange;
+        }
         if (!isGameobjectUIImage)
         {
             _spriteRenderer.color = Color.Lerp(colorStart, colorEnd, t);

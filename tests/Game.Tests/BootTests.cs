@@ -45,6 +45,8 @@ namespace Game.Tests
             Start.Scene(Scenes.Splash);
             Start.Input("wait 2", "key Space");
             Assert.Equal(Scenes.Splash, Start.ActiveScene);
+            Start.Input("wait 170");
+            Assert.True(GameObject.Find("Anarchy Glow").GetComponent<AnarchyColorFadeTimeChange>().duration > 0f);
             Start.Input("click");
             Assert.Equal(Scenes.Title, Start.ActiveScene);
         }
