@@ -31,9 +31,8 @@ public class RndAudioOnAwakePitch : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        // Start runs after Awake, so this overwrites myPitch. The sound already playing keeps the
-        // pitch picked in Awake.
-        myPitch = Random.Range(pitchMin, pitchMax);
+        // Start runs after Awake, so myPitch is kept at the pitch the sound is playing at.
+        myPitch = source.pitch;
     }
     
     /// <summary>
