@@ -46,7 +46,7 @@ public class ButtonUnPauseGame : MonoBehaviour
 		PauseTheGame();
 	}
 	void OnMenuButtonPressed(){
-		var currentTime = Time.time;
+		var currentTime = Time.unscaledTime;
 		var elapsedTime = currentTime - s_LastMenuButtonPressTime;
 		if( elapsedTime < menuButtonPressThreshold ){
 			return;

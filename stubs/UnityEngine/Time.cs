@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Time, Screen, Cursor and Debug (the Unity engine is not here): a frame is
-// 1/60 s of game time, scaled by timeScale; Debug prints to standard output.
+// 1/60 s, of game time scaled by timeScale (unscaledTime counts it whole); Debug prints to standard output.
 using System;
 
 namespace UnityEngine
@@ -7,13 +7,14 @@ namespace UnityEngine
     public static class Time
     {
         internal const float frameLength = 1f / 60f;
-        static double now;
+        static double now, unscaledNow;
         static float frameDelta;
         internal static bool inFixedStep;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
         public static float time { get { return (float)now; } }
+        public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
 
         internal static void BeginFrame()
@@ -21,8 +22,9 @@ namespace UnityEngine
             frameCount++;
             frameDelta = frameLength * timeScale;
             now += frameDelta;
+            unscaledNow += frameLength;
         }
-        internal static void Reset() { now = 0; frameCount = 0; frameDelta = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; inFixedStep = false; }
+        internal static void Reset() { now = 0; unscaledNow = 0; frameCount = 0; frameDelta = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; inFixedStep = false; }
     }
 
     // The player starts in a 1920x1080 window; SetResolution changes its size and mode.

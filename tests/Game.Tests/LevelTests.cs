@@ -158,6 +158,11 @@ namespace Game.Tests
             Start.Input("press Pause", "press Home");
             Assert.Equal(Scenes.Hub, Start.ActiveScene);
             Assert.Equal(1f, Time.timeScale);
+            // Paused in the first seconds, the pad's Command resumes once its 10 s have passed, though game time stands still.
+            Start.Scene(Scenes.Mission);
+            typeof(ButtonUnPauseGame).GetField("s_LastMenuButtonPressTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+            Start.Input("wait 2", "press Pause", "wait 9", "pad Command");
+            Assert.Equal(1f, Time.timeScale);
             Assert.Empty(Host.exceptions);
         }
 
