@@ -810,7 +810,7 @@ public class Player : MonoBehaviour, Damageable
 		
 		// Mouse movement wins over the right stick whenever both pass 0.2 in the same frame. The
 		// chosen mode stays until the other input moves.
-		if (Input.GetAxis ("Mouse X") > 0.2f || Input.GetAxis("Mouse Y") > 0.2f)
+		if (Mathf.Abs(Input.GetAxis ("Mouse X")) > 0.2f || Mathf.Abs(Input.GetAxis("Mouse Y")) > 0.2f)
 		{
 			_reticuleMode = ReticuleMode.MouseInput;
 		}

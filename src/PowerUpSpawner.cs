@@ -81,7 +81,7 @@ public class PowerUpSpawner:MonoBehaviour {
 				Debug.Log("flipcoin = " + flipCoin);
 
 				//Test if area is clear
-				if(	Physics2D.OverlapCircle(transform.position,0.5f,1 << myPrefabs[flipCoin].gameObject.layer - 1) == null) {
+				if(	Physics2D.OverlapCircle(transform.position,0.5f,1 << myPrefabs[flipCoin].gameObject.layer) == null) {
 					
 					Transform newInstance = (Transform)Instantiate(myPrefabs[flipCoin],transform.position,Quaternion.Euler(0,0, Random.Range(0,0)));
 					_activeInstances.Add(newInstance);
