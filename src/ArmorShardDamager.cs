@@ -51,8 +51,12 @@ public class ArmorShardDamager : MonoBehaviour
     void OnCollisionEnter(Collision collisionInfo)
     {
         print("Detected collision between " + gameObject.name + " and " + collisionInfo.collider.name);
-        // Assumes every object hit has GenericEnemy; hitting anything else throws.
-        collisionInfo.gameObject.GetComponent<GenericEnemy>().TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflicted);
+        // Only an object with GenericEnemy takes damage; anything else it touches is left alone.
+        GenericEnemy enemy = collisionInfo.gameObject.GetComponent<GenericEnemy>();
+        if (enemy != null)
+        {
+            enemy.TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflicted);
+        }
 
     }
 

@@ -391,7 +391,7 @@ public class Bullet : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Example: a mine that went through the pool still gets Destroy rather than Despawn here.
+	/// A mine that went through the pool goes back to it; any other is destroyed.
 	/// </summary>
 	void ExplodeLandmine(){
 		if(isLandMineExplodePooled){
@@ -402,8 +402,12 @@ public class Bullet : MonoBehaviour {
 			GameObject instance = (GameObject) Instantiate(landMineExplodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);
 			Destroy(instance.gameObject, 1f);
 		}
-		// A tiny delay still lets the rest of this frame's collision code finish on this object.
-		Destroy(gameObject, 0.000001f);
+		if(isBulletPooled){
+			PoolManager.Pools["Projectiles"].Despawn(transform);
+		}else{
+			// A tiny delay still lets the rest of this frame's collision code finish on this object.
+			Destroy(gameObject, 0.000001f);
+		}
 	}
 	
 	
@@ -423,7 +427,12 @@ public class Bullet : MonoBehaviour {
 		
 		if(isLightning){
 			if(collisionInfo.gameObject.CompareTag("Prop")){
-				collisionInfo.gameObject.GetComponent<GenericEnemy>().TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflicted, bulletBelongsToString, bulletTypeInt);
+				var sandbag = collisionInfo.gameObject.GetComponent<Sandbag>();
+				if (sandbag) {
+					sandbag.TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflicted, bulletBelongsToString, bulletTypeInt);
+				}else{
+					collisionInfo.gameObject.GetComponent<GenericEnemy>().TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflicted, bulletBelongsToString, bulletTypeInt);
+				}
 			}
 		}
 		

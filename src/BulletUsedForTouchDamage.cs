@@ -46,7 +46,7 @@ public class BulletUsedForTouchDamage : MonoBehaviour {
 				}
 				Destroy(gameObject);
 			} else {
-				transform.Translate(Vector3.up * distance);
+				//stays where it is until its ray finds a target
 				//prevent bullets from drifting during going down the z axis
 				transform.Translate(-Vector3.forward * transform.position.z);
 			}

@@ -24,8 +24,11 @@ public class ColliderEnemyDamager : MonoBehaviour {
 	}
 
 	void OnCollisionEnter(Collision collisionInfo) {
-		// this acts like raycast effect
-		collisionInfo.gameObject.GetComponent<GenericEnemy>().TakeDamage(transform.position, collisionInfo.relativeVelocity, this.damageInflicted, "Nobody", 0);
+		// this acts like raycast effect; only an object with GenericEnemy takes damage
+		GenericEnemy enemy = collisionInfo.gameObject.GetComponent<GenericEnemy>();
+		if (enemy != null) {
+			enemy.TakeDamage(transform.position, collisionInfo.relativeVelocity, this.damageInflicted, "Nobody", 0);
+		}
 	}
 	
 	void Update () {

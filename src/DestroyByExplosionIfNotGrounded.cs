@@ -27,11 +27,12 @@ public class DestroyByExplosionIfNotGrounded : MonoBehaviour {
             if (Pathfinder.IsPointPassable(this.transform.position) == false)
             {
 				// The explosion spawns only where the point is impassable and user flag 10 is
-				// clear; this object itself is not destroyed.
+				// clear; this object goes with it.
 				if( Pathfinder.GetUserFlag(this.transform.position, 10) == false)
 				{
 					GameObject clone = (GameObject)Instantiate(deathPrefab, this.transform.position - Vector3.forward, Quaternion.identity);
 					Destroy(clone.gameObject, timeTillDestroyDeathPrefab);
+					Destroy(gameObject);
                 }
             }
         }

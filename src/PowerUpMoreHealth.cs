@@ -71,11 +71,11 @@ public sealed class PowerUpMoreHealth : PowerUp {
 
 
 
-            // Base Health Bonus
-		    HitPointsToAdd = (int)(HitPointsToAdd * HitPointModifier);
+            // Base Health Bonus, at least one point; the serialized bonus itself is left as set
+		    int hitPointsToAdd = Mathf.Max(1, (int)(HitPointsToAdd * HitPointModifier));
 
             // Give The Bonus To The Player
-            Player.Current.HP = Mathf.Min(Player.maxHP, Player.Current.HP + HitPointsToAdd);
+            Player.Current.HP = Mathf.Min(Player.maxHP, Player.Current.HP + hitPointsToAdd);
 
 			return true;
 		}

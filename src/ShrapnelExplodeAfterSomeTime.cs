@@ -150,8 +150,8 @@ public class ShrapnelExplodeAfterSomeTime : MonoBehaviour
 
         if (killGameObject)
         {
-            // Destroying here runs OnDestroy, which removes the pair just spawned unless
-            // killGameObject is off.
+            // Lets go of the pair first, so OnDestroy does not remove what was just spawned.
+            _activeInstances.Clear();
             Destroy(gameObject);
         }
     }

@@ -43,8 +43,12 @@ public class Shurikens : MonoBehaviour
     void OnCollisionEnter(Collision collisionInfo)
     {
         print("Detected collision between " + gameObject.name + " and " + collisionInfo.collider.name);
-        // Every collision assumes a GenericEnemy on the other object.
-        collisionInfo.gameObject.GetComponent<GenericEnemy>().TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflicted, "Nobody", 0);
+        // Only an object with GenericEnemy takes damage; anything else it touches is left alone.
+        GenericEnemy enemy = collisionInfo.gameObject.GetComponent<GenericEnemy>();
+        if (enemy != null)
+        {
+            enemy.TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflicted, "Nobody", 0);
+        }
         
     }
     IEnumerator SpawnMultiples()

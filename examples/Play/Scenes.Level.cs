@@ -243,12 +243,11 @@ namespace Play
             a.player[(int)WeaponType.Shotgun] = Pooled(pool, MakeBullet("Shotgun Pellet", Bullet.BulletType.Bullet, player, 18f, 1, true, 0.5f));
             a.player[(int)WeaponType.SuperShotgun] = Pooled(pool, MakeBullet("Super Shotgun Pellet", Bullet.BulletType.Bullet, player, 18f, 2, true, 0.5f));
 
-            // A rocket's blast: after a moment it sets off an explosion and a ring of shrapnel.
+            // A rocket's blast: after a moment it sets off an explosion and a ring of shrapnel, and goes.
             GameObject blast = SpriteObject("Rocket Blast", Vector3.zero);
             var timer = blast.AddComponent<ShrapnelExplodeAfterSomeTime>();
             timer.minDelayUntilSpawnerBecomesActive = timer.maxDelayUntilSpawnerBecomesActive = 0.05f;
             timer.minSpawnFrequency = timer.maxSpawnFrequency = 10f;
-            Set(timer, "killGameObject", false);
             var fire = Burst<FireShrapnel>("Shrapnel Ring", 8, shrapnel, a.explosion);
             fire.isBulletPrefabsPooled = true;
             timer.myPrefabs1 = a.explosion.transform;

@@ -76,6 +76,10 @@ namespace Play
                 Set(Timed<PowerUpChangeWeapon>(weapon.ToString(), Ring(312 + 3.5f * i, 24), poof), "_weaponType", weapon);
                 Object.Instantiate(sentry, Ring(312 + 3.5f * i, 24 + reach), Quaternion.identity).name = weapon + " Dummy";
             }
+            // Behind the lightning's dummy, a crate (a prop with a Sandbag) that can be shoved.
+            Sandbag crate = MakeSandbag("Crate", Ring(336.5f, 27.5f));
+            crate.tag = "Prop";
+            crate.GetComponent<Rigidbody>().isKinematic = false;
             var dart = Shot<BulletUsedForTouchDamage>("Dart", 20f, 2);
             dart.transform.position = Ring(340, 26);
             dart.transform.rotation = Quaternion.Euler(0, 0, 70);

@@ -67,7 +67,8 @@ namespace Game.Tests
             Assert.Equal(1, LevelControl.playerBulletsFiredOnThisLevel);
         }
 
-        // J24: a rocket's blast and a grenade's burst throw shrapnel; the sandbag they wreck blows up and gives XP.
+        // J24: a rocket's blast sets off an explosion and a shrapnel ring (with its own explosion), then goes; a
+        // grenade's burst throws shrapnel too; the sandbag they wreck blows up and gives XP.
         [Fact]
         public void ExplosivesThrowShrapnelAndWreckTheSandbag()
         {
@@ -76,7 +77,8 @@ namespace Game.Tests
             Player.Current.weaponType = WeaponType.RocketLauncher;
             Player.SetPlayerWeapon();
             Start.Input("pad Action1", "wait 0.5");
-            Assert.Equal(1, Active("Rocket Blast"));
+            Assert.Equal(0, Active("Rocket Blast"));
+            Assert.Equal(2, Active("Explosion"));
             Assert.Equal(8, Spawned("Shrapnel"));
             Assert.Equal(1, LevelControl.playerRocketsHitOnThisLevel);
             Player.Current.weaponType = WeaponType.Grenade;

@@ -81,7 +81,7 @@ namespace Game.Tests
 
         // J23, J24: the eight weapons on the arc: each is picked up, fires its own shots on Action1 (the super
         // shotgun four side pellets besides), and they kill the dummy behind it (rocket and grenade by their
-        // blasts); the HUD shows the icon of those that have one.
+        // blasts; the lightning's bolts that pass its dummy hit a crate, a prop, behind it); the HUD shows the icon of those that have one.
         [Fact]
         public void EachWeaponOnTheArcFiresAndKillsItsDummy()
         {
@@ -140,7 +140,7 @@ namespace Game.Tests
             Assert.Empty(Object.FindObjectsOfType<GenericEnemy>());
         }
 
-        // J26: more health heals only a hurt player, up to the full HP.
+        // J26: more health heals only a hurt player, up to the full HP; on the hardest level a bonus of 1 still heals.
         [Fact]
         public void MoreHealthHealsOnlyAHurtPlayer()
         {
@@ -153,9 +153,18 @@ namespace Game.Tests
             WalkTo("More Health");
             Assert.False(Here("More Health"));
             Assert.Equal(Player.maxHP, player.HP);
+            Start.Scene(Scenes.PickupMission, "int difficulty 4");
+            Start.Input("wait 1");
+            WalkTo("Mine");
+            int hurt = Player.Current.HP;
+            for (int i = 0; i < 20 && !Here("Dropped Health(Clone)"); i++) Start.Input("wait 0.5");
+            WalkTo("Dropped Health(Clone)");
+            Assert.True(Player.Current.HP > hurt);
+            Start.Input("wait " + F(Scenes.PowerUpSeconds));
         }
 
-        // J26: the shuriken pickup throws five stars around the player; offensive invincibility's blades go round it and hurt enemies.
+        // J26: the shuriken pickup throws five stars around the player; offensive invincibility's blades go round it and
+        // hurt enemies, and brush past what is none (a coin).
         [Fact]
         public void ShurikensAndBladesGoWithThePlayer()
         {
@@ -176,6 +185,12 @@ namespace Game.Tests
             Assert.True(sentry == null);
             Start.Input("wait " + F(Scenes.PowerUpSeconds));
             Assert.False(Here("Damager(Clone)"));
+            Mission();
+            WalkTo("Offensive Invincibility");
+            GameObject.FindGameObjectsWithTag("Coin").OrderBy(c => (c.transform.position - PlayerAt.position).magnitude).First().name = "Near Coin";
+            WalkTo("Near Coin");
+            Assert.Empty(Host.exceptions);
+            Start.Input("wait " + F(Scenes.PowerUpSeconds));
         }
 
         // J28: the spawner drops a pickup every 2 s up to its cap of three, and keeps them at their depth.
@@ -215,7 +230,8 @@ namespace Game.Tests
             Assert.InRange(player.HP, 1, hp - 5);
         }
 
-        // J24, J26, J29: a silver coin that falls in the pit goes; the tripwire's dart hurts the player and goes;
+        // J24, J26, J29: a silver coin that falls in the pit goes, and so does the burning wreck in it; the tripwire's
+        // dart hurts the player and goes, or, set off with the player beside its line, waits for it there;
         // the fire vent's flames hurt it; a shuriken kills the dummy on its line.
         [Fact]
         public void ThePitTheDartAndAShurikenTakeTheirToll()
@@ -225,9 +241,17 @@ namespace Game.Tests
             GameObject coin = Host.SceneObjects().First(c => c.name == "Silver Coin(Clone)" && !Pathfinder.IsPointPassable(c.transform.position));
             Start.Input("wait 0.6");
             Assert.True(coin == null);
+            Assert.False(Here("Burning Wreck"));
             int hp = Player.Current.HP;
             Walk(340, 3f);
             Assert.Equal(hp - 2, Player.Current.HP);
+            Assert.False(Here("Dart"));
+            Mission();
+            Vector3 beside = Scenes.Ring(340, 24) + Scenes.Ring(70, 0.95f);
+            Walk(Mathf.Atan2(beside.y, beside.x) * Mathf.Rad2Deg, beside.magnitude / 8f);
+            hp = Player.Current.HP;
+            Walk(250, 0.15f);
+            Assert.InRange(Player.Current.HP, 0, hp - 2);
             Assert.False(Here("Dart"));
             Mission();
             Walk(352, 2.8f);
