@@ -87,6 +87,9 @@ public class CubeMonster : MonoBehaviour, Damageable
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody",
         int whatTypeOfBullet = 0)
     {
+        // Already dead (destroyed at the end of this frame): a second hit does nothing.
+        if (HP == 0)
+            return;
         // The blood sits one unit toward the camera (negative Z) so it draws in front of the
         // sprite at the hit point. The cast assumes the prefab instantiates as a GameObject.
         GameObject bullet = (GameObject) Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
@@ -112,8 +115,8 @@ public class CubeMonster : MonoBehaviour, Damageable
         get { return _hp; }
         set
         {
-            // Every write clamps to zero or more, and reaching zero calls Die. Setting 0 again on
-            // an object already being destroyed calls Die a second time.
+            // Every write clamps to zero or more, and reaching zero calls Die. TakeDamage writes
+            // no second 0 on an object already being destroyed.
             _hp = Mathf.Max(0, value);
             if (_hp == 0)
                 Die();
@@ -140,10 +143,12 @@ public class CubeMonster : MonoBehaviour, Damageable
     /// </summary>
     protected bool canSeePlayer
     {
-        // Player.Current must be set. Unlike Probe, there is no null check here. The ray hits any
-        // layer, so the first collider on the segment decides visibility.
+        // No player means nothing to see. The ray hits any layer, so the first collider on the
+        // segment decides visibility.
         get
         {
+            if (!Player.Current)
+                return false;
             // Figure out our angle of sight to the player.
             Vector3 segment = Player.Current.transform.position - transform.position;
             // Get result of the raycast.
@@ -213,13 +218,13 @@ public class CubeMonster : MonoBehaviour, Damageable
                 for (int i = 0; i < bulletsToShoot; i++)
                 {
                     // Rotate.
-                    muzzle.Rotate(new Vector3(0,0,360 / bulletsToShoot));
+                    muzzle.Rotate(new Vector3(0,0,360f / bulletsToShoot));
                     // Instantiate the bullet.
                     Instantiate(bulletPrefab, transform.position, muzzle.rotation);
 
                     // 32 bullets at 0.05s each makes about 1.6s per volley. Each bullet turns the
-                    // muzzle by 360/32 = 11 degrees (integer division), so a volley covers 352
-                    // degrees, and the muzzle keeps its rotation between volleys.
+                    // muzzle by 360/32 = 11.25 degrees, so a volley covers the full circle and the
+                    // muzzle ends where it began.
                     yield return new WaitForSeconds(0.05f);
                     // The flash alternates red on even shots and white on odd ones.
                     mainSprite.color = i % 2 == 0 ? Color.red : Color.white;

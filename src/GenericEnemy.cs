@@ -322,11 +322,17 @@ public class GenericEnemy : MonoBehaviour, Damageable {
     SimpleMotor _motor;
 
     /// <summary>
-    /// Every hit spawns blood and, if enabled, an alarm object before HP changes. whatTypeOfBullet
+    /// Every hit on a living enemy spawns blood and, if enabled, an alarm object before HP changes. whatTypeOfBullet
     /// 1 to 7 selects the weapon kill counter, and any other value counts no weapon.
     /// whoDidTheDamage must be exactly "Player" or "Sidekick" to credit kills and XP.
     /// </summary>
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody", int whatTypeOfBullet = 0) {
+        // A hit that lands after HP has reached 0 (the destroy waits for the end of the frame)
+        // does nothing, so Die and the death statistics run once.
+        if (HP <= 0) {
+            return;
+        }
+
         if (isBloodPrefabPooled) {
             // Subtracting Vector3.forward moves the spawn one unit toward negative Z, in front of
             // the enemy sprites.
@@ -483,7 +489,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
     /// <summary>
     /// An armed enemy gets twice its vision distance, becomes aggressive and sees through
     /// obstacles. An unarmed enemy instead doubles its move speed on every call, so repeated hits
-    /// keep compounding it. For example, speed 5 becomes 10 after one hit and 20 after two.
+    /// keep compounding it. For example, speed 5 becomes 10 after one hit and 20 after two. Either
+    /// way the enemy counts as alarmed, so later alarm objects leave it alone.
     /// </summary>
     public void AlarmMe() {
         if (!enemyHasNoWeapons) {
@@ -495,6 +502,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
             thisEnemyHasAlreadyBeenAlarmed = true;
         } else {
             moveSpeed = moveSpeed * 2;
+            thisEnemyHasAlreadyBeenAlarmed = true;
         }     
     }
 
@@ -746,7 +754,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
             moveSpeed = moveSpeed * mediumMoveSpeedModifier;
         }
 
-        // HP is set here and not in Awake, so damage taken before Start is overwritten.
+        // HP is set here and not in Awake; until then it is 0, so TakeDamage ignores hits.
         HP = startingHP;
 
         if (enemyFiresPlayerWeapon) {
@@ -871,6 +879,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyBulletsFiredTotal();
                                 } else {                           
                                     Instantiate(gunBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
                                 }                   
                                 break;
                             case WeaponType.MachineGun:
@@ -882,6 +891,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyBulletsFiredTotal();
                                 } else {                               
                                     Instantiate(machineGunBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
                                 }
                                 break;
                             case WeaponType.Shotgun:
@@ -897,6 +907,9 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyBulletsFiredTotal();
                                 } else {
                                     Instantiate(shotgunBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
                                 }
                                 break;
                             case WeaponType.SuperShotgun:
@@ -914,6 +927,11 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyBulletsFiredTotal();
                                 } else {
                                     Instantiate(superShotgunBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
+                                    LevelControl.IncrementEnemyBulletsFiredTotal();
                                 }
                                 break;
                             case WeaponType.RocketLauncher:
@@ -925,6 +943,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyRocketsFiredTotal();
                                 } else {
                                     Instantiate(rocketLauncherBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    LevelControl.IncrementEnemyRocketsFiredTotal();
                                 }
 
                                 
@@ -938,6 +957,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyKnifeStabsTotal();
                                 } else {
                                     Instantiate(knifeBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    LevelControl.IncrementEnemyKnifeStabsTotal();
                                 }
 
 
@@ -976,6 +996,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyFlamesFiredTotal();
                                 } else {
                                     Instantiate(flamethrowerBulletPrefab, bulletSpawnPoint.position, arcSpread);
+                                    LevelControl.IncrementEnemyFlamesFiredTotal();
                                 }
                                 break;
                             case WeaponType.Grenade:
@@ -990,6 +1011,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                     LevelControl.IncrementEnemyGrenadesThrownTotal();
                                 } else {
                                     Instantiate(grenadeBulletPrefab, bulletSpawnPoint.position, arcSpreadGrenade);
+                                    LevelControl.IncrementEnemyGrenadesThrownTotal();
                                 }
                                 break;
                             case WeaponType.Lightning:
@@ -1296,8 +1318,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
     }
 
     void OnCollisionEnter(Collision collisionInfo) {
-        // OnCollisionEnter and OnCollisionStay share one cooldown. The timer resets even when the
-        // contact was not a damageable tag, so touching anything can delay the next hit.
+        // OnCollisionEnter and OnCollisionStay share one cooldown. Only a contact with a damageable
+        // tag resets the timer, so touching a wall does not delay the next hit.
         if (secondsSinceLastDamage > damageInterval) {
             if (collisionInfo.gameObject.CompareTag("Player") && damageInflictedOnTouch > 0) {
                 // Touch damage passes the enemy position and the relative contact velocity to the
@@ -1310,6 +1332,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
             } else if (collisionInfo.gameObject.CompareTag("ArmorShard") && damageInflictedOnTouch > 0) {
                 collisionInfo.gameObject.GetComponent<ArmorShardDamager>().TakeDamage(this.transform.position, collisionInfo.relativeVelocity, damageInflictedOnTouch, "Nobody", 0);
                 PlayTouchDamageAnimation();
+            } else {
+                return;
             }
             secondsSinceLastDamage = 0.0f;
         }
@@ -1325,6 +1349,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                 PlayTouchDamageAnimation();
             } else if (collisionInfo.gameObject.CompareTag("ArmorShard") && damageInflictedOnTouch > 0) {
                 Debug.Log("Damage Enemy Touched Sidekick!!!");
+            } else {
+                return;
             }
             secondsSinceLastDamage = 0.0f;
         }
@@ -1335,8 +1361,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
     }
 
     void OnTriggerEnter(Collider colliderInfo) {
-        // An alarm object triggers AlarmMe only once. Hits can still call AlarmMe again, which for
-        // unarmed enemies doubles speed each time.
+        // An alarm object triggers AlarmMe only once, armed or not. Hits can still call AlarmMe
+        // again, which for unarmed enemies doubles speed each time.
         if (colliderInfo.gameObject.CompareTag("Alarm") && !thisEnemyHasAlreadyBeenAlarmed) {
             AlarmMe();
         }

@@ -96,6 +96,9 @@ public class Probe : MonoBehaviour, Damageable
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody",
         int whatTypeOfBullet = 0)
     {
+        // Already dead (destroyed at the end of this frame): a second hit does nothing.
+        if (HP == 0)
+            return;
         // The cast assumes the blood prefab instantiates as a GameObject.
         GameObject bullet = (GameObject) Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
         // This blood will only be there for a second, and be re-instantiated when damaged again.
@@ -122,7 +125,7 @@ public class Probe : MonoBehaviour, Damageable
         get { return _hp; }
         set
         {
-            // Clamped to zero or more. Any write of 0 calls Die, even a repeated one.
+            // Clamped to zero or more. Any write of 0 calls Die; TakeDamage writes no second one.
             _hp = Mathf.Max(0, value);
             if (_hp == 0)
                 Die();
@@ -138,8 +141,8 @@ public class Probe : MonoBehaviour, Damageable
         GameObject bullet = (GameObject) Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
         // This death effect will only be there for a second.
         Destroy(bullet.gameObject, 1f);
-        // Player.Current is read without a null check, unlike in canSeePlayer.
-        float distanceFromPlayer = Vector3.Distance(Player.Current.transform.position, transform.position);
+        // With no player there is no shake, as at 20 or more.
+        float distanceFromPlayer = Player.Current ? Vector3.Distance(Player.Current.transform.position, transform.position) : 20f;
         // Shake strength falls off linearly, for example 2 at distance 0 and 0.5 at distance 15.
         // There is no shake at 20 or more.
         if(distanceFromPlayer < 20f)
@@ -218,7 +221,8 @@ public class Probe : MonoBehaviour, Damageable
         while (true)
         {
             // Get a new direction to meander in.
-            Vector3 toPlayer = Player.Current.transform.position - transform.position;
+            // With no player the probe just meanders.
+            Vector3 toPlayer = Player.Current ? Player.Current.transform.position - transform.position : Vector3.zero;
             // Move away from the player, with a bit of randomness.
             Vector3 dir = ((Vector3)Random.insideUnitCircle - toPlayer*2f).normalized;
             // This is the duration of the drive.

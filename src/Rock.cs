@@ -27,6 +27,9 @@ public class Rock : MonoBehaviour, Damageable
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody",
         int whatTypeOfBullet = 0)
     {
+        // Already dead (destroyed at the end of this frame): a second hit does nothing.
+        if (HP == 0)
+            return;
         // The cast assumes the blood prefab instantiates as a GameObject.
         GameObject bullet = (GameObject) Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
         // This blood will only be there for a second, and be re-instantiated when damaged again.
@@ -92,7 +95,8 @@ public class Rock : MonoBehaviour, Damageable
         get { return _hp; }
         set
         {
-            // Clamped to zero or more, and a value of 0 calls Die.
+            // Clamped to zero or more, and a value of 0 calls Die. TakeDamage ignores hits once
+            // HP is 0, so Die runs once.
             _hp = Mathf.Max(0, value);
             if (_hp == 0)
                 Die();
@@ -117,9 +121,11 @@ public class Rock : MonoBehaviour, Damageable
     /// </summary>
     protected bool canSeePlayer
     {
-        // Player.Current must be non-null. The first collider on the segment decides visibility.
+        // No player means nothing to see. The first collider on the segment decides visibility.
         get
         {
+            if (!Player.Current)
+                return false;
             // Figure out our angle of sight to the player.
             Vector3 segment = Player.Current.transform.position - transform.position;
             // Get result of the raycast.
@@ -143,6 +149,8 @@ public class Rock : MonoBehaviour, Damageable
     /// </summary>
     protected void FacePlayer()
     {
+        if (!Player.Current)
+            return;
         // The turn is limited to turnRate degrees per second, for example 1.5 degrees per frame at
         // 90 and 60fps.
         Quaternion rotation = TransformExt.GetLookAt2DRotation(transform, Player.Current.transform.position);

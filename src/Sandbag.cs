@@ -176,7 +176,8 @@ public class Sandbag : MonoBehaviour, Damageable
     
     /// <summary>
     /// Applies one hit: spawns blood, optionally raises the alarm, stores the velocity for the body
-    /// parts, then lowers HP unless indestructible. Blood and alarm appear even on indestructible
+    /// parts, then lowers HP unless indestructible or already at 0 (a second hit in the frame it
+    /// dies, before the destroy takes effect). Blood and alarm appear even on indestructible
     /// targets.
     /// </summary>
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody", int whatTypeOfBullet = 0)
@@ -210,7 +211,7 @@ public class Sandbag : MonoBehaviour, Damageable
         // save velocity so that we can replicate it when we turn into a "broken" sprite/pile of body parts
         lastDamageVelocity = velocity;
 
-        if (!isIndestructible)
+        if (!isIndestructible && HP > 0)
         {
             // update HP
             int hp = HP - damageReceived;
@@ -552,8 +553,12 @@ public class Sandbag : MonoBehaviour, Damageable
                 print("Damage Enemy Touched Sidekick!!!");
                 collisionInfo.gameObject.GetComponent<ArmorShardDamager>().TakeDamage(base.transform.position, collisionInfo.relativeVelocity, damageInflictedOnTouch, "Nobody", 0);
             }
-            // Reset on any collision past the interval, even with a target that takes no damage,
-            // which delays the next touch damage.
+            else
+            {
+                return;
+            }
+            // Reset only after a touch that dealt damage, so touching anything else does not
+            // delay the next touch damage.
             secondsSinceLastDamage = 0f;
         }
     }
@@ -576,6 +581,10 @@ public class Sandbag : MonoBehaviour, Damageable
             {
                 print("Damage Enemy Touched Sidekick!!!");
                 collisionInfo.gameObject.GetComponent<ArmorShardDamager>().TakeDamage(base.transform.position, collisionInfo.relativeVelocity, damageInflictedOnTouch, "Nobody", 0);
+            }
+            else
+            {
+                return;
             }
             secondsSinceLastDamage = 0f;
         }

@@ -54,10 +54,12 @@ public class Spider : MonoBehaviour, Damageable
 
     /// <summary>
     /// Damage is clamped at zero, and the HP setter calls Die from inside this call once HP reaches
-    /// zero.
+    /// zero. A hit after that, in the same frame, does nothing.
     /// </summary>
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody", int whatTypeOfBullet = 0)
     {
+        if (HP == 0)
+            return;
         // Blood spawns one unit along -z from the hit point and is removed after one second.
         GameObject bloodGO = (GameObject)Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
         Destroy(bloodGO.gameObject, 1f);
@@ -115,6 +117,9 @@ public class Spider : MonoBehaviour, Damageable
     {
         get
         {
+            // No player (dead or not yet spawned) means nothing to see, so the spider idles.
+            if (!Player.Current)
+                return false;
             Vector3 toPlayer = Player.Current.transform.position - transform.position;
             RaycastHit hitInfo;
             // The ray stops at the player's distance, so nothing beyond the player can block it.
@@ -131,6 +136,8 @@ public class Spider : MonoBehaviour, Damageable
 
     protected void FacePlayer()
     {
+        if (!Player.Current)
+            return;
         Quaternion lookAt = transform.GetLookAt2DRotation(Player.Current.transform.position);
         // Turns at most turnRate degrees per second. At 90 and 60 frames per second that is 1.5
         // degrees per frame.
@@ -230,7 +237,7 @@ public class Spider : MonoBehaviour, Damageable
     void OnCollisionStay(Collision collisionInfo)
     {
         // The timer starts at zero, so contact damage begins only after damageInterval seconds.
-        // Player and sidekick share one cooldown.
+        // Player and sidekick share one cooldown; other contacts leave it running.
         if (secondsSinceLastDamage > damageInterval)
         {
             if (collisionInfo.gameObject.CompareTag("Player") && damageInflictedOnTouch > 0)
@@ -243,6 +250,8 @@ public class Spider : MonoBehaviour, Damageable
                 Debug.Log("Damage Enemy Touched Sidekick!!!");
                 collisionInfo.gameObject.GetComponent<Sidekick>().TakeDamage(transform.position, collisionInfo.relativeVelocity, damageInflictedOnTouch, "Nobody", 0);
             }
+            else
+                return;
             secondsSinceLastDamage = 0;
         }
     }

@@ -1,9 +1,10 @@
 // "Mission-Enemies": a rescue level (three sidekicks at the exit win it) with the enemies, sidekicks and
 // hostages, props and alarms, and spawners, spread over one walled map with a nav tile map under it.
 // The player starts at (0, 0) between two sidekicks (the one named "VIP" must not die); north: two
-// hostages, then the exit; east: a grunt with a drop, the alarm sandbag, the hunter behind the wall, the
-// reinforcement spawner and the boss; south-east: a sniper; west: the spawner yard; north-west: the starter
-// enemies, each in a cubicle. The GenericEnemy kinds see the player only within a few units.
+// hostages, then the exit; east: a grunt with a drop, the alarm sandbag, the hunter and an unarmed
+// watchdog behind the wall, the reinforcement spawner and the boss; south-east: a sniper; west: the spawner
+// yard; north-west: the starter enemies, each in a cubicle. The GenericEnemy kinds see the player only within
+// a few units.
 using System.Linq;
 using Rotorz.FreeScripts;
 using UnityEngine;
@@ -177,6 +178,10 @@ namespace Play
             // execution order): moved to the end of the components.
             Object.DestroyImmediate(hunter.GetComponent<SimpleMotor>());
             hunter.gameObject.AddComponent<SimpleMotor>();
+            // An unarmed enemy behind the wall too: an alarm that reaches it doubles its speed.
+            GenericEnemy watchdog = PlaceEnemy("Watchdog", new Vector3(21, 14, 0), 2, 8f);
+            Set(watchdog, "shoots", false);
+            Set(watchdog, "enemyHasNoWeapons", true);
 
             Sandbag sandbag = MakeSandbag("Alarm Sandbag", new Vector3(18, 5, 0));
             Set(sandbag, "soundAlarmWhenHit", true);

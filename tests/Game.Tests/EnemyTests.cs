@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Play;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +16,14 @@ namespace Game.Tests
         static GameObject[] Clones(string name) { return Host.SceneObjects().Where(g => g.activeInHierarchy && g.name.StartsWith(name + "(Clone)")).ToArray(); }
         static float Health(string enemy) { return Find(enemy + " Health").transform.localScale.x; }
         static string Popup() { return string.Join(" ", Clones("XP Number").Select(g => g.GetComponent<TextMesh>().text)); }
+        static float Speed(string enemy) { return (float)typeof(GenericEnemy).GetField("moveSpeed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find(enemy).GetComponent<GenericEnemy>()); }
+
+        /// <summary>The player takes up the shotgun, whose three pellets can land in one frame.</summary>
+        static void Shotgun()
+        {
+            Player.Current.weaponType = WeaponType.Shotgun;
+            Player.SetPlayerWeapon();
+        }
 
         // J30: the grunt sees the player come within 9 units and closes in, the sniper backs off; they shoot.
         [Fact]
@@ -51,6 +60,21 @@ namespace Game.Tests
             Assert.Equal(1, LevelControl.enemyBulletDeaths);
             Assert.True(Vector3.Distance(Clones("Medkit").Single().transform.position, new Vector3(15, 0, 0)) < 2f);
             Assert.Empty(Host.exceptions);
+
+            // Hit once, it comes on; the player takes up the shotgun and fires as it steps in front of
+            // it: the pellets that land in the frame it dies kill it once.
+            Start.Scene(Scenes.EnemyMission);
+            Start.Input("aim 1 0", "wait 0.3", "aim 0 0", "stick 1 0", "wait 0.5", "stick 0 0", "pad Action1");
+            for (int i = 0; i < 60 && Health("Grunt") == 1f; i++) Start.Input("wait 0.0167");
+            Shotgun();
+            Start.Input("stick 1 0");
+            for (int i = 0; i < 300 && !(At("Grunt").x - At("PLAYER").x < 1.5f && Mathf.Abs(At("Grunt").y - At("PLAYER").y) < 0.2f); i++) Start.Input("wait 0.0167");
+            Start.Input("stick 0 0", "pad Action1", "wait 1");
+            Assert.Null(Find("Grunt"));
+            Assert.Equal(15, LevelControl.xpOnThisLevel);
+            Assert.Equal("+15 XP", Popup());
+            Assert.Equal(1, LevelControl.killsOnThisLevel);
+            Assert.Equal(1, LevelControl.playerBulletsThatKilledOnThisLevel);
         }
 
         // J35, J30: shooting the alarm sandbag raises the alarm: the reinforcement spawner waiting on it
@@ -61,8 +85,11 @@ namespace Game.Tests
             Start.Scene(Scenes.EnemyMission);
             Start.Input("aim 0.94 0.34", "wait 0.3", "aim 0 0", "stick 1 0", "wait 0.5", "stick 0 0", "wait 2");
             Assert.Empty(Clones("Trooper"));
+            Assert.Equal(2f, Speed("Watchdog"));
             Start.Input("pad Action1 0.6", "wait 0.5");
             Assert.True(Find("Alarm Sandbag").GetComponent<Sandbag>().thisSandbagHasAlreadyBeenAlarmed);
+            // Each hit raised an alarm round the sandbag; the unarmed watchdog in its reach hurries once.
+            Assert.Equal(4f, Speed("Watchdog"));
             Start.Input("wait 1.5");
             Assert.Single(Clones("Trooper"));
             Assert.Contains(At("Reinforcements"), new[] { new Vector3(30, 2, 0), new Vector3(30, -3, 0) });
@@ -70,6 +97,15 @@ namespace Game.Tests
             Assert.True(Apart("Hunter", "PLAYER") < 1.5f);
             Assert.Equal(3, Clones("Trooper").Length);
             Assert.Empty(Host.exceptions);
+
+            // Shotgun blasts from close by: the pellets that land in the frame it breaks wreck it once, for its XP once.
+            Start.Scene(Scenes.EnemyMission);
+            Start.Input("aim 0.963 0.267", "wait 0.3", "aim 0 0");
+            Shotgun();
+            Start.Input("stick 0.963 0.267", "wait 2.2", "stick 0 0", "aim 0.963 0.267", "wait 0.1", "pad Action1", "wait 0.6", "pad Action1", "wait 0.6", "pad Action1", "wait 0.3");
+            Assert.Null(Find("Alarm Sandbag"));
+            Assert.Equal(5, LevelControl.xpOnThisLevel);
+            Assert.Equal("+5 XP", Popup());
         }
 
         // J31: walked past the cubicles (on easy, to live through it), the spider, rock, ghost, probe and cube
@@ -91,6 +127,25 @@ namespace Game.Tests
             }
             Assert.Equal(new[] { "Cube Monster", "Ghost", "Probe", "Rock", "Spider" }, shots.OrderBy(s => s));
             Assert.True(Player.Current.HP < Player.maxHP);
+            Assert.Empty(Host.exceptions);
+
+            // The player dies below the spider's cubicle as the spider fires: with no player, it stands
+            // idle and fires no more until the level starts again.
+            Start.Scene(Scenes.EnemyMission, "int difficulty 1");
+            Start.Input("stick -0.932 0.364", "wait 2.75", "stick -1 0", "wait 0.625", "stick 0 0");
+            var seen = Clones("Spider Shot");
+            for (int i = 0; i < 300 && !Clones("Spider Shot").Except(seen).Any(); i++) Start.Input("wait 0.0167");
+            Player.Current.TakeDamage(Vector3.zero, Vector3.zero, 100, "Enemy", 1);
+            Vector3 spider = At("Spider");
+            seen = Clones("Spider Shot");
+            var fired = new HashSet<GameObject>();
+            for (int i = 0; i < 36; i++)
+            {
+                Start.Input("wait 0.1");
+                fired.UnionWith(Clones("Spider Shot").Except(seen));
+            }
+            Assert.Empty(fired);
+            Assert.Equal(spider, At("Spider"));
             Assert.Empty(Host.exceptions);
         }
 
