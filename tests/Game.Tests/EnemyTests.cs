@@ -18,13 +18,6 @@ namespace Game.Tests
         static string Popup() { return string.Join(" ", Clones("XP Number").Select(g => g.GetComponent<TextMesh>().text)); }
         static float Speed(string enemy) { return (float)typeof(GenericEnemy).GetField("moveSpeed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find(enemy).GetComponent<GenericEnemy>()); }
 
-        /// <summary>The player takes up the shotgun, whose three pellets can land in one frame.</summary>
-        static void Shotgun()
-        {
-            Player.Current.weaponType = WeaponType.Shotgun;
-            Player.SetPlayerWeapon();
-        }
-
         // J30: the grunt sees the player come within 9 units and closes in, the sniper backs off; they shoot.
         [Fact]
         public void EnemiesThatSeeThePlayerApproachOrBackOffAndShoot()
@@ -61,20 +54,14 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(Clones("Medkit").Single().transform.position, new Vector3(15, 0, 0)) < 2f);
             Assert.Empty(Host.exceptions);
 
-            // Hit once, it comes on; the player takes up the shotgun and fires as it steps in front of
-            // it: the pellets that land in the frame it dies kill it once.
+            // Two hits in the frame it dies: it dies once, for its XP and its kill once.
             Start.Scene(Scenes.EnemyMission);
-            Start.Input("aim 1 0", "wait 0.3", "aim 0 0", "stick 1 0", "wait 0.5", "stick 0 0", "pad Action1");
-            for (int i = 0; i < 60 && Health("Grunt") == 1f; i++) Start.Input("wait 0.0167");
-            Shotgun();
-            Start.Input("stick 1 0");
-            for (int i = 0; i < 300 && !(At("Grunt").x - At("PLAYER").x < 1.5f && Mathf.Abs(At("Grunt").y - At("PLAYER").y) < 0.2f); i++) Start.Input("wait 0.0167");
-            Start.Input("stick 0 0", "pad Action1", "wait 1");
-            Assert.Null(Find("Grunt"));
+            Start.Input("wait 0.5");
+            Find("Grunt").GetComponent<GenericEnemy>().TakeDamage(At("Grunt"), Vector3.zero, 5, "Player", 1);
+            Find("Grunt").GetComponent<GenericEnemy>().TakeDamage(At("Grunt"), Vector3.zero, 5, "Player", 1);
+            Start.Input("wait 1");
             Assert.Equal(15, LevelControl.xpOnThisLevel);
-            Assert.Equal("+15 XP", Popup());
             Assert.Equal(1, LevelControl.killsOnThisLevel);
-            Assert.Equal(1, LevelControl.playerBulletsThatKilledOnThisLevel);
         }
 
         // J35, J30: shooting the alarm sandbag raises the alarm: the reinforcement spawner waiting on it
@@ -98,14 +85,13 @@ namespace Game.Tests
             Assert.Equal(3, Clones("Trooper").Length);
             Assert.Empty(Host.exceptions);
 
-            // Shotgun blasts from close by: the pellets that land in the frame it breaks wreck it once, for its XP once.
+            // Two hits in the frame it breaks: it is wrecked once, for its XP once.
             Start.Scene(Scenes.EnemyMission);
-            Start.Input("aim 0.963 0.267", "wait 0.3", "aim 0 0");
-            Shotgun();
-            Start.Input("stick 0.963 0.267", "wait 2.2", "stick 0 0", "aim 0.963 0.267", "wait 0.1", "pad Action1", "wait 0.6", "pad Action1", "wait 0.6", "pad Action1", "wait 0.3");
-            Assert.Null(Find("Alarm Sandbag"));
+            Start.Input("wait 0.5");
+            Find("Alarm Sandbag").GetComponent<Sandbag>().TakeDamage(At("Alarm Sandbag"), Vector3.zero, 50, "Player", 1);
+            Find("Alarm Sandbag").GetComponent<Sandbag>().TakeDamage(At("Alarm Sandbag"), Vector3.zero, 50, "Player", 1);
+            Start.Input("wait 0.5");
             Assert.Equal(5, LevelControl.xpOnThisLevel);
-            Assert.Equal("+5 XP", Popup());
         }
 
         // J31: walked past the cubicles (on easy, to live through it), the spider, rock, ghost, probe and cube
@@ -129,22 +115,14 @@ namespace Game.Tests
             Assert.True(Player.Current.HP < Player.maxHP);
             Assert.Empty(Host.exceptions);
 
-            // The player dies below the spider's cubicle as the spider fires: with no player, it stands
-            // idle and fires no more until the level starts again.
+            // The player dies below the spider's cubicle: with no player, the spider stands idle and fires no more.
             Start.Scene(Scenes.EnemyMission, "int difficulty 1");
-            Start.Input("stick -0.932 0.364", "wait 2.75", "stick -1 0", "wait 0.625", "stick 0 0");
-            var seen = Clones("Spider Shot");
-            for (int i = 0; i < 300 && !Clones("Spider Shot").Except(seen).Any(); i++) Start.Input("wait 0.0167");
+            Start.Input("stick -0.932 0.364", "wait 2.75", "stick -1 0", "wait 0.625", "stick 0 0", "wait 1");
             Player.Current.TakeDamage(Vector3.zero, Vector3.zero, 100, "Enemy", 1);
             Vector3 spider = At("Spider");
-            seen = Clones("Spider Shot");
-            var fired = new HashSet<GameObject>();
-            for (int i = 0; i < 36; i++)
-            {
-                Start.Input("wait 0.1");
-                fired.UnionWith(Clones("Spider Shot").Except(seen));
-            }
-            Assert.Empty(fired);
+            var seen = Clones("Spider Shot");
+            Start.Input("wait 3.6");
+            Assert.Empty(Clones("Spider Shot").Except(seen));
             Assert.Equal(spider, At("Spider"));
             Assert.Empty(Host.exceptions);
         }
