@@ -52,10 +52,13 @@ public class Ghost : MonoBehaviour, Damageable
     protected Animator animator;
 
     /// <summary>
-    /// Damage is clamped at zero. Reaching zero through HP calls Die and destroys this object.
+    /// Damage is clamped at zero. Reaching zero through HP calls Die and destroys this object; a hit
+    /// after that, in the same frame, does nothing.
     /// </summary>
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody", int whatTypeOfBullet = 0)
     {
+        if (HP == 0)
+            return;
         GameObject bloodGO = (GameObject)Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
         Destroy(bloodGO.gameObject, 1f);
         // Kept for parity with Spider; this class's Die does not read it.
@@ -93,6 +96,9 @@ public class Ghost : MonoBehaviour, Damageable
     {
         get
         {
+            // No player (dead or not yet spawned) means nothing to see, so the ghost idles.
+            if (!Player.Current)
+                return false;
             Vector3 toPlayer = Player.Current.transform.position - transform.position;
             RaycastHit hitInfo;
             if (Physics.Raycast(transform.position, toPlayer, out hitInfo, toPlayer.magnitude))
@@ -107,6 +113,8 @@ public class Ghost : MonoBehaviour, Damageable
 
     protected void FacePlayer()
     {
+        if (!Player.Current)
+            return;
         Quaternion lookAt = transform.GetLookAt2DRotation(Player.Current.transform.position);
         transform.rotation = Quaternion.RotateTowards(transform.rotation, lookAt, turnRate * Time.deltaTime);
     }

@@ -255,8 +255,8 @@ public class Probe : MonoBehaviour, Damageable
                 Vector3 rndOffset = Random.insideUnitCircle.normalized;
                 // This is how long the tracking should be visible for.
                 float trackDuration = 0.66f;
-                // Go for a few seconds...
-                for (float f = 0f; f < 1f; f += Time.deltaTime / trackDuration)
+                // Go for a few seconds, while there is a player to track...
+                for (float f = 0f; f < 1f && Player.Current; f += Time.deltaTime / trackDuration)
                 {
                     // Get the vector to the player, plus the random offset.
                     Vector3 toPlayerWithOffset = Player.Current.transform.position - transform.position +
@@ -279,9 +279,10 @@ public class Probe : MonoBehaviour, Damageable
                 // Instantiate the bullet.
                 Bullet bullet =
                     (Bullet) Instantiate(bulletPrefab, transform.position, transform.rotation);
-                // Rotate bullet rotation to face the target.
-                bullet.transform.rotation =
-                    TransformExt.GetLookAt2DRotation(bullet.transform, Player.Current.transform.position);
+                // Rotate bullet rotation to face the target, if there still is one.
+                if (Player.Current)
+                    bullet.transform.rotation =
+                        TransformExt.GetLookAt2DRotation(bullet.transform, Player.Current.transform.position);
             }
             // Wait a frame.    
             yield return 0;
