@@ -175,7 +175,6 @@ public class PrefabSpawnerMultiplePrefabs:MonoBehaviour {
 
         // We May Have Custom Spawn Times, So We Need To Check In Each Sequence
         spawnFrequencyInSeconds = Random.Range(minSpawnFrequencyInSeconds, maxSpawnFrequencyInSeconds);
-        lengthOfSpawningInSeconds = Random.Range(minLengthOfSpawningInSeconds, maxLengthOfSpawningInSeconds);
 
 		// Filter the list to only retain the _activeInstances that aren't destroyed.
 		_activeInstances.RemoveAll(instance => instance == null);

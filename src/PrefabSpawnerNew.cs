@@ -157,7 +157,6 @@ public class PrefabSpawnerNew : MonoBehaviour
         }
 
         spawnFrequencyInSeconds = Random.Range(minSpawnFrequencyInSeconds, maxSpawnFrequencyInSeconds);
-        lengthOfSpawningInSeconds = Random.Range(minLengthOfSpawningInSeconds, maxLengthOfSpawningInSeconds);
 
         // Drops instances already destroyed so they no longer count toward the live cap.
         _activeInstances.RemoveAll(instance => instance == null);

@@ -181,6 +181,8 @@ public class Sidekick : MonoBehaviour, Damageable {
 	
 	public static float secondsSinceChangeWeaponBegan;
 	
+	private static int staticTimersAdvancedOnFrame = -1;
+	
 	private float nextFire;
 	
 	
@@ -630,8 +632,11 @@ public class Sidekick : MonoBehaviour, Damageable {
 		
 		secondsSinceLastDamage += Time.deltaTime;
 		
-		// Power-up timers are static and shared, so with several sidekicks each one advances the
-		// same timer per frame and the power-up ends sooner.
+		// The static power-up timers are shared, so only the first sidekick to run in a frame
+		// advances them.
+		float staticTimerStep = Time.frameCount != staticTimersAdvancedOnFrame ? Time.deltaTime : 0f;
+		staticTimersAdvancedOnFrame = Time.frameCount;
+		
 		if (rapidSpeedEnabled) {
 			if (lengthOfRapidSpeedInSeconds > secondsSinceRapidSpeedBegan) {
 				secondsSinceRapidSpeedBegan += Time.deltaTime;
@@ -683,7 +688,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 			}
 			
 			if (lengthOfPlayerScaleInSeconds > secondsSincePlayerScaleBegan) {
-				secondsSincePlayerScaleBegan += Time.deltaTime;
+				secondsSincePlayerScaleBegan += staticTimerStep;
 			}
 			else {
 				transform.localScale = new Vector3(defaultPlayerScale, defaultPlayerScale, defaultPlayerScale);
@@ -698,7 +703,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 		
 		if (changeWeaponEnabled) {
 			if (lengthOfChangeWeaponInSeconds > secondsSinceChangeWeaponBegan) {
-				secondsSinceChangeWeaponBegan += Time.deltaTime;
+				secondsSinceChangeWeaponBegan += staticTimerStep;
 			}
 			else {
 				currentWeaponType = defaultWeaponType;

@@ -95,13 +95,14 @@ namespace Game.Tests
         }
 
         // J31: walked past the cubicles (on easy, to live through it), the spider, rock, ghost, probe and cube
-        // monster each shoot at the player.
+        // monster each shoot at the player, who is hurt on the way (the VIP may fall and the level restart before the walk ends).
         [Fact]
         public void StarterEnemiesSeeThePlayerAndShoot()
         {
             Start.Scene(Scenes.EnemyMission, "int difficulty 1");
             Start.Input("stick -0.932 0.364", "wait 2.75", "stick 0 0");
             var shots = new HashSet<string>();
+            bool hurt = false;
             for (int cubicle = 0; cubicle < 5; cubicle++)
             {
                 Start.Input("stick -1 0", "wait 0.625", "stick 0 0");
@@ -109,10 +110,11 @@ namespace Game.Tests
                 {
                     Start.Input("wait 0.1");
                     shots.UnionWith(Host.SceneObjects().Where(g => g.name.EndsWith(" Shot(Clone)")).Select(g => g.name.Replace(" Shot(Clone)", "")));
+                    hurt |= Player.Current.HP < Player.maxHP;
                 }
             }
             Assert.Equal(new[] { "Cube Monster", "Ghost", "Probe", "Rock", "Spider" }, shots.OrderBy(s => s));
-            Assert.True(Player.Current.HP < Player.maxHP);
+            Assert.True(hurt);
             Assert.Empty(Host.exceptions);
 
             // The player dies below the spider's cubicle: with no player, the spider stands idle and fires no more.
