@@ -95,7 +95,8 @@ namespace Game.Tests
         }
 
         // J31: walked past the cubicles (on easy, to live through it), the spider, rock, ghost, probe and cube
-        // monster each shoot at the player, who is hurt on the way (the VIP may fall and the level restart before the walk ends).
+        // monster each shoot at the player, who is hurt on the way (the VIP may fall and the level restart
+        // before the walk ends).
         [Fact]
         public void StarterEnemiesSeeThePlayerAndShoot()
         {
