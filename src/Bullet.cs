@@ -323,7 +323,7 @@ public class Bullet : MonoBehaviour {
 										
 										}else{
 											//spawn a temp version, Instantiate creates <Clone>
-											GameObject instance = (GameObject) Instantiate(hitWallFxPrefab, transform.position - Vector3.forward, Quaternion.identity);
+											GameObject instance = Instantiate(hitWallFxPrefab, transform.position - Vector3.forward, Quaternion.identity);
 											Destroy(instance.gameObject, waitSecondsBeforeDestroyWallHit);
 										}
 									}
@@ -379,7 +379,7 @@ public class Bullet : MonoBehaviour {
 						
 						}else{
 							//spawn a temp version, Instantiate creates <Clone>
-							GameObject instance = (GameObject) Instantiate(grenadeExplodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);
+							GameObject instance = Instantiate(grenadeExplodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);
 							Destroy(instance.gameObject, timeTilGrenadeExplodePrefabDestroyed);
 						}
 					}
@@ -399,7 +399,7 @@ public class Bullet : MonoBehaviour {
 			Transform mineExplodeFxSpawned = PoolManager.Pools["Projectiles"].Spawn(landMineExplodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);				
 		}else{
 			//spawn a temp version, Instantiate creates <Clone>
-			GameObject instance = (GameObject) Instantiate(landMineExplodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);
+			GameObject instance = Instantiate(landMineExplodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);
 			Destroy(instance.gameObject, 1f);
 		}
 		if(isBulletPooled){

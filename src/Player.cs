@@ -252,7 +252,7 @@ public class Player : MonoBehaviour, Damageable
                 }
 				else
 				{
-                	GameObject deathFx = (GameObject)Instantiate(bloodPrefab, bloodSpawnPoint.position, bloodSpawnPoint.rotation);
+                	GameObject deathFx = Instantiate(bloodPrefab, bloodSpawnPoint.position, bloodSpawnPoint.rotation);
 					Destroy(deathFx.gameObject, 1f);
 				}
                 
@@ -426,7 +426,7 @@ public class Player : MonoBehaviour, Damageable
 		{
 			stopDoingThis = true;
 			Debug.Log("------------------DIED!");
-			GameObject deathFX = (GameObject)Instantiate(deathPrefab, transform.position-Vector3.forward, Quaternion.identity);
+			GameObject deathFX = Instantiate(deathPrefab, transform.position-Vector3.forward, Quaternion.identity);
 			CameraController.AddScreenShakeOverTime(0.5f, 1f);
 			
 			//pulverize player
