@@ -34,7 +34,7 @@ public class ArmorShardDamager : MonoBehaviour
     public void TakeDamage(Vector3 position, Vector3 velocity, int damageReceived, string whoDidTheDamage = "Nobody", int whatTypeOfBullet = 0)
     {
         // Blood spawns one unit toward the camera side of the hit and is removed after a second.
-        GameObject blood = (GameObject)Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
+        GameObject blood = Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
         Destroy(blood.gameObject, 1f);
         // Damage may exceed HP; any result under 1 destroys the object, so HP is never stored at
         // zero or below.

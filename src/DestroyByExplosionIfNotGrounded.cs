@@ -30,7 +30,7 @@ public class DestroyByExplosionIfNotGrounded : MonoBehaviour {
 				// clear; this object goes with it.
 				if( Pathfinder.GetUserFlag(this.transform.position, 10) == false)
 				{
-					GameObject clone = (GameObject)Instantiate(deathPrefab, this.transform.position - Vector3.forward, Quaternion.identity);
+					GameObject clone = Instantiate(deathPrefab, this.transform.position - Vector3.forward, Quaternion.identity);
 					Destroy(clone.gameObject, timeTillDestroyDeathPrefab);
 					Destroy(gameObject);
                 }

@@ -29,7 +29,7 @@ public class EnemyHurtsPlayerOnTouch : MonoBehaviour
 				print("Transform=" + pos);
 
 				// Blood appears at the player's position, not at the contact point.
-				GameObject blood = (GameObject)Instantiate(bloodPrefab, pos, Quaternion.identity);
+				GameObject blood = Instantiate(bloodPrefab, pos, Quaternion.identity);
 				Destroy(blood.gameObject, 1f);
 
 				Player.Current.HP--;

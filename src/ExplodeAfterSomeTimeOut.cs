@@ -13,7 +13,7 @@ public class ExplodeAfterSomeTimeOut : MonoBehaviour
 		Destroy(this.gameObject, DestroyInSeconds);
 
 		// Spawned one unit toward the camera so it draws in front.
-		GameObject death = (GameObject)Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
+		GameObject death = Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
 		Destroy(death.gameObject, 1f);
 	}
 }

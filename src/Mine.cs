@@ -43,7 +43,7 @@ public class Mine : MonoBehaviour {
 			if(Player.invincibilityEnabled == false){
 				// The blast spawns one unit toward -Z from the mine, so it sits in front along
 				// that axis.
-				GameObject tempObject = (GameObject)Instantiate(explodeAnimPrefab, transform.position - Vector3.forward , Quaternion.identity);
+				GameObject tempObject = Instantiate(explodeAnimPrefab, transform.position - Vector3.forward , Quaternion.identity);
 				Destroy(tempObject.gameObject, DestroyExplodePrefabInSeconds);
 
 				if(getsDestroyed == true){
@@ -57,7 +57,7 @@ public class Mine : MonoBehaviour {
 		else if (collisionInfo.gameObject.CompareTag("Sidekick") ) {
 			Debug.Log("Sidekick Stepped on Mine!!!");
 			// Sidekick blasts always last 1 second and ignore DestroyExplodePrefabInSeconds.
-			GameObject tempObject = (GameObject)Instantiate(explodeAnimPrefab, transform.position - Vector3.forward , Quaternion.identity);
+			GameObject tempObject = Instantiate(explodeAnimPrefab, transform.position - Vector3.forward , Quaternion.identity);
 			Destroy(tempObject.gameObject, 1);
 
 			if(getsDestroyed == true){
