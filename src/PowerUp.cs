@@ -109,7 +109,7 @@ public abstract class PowerUp : MonoBehaviour {
       var go =
         Instantiate(DestroyExplodePrefab,
                     transform.position - Vector3.forward,
-                    Quaternion.identity) as GameObject;
+                    Quaternion.identity);
       // A lifetime of zero or less leaves the explosion object alive.
       if (ExplosionLifetimeInSeconds > 0 &&
           !Mathf.Approximately(ExplosionLifetimeInSeconds, 0)) {

@@ -83,7 +83,7 @@ public class PowerUpSpawner:MonoBehaviour {
 				//Test if area is clear
 				if(	Physics2D.OverlapCircle(transform.position,0.5f,1 << myPrefabs[flipCoin].gameObject.layer) == null) {
 					
-					Transform newInstance = (Transform)Instantiate(myPrefabs[flipCoin],transform.position,Quaternion.Euler(0,0, Random.Range(0,0)));
+					Transform newInstance = Instantiate(myPrefabs[flipCoin],transform.position,Quaternion.Euler(0,0, Random.Range(0,0)));
 					_activeInstances.Add(newInstance);
 					Debug.Log("new prefab = "+myPrefabs[flipCoin]);
 				}

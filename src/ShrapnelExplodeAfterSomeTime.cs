@@ -143,8 +143,8 @@ public class ShrapnelExplodeAfterSomeTime : MonoBehaviour
             return;
         }
 
-        Transform prefab1 = (Transform)Instantiate(myPrefabs1, transform.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 0)));
-        Transform prefab2 = (Transform)Instantiate(myPrefabs2, transform.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 0)));
+        Transform prefab1 = Instantiate(myPrefabs1, transform.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 0)));
+        Transform prefab2 = Instantiate(myPrefabs2, transform.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 0)));
         _activeInstances.Add(prefab1);
         _activeInstances.Add(prefab2);
 
