@@ -233,9 +233,9 @@ public class DoorTouchToOpen : MonoBehaviour
 				// Blocks further messages for timeBetweenMessages seconds, so constant contact
 				// shows one message every 2 seconds.
 				StartCoroutine(messageManager());
-				GameObject blood = (GameObject)Instantiate(lockedDoorMessagePrefab, transform.position, Quaternion.identity);
+				GameObject lockedDoorMessage = (GameObject)Instantiate(lockedDoorMessagePrefab, transform.position, Quaternion.identity);
 
-				SpriteRenderer[] allSpriteRenderers = blood.GetComponentsInChildren<SpriteRenderer>();
+				SpriteRenderer[] allSpriteRenderers = lockedDoorMessage.GetComponentsInChildren<SpriteRenderer>();
 				foreach (SpriteRenderer sprite in allSpriteRenderers) 
 				{
 					// Only a child sprite named exactly "Image" gets helpMessageSprite.
@@ -246,7 +246,7 @@ public class DoorTouchToOpen : MonoBehaviour
 				}
 
 
-				Destroy(blood.gameObject, 1f);
+				Destroy(lockedDoorMessage.gameObject, 1f);
 			}
 		}
 	}
