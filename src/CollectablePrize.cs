@@ -33,7 +33,7 @@ public class CollectablePrize : MonoBehaviour
         {
             MonoBehaviour.print("PRIZE COLLECTED!");
             // a little explosion
-            var explodeAnim = (GameObject)Instantiate(explodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);
+            var explodeAnim = Instantiate(explodeAnimPrefab, transform.position - Vector3.forward, Quaternion.identity);
             Destroy(explodeAnim.gameObject, 1.0f);
             // remove this prize from the board upon collection
             Destroy(gameObject);

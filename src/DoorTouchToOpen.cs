@@ -145,7 +145,7 @@ public class DoorTouchToOpen : MonoBehaviour
 	private void OpenDoor()
 	{
 		// Spawned one unit toward the camera on z so the effect draws in front of the door.
-		GameObject openFX = (GameObject)Instantiate(doorOpenFXPrefab, transform.position - Vector3.forward, Quaternion.identity);
+		GameObject openFX = Instantiate(doorOpenFXPrefab, transform.position - Vector3.forward, Quaternion.identity);
 		Destroy(openFX.gameObject, 1f);
 
 		if (playAnimationOnOpen) 
@@ -233,7 +233,7 @@ public class DoorTouchToOpen : MonoBehaviour
 				// Blocks further messages for timeBetweenMessages seconds, so constant contact
 				// shows one message every 2 seconds.
 				StartCoroutine(messageManager());
-				GameObject lockedDoorMessage = (GameObject)Instantiate(lockedDoorMessagePrefab, transform.position, Quaternion.identity);
+				GameObject lockedDoorMessage = Instantiate(lockedDoorMessagePrefab, transform.position, Quaternion.identity);
 
 				SpriteRenderer[] allSpriteRenderers = lockedDoorMessage.GetComponentsInChildren<SpriteRenderer>();
 				foreach (SpriteRenderer sprite in allSpriteRenderers) 

@@ -6,7 +6,7 @@ public class InstantiateVersionTextBox : MonoBehaviour
 
 	void Start(){
 		
-		GameObject go = Instantiate(myPrefab, transform.position - Vector3.forward, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(myPrefab, transform.position - Vector3.forward, Quaternion.identity);
 		// Requires an object with this exact name in the scene; the scale is reset after
 		// parenting.
 		go.transform.parent=GameObject.Find("Instantiate Version Text Box Here").transform;

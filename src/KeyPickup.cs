@@ -194,7 +194,7 @@ public class KeyPickup : MonoBehaviour {
 			print("Pickup Key");
 
 			// Create the key pickup "poof" effect prefab.
-			GameObject sfx = (GameObject)Instantiate(sfxPrefab, transform.position - Vector3.forward, Quaternion.identity);
+			GameObject sfx = Instantiate(sfxPrefab, transform.position - Vector3.forward, Quaternion.identity);
 			// The effect object is removed after one second.
 			Destroy(sfx.gameObject, 1);
 

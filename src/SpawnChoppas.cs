@@ -30,7 +30,7 @@ public class SpawnChoppas : MonoBehaviour {
 		float spawnHeight = transform.position.y + Random.Range(minSpawnY,maxSpawnY);
 		
 		if( chanceOfChoppaSpawning >= coinFlip ){
-			GameObject instance = (GameObject)Instantiate(prefabChoppa, transform.position, transform.rotation);
+			GameObject instance = Instantiate(prefabChoppa, transform.position, transform.rotation);
 			
 			// sideFlip is 0 or 1 with even odds; left-side spawns are turned 180 degrees on Z.
 			if(sideFlip == 0){

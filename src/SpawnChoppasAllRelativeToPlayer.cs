@@ -31,7 +31,7 @@ public class SpawnChoppasAllRelativeToPlayer : MonoBehaviour {
 		float spawnHeight = transform.position.y + Random.Range(minSpawnY,maxSpawnY);
 		
 		if( chanceOfChoppaSpawning >= coinFlip ){
-			GameObject instance = (GameObject)Instantiate(prefabChoppa, transform.position, transform.rotation);
+			GameObject instance = Instantiate(prefabChoppa, transform.position, transform.rotation);
 			
 			if(sideFlip == 0){
 				// With spawnLeftSide -80 and the player at x 30, a left spawn appears at x -50.
