@@ -249,8 +249,8 @@ public sealed class UIMiniMapFogOfWar : MonoBehaviour {
 			// The padding splits evenly on both sides, so the pivot marks the real map's top-left:
 			// 300 in 512 gives x = 0.207.
 			_transform.pivot = new Vector2(
-				((float)_renderTexture.width - (float)miniMap.PixelSize.x) * 0.5f / (float)_renderTexture.width,
-				1.0f - ((float)_renderTexture.height - (float)miniMap.PixelSize.y) * 0.5f / (float)_renderTexture.height
+				((float)_renderTexture.width - miniMap.PixelSize.x) * 0.5f / (float)_renderTexture.width,
+				1.0f - ((float)_renderTexture.height - miniMap.PixelSize.y) * 0.5f / (float)_renderTexture.height
 			);
 		}
 
