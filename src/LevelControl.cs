@@ -1004,7 +1004,7 @@ public class LevelControl : MonoBehaviour
                 // spawn point's value.
                 Vector3 pos = spawnPoint.position + (Vector3)Random.insideUnitCircle * 1f;
 
-                enemies.Add((GameObject)Instantiate(wave.prefabEnemy1, pos, Quaternion.identity));
+                enemies.Add(Instantiate(wave.prefabEnemy1, pos, Quaternion.identity));
 
                 // Only the spawn effect is destroyed on a timer, after 2 s. The enemy's lifetime
                 // is up to whatever destroys it.
@@ -1023,7 +1023,7 @@ public class LevelControl : MonoBehaviour
             {
                 Vector3 pos = spawnPoint.position + (Vector3)Random.insideUnitCircle * 1f;
 
-                enemies.Add((GameObject)Instantiate(wave.prefabEnemy2, pos, Quaternion.identity));
+                enemies.Add(Instantiate(wave.prefabEnemy2, pos, Quaternion.identity));
                 GameObject.Destroy(Instantiate(spawnEffect, pos, Quaternion.identity), 2f);
                 yield return new WaitForSeconds(0.1f);
             }
@@ -1033,7 +1033,7 @@ public class LevelControl : MonoBehaviour
             {
                 Vector3 pos = spawnPoint.position + (Vector3)Random.insideUnitCircle * 1f;
 
-                enemies.Add((GameObject)Instantiate(wave.prefabEnemy3, pos, Quaternion.identity));
+                enemies.Add(Instantiate(wave.prefabEnemy3, pos, Quaternion.identity));
                 GameObject.Destroy(Instantiate(spawnEffect, pos, Quaternion.identity), 2f);
                 yield return new WaitForSeconds(0.1f);
             }
@@ -1043,7 +1043,7 @@ public class LevelControl : MonoBehaviour
             {
                 Vector3 pos = spawnPoint.position + (Vector3)Random.insideUnitCircle * 1f;
 
-                enemies.Add((GameObject)Instantiate(wave.prefabEnemy4, pos, Quaternion.identity));
+                enemies.Add(Instantiate(wave.prefabEnemy4, pos, Quaternion.identity));
                 GameObject.Destroy(Instantiate(spawnEffect, pos, Quaternion.identity), 2f);
                 yield return new WaitForSeconds(0.1f);
             }
@@ -1053,7 +1053,7 @@ public class LevelControl : MonoBehaviour
             {
                 Vector3 pos = spawnPoint.position + (Vector3)Random.insideUnitCircle * 1f;
 
-                enemies.Add((GameObject)Instantiate(wave.prefabEnemy5, pos, Quaternion.identity));
+                enemies.Add(Instantiate(wave.prefabEnemy5, pos, Quaternion.identity));
                 GameObject.Destroy(Instantiate(spawnEffect, pos, Quaternion.identity), 2f);
                 yield return new WaitForSeconds(0.1f);
             }
