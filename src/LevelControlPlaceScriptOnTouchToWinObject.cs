@@ -110,7 +110,7 @@ public class LevelControlPlaceScriptOnTouchToWinObject : MonoBehaviour {
 
 		//Play SFX FX
 		if(sfxPrefab != null){
-			GameObject tempSFX = (GameObject)Instantiate(sfxPrefab, transform.position, Quaternion.identity);
+			GameObject tempSFX = Instantiate(sfxPrefab, transform.position, Quaternion.identity);
 			// The sound object is removed after 1 second whatever the clip length.
 			Destroy(tempSFX.gameObject, 1);
 		}
@@ -290,7 +290,7 @@ public class LevelControlPlaceScriptOnTouchToWinObject : MonoBehaviour {
 			// no more hints.
 			StartCoroutine(messageManager());
 
-			GameObject tempMessageHint = (GameObject)Instantiate(showMessagePrefab, transform.position, Quaternion.identity);
+			GameObject tempMessageHint = Instantiate(showMessagePrefab, transform.position, Quaternion.identity);
 
 			if(helpMessageSprite != null){
 				SpriteRenderer[] allSpriteRenderers = tempMessageHint.GetComponentsInChildren<SpriteRenderer>();
