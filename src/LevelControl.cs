@@ -1995,7 +1995,7 @@ public class LevelControl : MonoBehaviour
         int commandosRescuedOnThisLevel = rescuesOnThisLevel;
 
         // sidekicks killed by enemies
-        int totalExplorersKilledOnThisLevel = sidekickBulletDeaths + sidekickRocketDeaths + sidekickFlameDeaths + sidekickGrenadeDeaths + sidekickKnifeStabDeaths + sidekickMineDeaths + sidekickExplosionDeaths + sidekickTouchedByEnemyDeaths;
+        int totalSidekicksKilledOnThisLevel = sidekickBulletDeaths + sidekickRocketDeaths + sidekickFlameDeaths + sidekickGrenadeDeaths + sidekickKnifeStabDeaths + sidekickMineDeaths + sidekickExplosionDeaths + sidekickTouchedByEnemyDeaths;
 
 
 
@@ -2025,7 +2025,7 @@ public class LevelControl : MonoBehaviour
             CustomData_01.Add("enemKillTotal", totalEnemyKills);
             CustomData_01.Add("enemKillByPlayer", totalEnemyKillsByPlayer);
             CustomData_01.Add("commRescued", commandosRescuedOnThisLevel);
-            CustomData_01.Add("commKIA", totalExplorersKilledOnThisLevel);
+            CustomData_01.Add("commKIA", totalSidekicksKilledOnThisLevel);
             CustomData_01.Add("xpEarned", xpOnThisLevelTotal);
             CustomData_01.Add("xpTotal", playerXpTotal);
 
@@ -2053,7 +2053,7 @@ public class LevelControl : MonoBehaviour
             CustomData_01.Add("enemKillTotal", totalEnemyKills);
             CustomData_01.Add("enemKillByPlayer", totalEnemyKillsByPlayer);
             CustomData_01.Add("commRescued", commandosRescuedOnThisLevel);
-            CustomData_01.Add("commKIA", totalExplorersKilledOnThisLevel);
+            CustomData_01.Add("commKIA", totalSidekicksKilledOnThisLevel);
             CustomData_01.Add("xpEarned", xpOnThisLevelTotal);
             CustomData_01.Add("xpTotal", playerXpTotal);
 
