@@ -721,8 +721,8 @@ public class SteamStatsAndAchievements : MonoBehaviour {
 			SteamUserStats.SetStat("stat_3_TotalCommandosKIA", tempTotalSideKicksKilled);
 			// Survivors are worked out as rescued minus killed. For example, 10 rescued and 4
 			// killed gives 6. The value is not limited at zero.
-			int tempSideKicksRescued = PlayerPrefs.GetInt("totalCommandosRescued")-tempTotalSideKicksKilled;
-			SteamUserStats.SetStat("stat_4_TotalCommandosSurvived", tempSideKicksRescued);
+			int tempSideKicksSurvived = PlayerPrefs.GetInt("totalCommandosRescued")-tempTotalSideKicksKilled;
+			SteamUserStats.SetStat("stat_4_TotalCommandosSurvived", tempSideKicksSurvived);
 			
 			SteamUserStats.SetStat("stat_5_EnemiesKilledByBullets", PlayerPrefs.GetInt("totalEnemyDeathsByBullets"));
 			SteamUserStats.SetStat("stat_6_EnemiesKilledByExplosions", PlayerPrefs.GetInt("totalEnemyDeathsByExplosions"));
