@@ -409,65 +409,65 @@ public class SteamStatsAndAchievements : MonoBehaviour {
 						// The UnlockPlayerN achievements read the key playerNUnlocked, for N from
 						// 1 to 9. Player 0 has no unlock achievement.
 						case Achievement.NEW_ACHIEVEMENT_65_6_UnlockPlayer1:
-							int tempLevelFinished6 = PlayerPrefs.GetInt("player1Unlocked");
-							if(tempLevelFinished6 > 0)
+							int tempPlayerUnlocked1 = PlayerPrefs.GetInt("player1Unlocked");
+							if(tempPlayerUnlocked1 > 0)
 							{
 								UnlockAchievement(achievement);
 								Debug.Log("======ACHIEVED MOHAWK!=======");
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_7_UnlockPlayer2:
-							int tempLevelFinished7 = PlayerPrefs.GetInt("player2Unlocked");
-							if(tempLevelFinished7 > 0)
+							int tempPlayerUnlocked2 = PlayerPrefs.GetInt("player2Unlocked");
+							if(tempPlayerUnlocked2 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_8_UnlockPlayer3:
-							int tempLevelFinished8 = PlayerPrefs.GetInt("player3Unlocked");
-							if(tempLevelFinished8 > 0)
+							int tempPlayerUnlocked3 = PlayerPrefs.GetInt("player3Unlocked");
+							if(tempPlayerUnlocked3 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_9_UnlockPlayer4:
-							int tempLevelFinished9 = PlayerPrefs.GetInt("player4Unlocked");
-							if(tempLevelFinished9 > 0)
+							int tempPlayerUnlocked4 = PlayerPrefs.GetInt("player4Unlocked");
+							if(tempPlayerUnlocked4 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_10_UnlockPlayer5:
-							int tempLevelFinished10 = PlayerPrefs.GetInt("player5Unlocked");
-							if(tempLevelFinished10 > 0)
+							int tempPlayerUnlocked5 = PlayerPrefs.GetInt("player5Unlocked");
+							if(tempPlayerUnlocked5 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_11_UnlockPlayer6:
-							int tempLevelFinished11 = PlayerPrefs.GetInt("player6Unlocked");
-							if(tempLevelFinished11 > 0)
+							int tempPlayerUnlocked6 = PlayerPrefs.GetInt("player6Unlocked");
+							if(tempPlayerUnlocked6 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_12_UnlockPlayer7:
-							int tempLevelFinished12 = PlayerPrefs.GetInt("player7Unlocked");
-							if(tempLevelFinished12 > 0)
+							int tempPlayerUnlocked7 = PlayerPrefs.GetInt("player7Unlocked");
+							if(tempPlayerUnlocked7 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_13_UnlockPlayer8:
-							int tempLevelFinished13 = PlayerPrefs.GetInt("player8Unlocked");
-							if(tempLevelFinished13 > 0)
+							int tempPlayerUnlocked8 = PlayerPrefs.GetInt("player8Unlocked");
+							if(tempPlayerUnlocked8 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
 							break;
 						case Achievement.NEW_ACHIEVEMENT_65_14_UnlockPlayer9:
-							int tempLevelFinished14 = PlayerPrefs.GetInt("player9Unlocked");
-							if(tempLevelFinished14 > 0)
+							int tempPlayerUnlocked9 = PlayerPrefs.GetInt("player9Unlocked");
+							if(tempPlayerUnlocked9 > 0)
 							{
 								UnlockAchievement(achievement);
 							}
