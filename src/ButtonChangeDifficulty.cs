@@ -30,7 +30,7 @@ public class ButtonChangeDifficulty : MonoBehaviour {
 		currentDifficulty = PlayerPrefs.GetInt("difficulty");
 
 		//Init button
-		Button button = GetComponent<Button>() as Button;
+		Button button = GetComponent<Button>();
 		button.onClick.AddListener(OnClick);
 
 		switch (difficultyType)

@@ -37,7 +37,7 @@ public class ButtonChangePlayer : MonoBehaviour {
 		currentPlayerSelected = PlayerPrefs.GetInt("playerSelected");
 
 		//Init button
-		Button button = GetComponent<Button>() as Button;
+		Button button = GetComponent<Button>();
 		button.onClick.AddListener(OnClick);
 
 		switch (playerType)

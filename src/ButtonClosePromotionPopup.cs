@@ -18,7 +18,7 @@ public class ButtonClosePromotionPopup : MonoBehaviour {
 	
 	void Awake(){
 		//Init button
-		Button button = GetComponent<Button>() as Button;
+		Button button = GetComponent<Button>();
 		button.onClick.AddListener(OnClick);
 	}
 	

@@ -17,7 +17,7 @@ public class ButtonGoToMissionPack : MonoBehaviour {
 	public float menuButtonPressThreshold = 10;
 	
 	void Awake() {
-		Button button = GetComponent<Button>() as Button;
+		Button button = GetComponent<Button>();
 		button.onClick.AddListener(OnClick);
 	}
 	

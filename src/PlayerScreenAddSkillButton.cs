@@ -22,7 +22,7 @@ public class PlayerScreenAddSkillButton : MonoBehaviour
     private void Awake ()
     {
         //To catch the click event on the GameObject this script is attached to
-        Button TempButton = (GetComponent<Button>() as Button);
+        Button TempButton = GetComponent<Button>();
         TempButton.onClick.AddListener(OnClick);
 
         // Enum to number mapping; Skill1 falls to the default branch and gets 1.

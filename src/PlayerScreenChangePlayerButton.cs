@@ -32,7 +32,7 @@ public class PlayerScreenChangePlayerButton : MonoBehaviour
 		currentPlayerSelected = PlayerPrefs.GetInt("playerSelected");
 
 		//To catch the click event on the GameObject this script is attached to
-		Button TempButton = (GetComponent<Button>() as Button);
+		Button TempButton = GetComponent<Button>();
 		TempButton.onClick.AddListener(OnClick);
 
 
