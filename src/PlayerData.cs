@@ -169,16 +169,16 @@ public class PlayerData : MonoBehaviour {
 		//loop through each playerlist
 		for (int i = 0; i < playerList.Length; i++) {
 			//get player locked status
-			int isLocked = PlayerPrefs.GetInt ("player" + i + "Unlocked");
+			int playerUnlocked = PlayerPrefs.GetInt ("player" + i + "Unlocked");
 			//if they are locked
-			if (isLocked == 0) {
+			if (playerUnlocked == 0) {
 				//check what level the player needs to be on
 				int levelNeededToUnlockStuff = playerList [i].UnlockOnLevel;
 				//get the current status of the player
-				int isPlayerCurrentLevel = PlayerPrefs.GetInt ("level" + levelNeededToUnlockStuff);
+				int levelCompleted = PlayerPrefs.GetInt ("level" + levelNeededToUnlockStuff);
 				
 				//check if its unlocked
-				if (isPlayerCurrentLevel > 0) {
+				if (levelCompleted > 0) {
 					// A missing key reads 0, so a character counts as locked until this is set.
 					// newPlayerAvailable is one flag and does not say which character unlocked or
 					// how many did.
