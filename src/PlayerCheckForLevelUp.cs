@@ -95,8 +95,7 @@ public class PlayerCheckForLevelUp : MonoBehaviour {
 			PopupAnimator.SetTrigger ("Enter");
 			
 			//increase the rank num
-			int newPlayerRankNum = 0;
-			newPlayerRankNum = newPlayerRankNum + PlayerPrefs.GetInt ("player" + currentPlayerSelected + "Rank");
+			int newPlayerRankNum = PlayerPrefs.GetInt ("player" + currentPlayerSelected + "Rank");
 			// This always equals highestLevelToPromote, so the rank never exceeds XPLevels.Length
 			// - 1.
 			newPlayerRankNum = newPlayerRankNum + NumLevelsToIncreasePlayer;

@@ -99,7 +99,7 @@ public class PlayerScreenAddSkillButton : MonoBehaviour
             PlayerPrefs.SetInt("player" + currentPlayerSelected + "SkillPointsUsed", skillPointsUsed);
             PlayerPrefs.Save();
             
-            int TempPlayerRankNum = 0 + PlayerPrefs.GetInt("player" + currentPlayerSelected + "Rank");
+            int TempPlayerRankNum = PlayerPrefs.GetInt("player" + currentPlayerSelected + "Rank");
            
             string TempPlayerSkillUpgradeEvent = "useSkillPoint";
                         
