@@ -117,7 +117,6 @@ public class PlayerCheckForLevelUp : MonoBehaviour {
 			
 			
 			//update levels in analytics
-			string AnalyticsString = "playerRankUp";
 			var dict = new Dictionary<string, object>();
 			dict.Add ("newplayerRankNum", newPlayerRankNum);
 			dict.Add ("player", currentPlayerSelected);
@@ -125,7 +124,7 @@ public class PlayerCheckForLevelUp : MonoBehaviour {
 
 			// Event names carry the character and rank numbers, so each combination is a separate
 			// event.
-			Analytics.CustomEvent(AnalyticsString, dict);
+			Analytics.CustomEvent("playerRankUp", dict);
 			//add to player character analytics
 			Analytics.CustomEvent("player" + currentPlayerSelected + "RankedUp", new Dictionary<string, object>());
 			//add event for aggregate level up in general

@@ -101,9 +101,7 @@ public class PlayerScreenAddSkillButton : MonoBehaviour
             
             int TempPlayerRankNum = PlayerPrefs.GetInt("player" + currentPlayerSelected + "Rank");
            
-            string TempPlayerSkillUpgradeEvent = "useSkillPoint";
-                        
-            Analytics.CustomEvent(TempPlayerSkillUpgradeEvent, new Dictionary<string, object>
+            Analytics.CustomEvent("useSkillPoint", new Dictionary<string, object>
             {
                 {"player", currentPlayerSelected},
                 {"playerRankNum", TempPlayerRankNum },
