@@ -31,7 +31,7 @@ public class ButtonUnPauseGame : MonoBehaviour
 			OnMenuButtonPressed();
 		}
 		if( Input.GetKeyDown( KeyCode.Escape) &&  EscHasBeenPressed == false){
-			PauseTheGame();
+			UnPauseTheGame();
 			EscHasBeenPressed = true;
 		}
 		// Escape is accepted only while time is stopped; while the game runs the flag stays set.
@@ -43,7 +43,7 @@ public class ButtonUnPauseGame : MonoBehaviour
 		}
 	}
 	void OnClick(){
-		PauseTheGame();
+		UnPauseTheGame();
 	}
 	void OnMenuButtonPressed(){
 		var currentTime = Time.unscaledTime;
@@ -55,10 +55,10 @@ public class ButtonUnPauseGame : MonoBehaviour
 		OnClick();
 	}
 	/// <summary>
-	/// Despite the name, this resumes: it restores timeScale to 1, plays the menu exit and shows
+	/// This resumes: it restores timeScale to 1, plays the menu exit and shows
 	/// the pause button again.
 	/// </summary>
-	void PauseTheGame(){
+	void UnPauseTheGame(){
 		Time.timeScale = 1;
 		PauseMenuAnimator.SetTrigger("Exit");
 		PauseMenuHomeButton.SetActive(false);
