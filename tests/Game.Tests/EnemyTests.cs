@@ -18,7 +18,7 @@ namespace Game.Tests
         static string Popup() { return string.Join(" ", Clones("XP Number").Select(g => g.GetComponent<TextMesh>().text)); }
         static float Speed(string enemy) { return (float)typeof(GenericEnemy).GetField("moveSpeed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find(enemy).GetComponent<GenericEnemy>()); }
 
-        // J30: the grunt sees the player come within 9 units and closes in, the sniper backs off; they shoot.
+        // The grunt sees the player come within 9 units and closes in, the sniper backs off; they shoot.
         [Fact]
         public void EnemiesThatSeeThePlayerApproachOrBackOffAndShoot()
         {
@@ -32,7 +32,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J30: a hit flashes the grunt red and halves its health bar; the second kills it: XP with its
+        // A hit flashes the grunt red and halves its health bar; the second kills it: XP with its
         // popup, the kill counted by weapon and owner, and its medkit dropped.
         [Fact]
         public void AHitEnemyFlashesLosesHpAndOnDeathGivesXpCountsTheKillAndDrops()
@@ -64,7 +64,7 @@ namespace Game.Tests
             Assert.Equal(1, LevelControl.killsOnThisLevel);
         }
 
-        // J35, J30: shooting the alarm sandbag raises the alarm: the reinforcement spawner waiting on it
+        // Shooting the alarm sandbag raises the alarm: the reinforcement spawner waiting on it
         // starts, and the hunter behind the wall finds its way round it to the player.
         [Fact]
         public void TheAlarmSandbagStartsItsSpawnerAndSendsTheHunterRoundTheWall()
@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.Equal(5, LevelControl.xpOnThisLevel);
         }
 
-        // J31: walked past the cubicles (on easy, to live through it), the spider, rock, ghost, probe and cube
+        // Walked past the cubicles (on easy, to live through it), the spider, rock, ghost, probe and cube
         // monster each shoot at the player, who is hurt on the way (the VIP may fall and the level restart
         // before the walk ends).
         [Fact]
@@ -130,7 +130,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J34: the sidekicks move and fire with the player; the prisoner joins when touched (a rescue, XP and its popup).
+        // The sidekicks move and fire with the player; the prisoner joins when touched (a rescue, XP and its popup).
         [Fact]
         public void SidekicksFollowAndFireAndThePrisonerJoinsWhenTouched()
         {
@@ -146,7 +146,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J34: the sidekicks' bullets pass the player: firing with them across it leaves it unhurt.
+        // The sidekicks' bullets pass the player: firing with them across it leaves it unhurt.
         [Fact]
         public void SidekickFirePassesThePlayer()
         {
@@ -156,7 +156,7 @@ namespace Game.Tests
             Assert.Equal(Player.maxHP, Player.Current.HP);
         }
 
-        // J17: three sidekicks at the exit win the rescue level.
+        // Three sidekicks at the exit win the rescue level.
         [Fact]
         public void EnoughSidekicksAtTheExitWinTheRescueLevel()
         {
@@ -232,7 +232,7 @@ namespace Game.Tests
             Assert.Equal(1f, Health("Boss"));
         }
 
-        // J36: each spawner kind spawns as its fields say; the two waiting on the yard sandbag stay waiting through
+        // Each spawner kind spawns as its fields say; the two waiting on the yard sandbag stay waiting through
         // ResetSpawners, and shot late they still spawn for their whole time.
         [Fact]
         public void EachSpawnerKindSpawnsAsItsFieldsSay()

@@ -32,7 +32,7 @@ namespace Game.Tests
             }
         }
 
-        // J15, J22: the chosen character spawns as PLAYER; the HUD shows its name, rank, HP, the difficulty and the objective.
+        // The chosen character spawns as PLAYER; the HUD shows its name, rank, HP, the difficulty and the objective.
         [Fact]
         public void TheChosenCharacterSpawnsAndTheHudShowsIt()
         {
@@ -51,7 +51,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J23: the stick moves the player, the right stick turns it, Action1 fires its weapon.
+        // The stick moves the player, the right stick turns it, Action1 fires its weapon.
         [Fact]
         public void StickMovesAimTurnsAndActionFires()
         {
@@ -67,7 +67,7 @@ namespace Game.Tests
             Assert.Equal(1, LevelControl.playerBulletsFiredOnThisLevel);
         }
 
-        // J24: a rocket's blast sets off an explosion and a shrapnel ring (with its own explosion), then goes; a
+        // A rocket's blast sets off an explosion and a shrapnel ring (with its own explosion), then goes; a
         // grenade's burst throws shrapnel too; the sandbag they wreck blows up and gives XP.
         [Fact]
         public void ExplosivesThrowShrapnelAndWreckTheSandbag()
@@ -93,7 +93,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J16, J18, J20, J11: the waves come with their banners; clearing them completes the level, saves the
+        // The waves come with their banners; clearing them completes the level, saves the
         // progress and the totals, and the level-complete screen shows this level's kills.
         [Fact]
         public void ClearingTheWavesCompletesTheLevel()
@@ -119,7 +119,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J19, J20: the enemies walk into an idle player and kill it: the cause on screen, the death in the totals, the level again.
+        // The enemies walk into an idle player and kill it: the cause on screen, the death in the totals, the level again.
         [Fact]
         public void EnemiesKillTheIdlePlayerAndTheLevelStartsAgain()
         {
@@ -138,7 +138,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J14: Escape or the pause button stops time and shows Home and Resume; Escape or Resume goes on; Home leaves.
+        // Escape or the pause button stops time and shows Home and Resume; Escape or Resume goes on; Home leaves.
         [Fact]
         public void EscapePausesAndResumes()
         {
@@ -168,7 +168,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J17: walking into the exit wins a touch-to-win level.
+        // Walking into the exit wins a touch-to-win level.
         [Fact]
         public void WalkingIntoTheExitWinsTheLevel()
         {
@@ -182,7 +182,7 @@ namespace Game.Tests
             Assert.Contains("int level2 1", Prefs());
         }
 
-        // J18: started on its own (no menu music for the mission's DestroyMenuMusic to take) the gate stands;
+        // Started on its own (no menu music for the mission's DestroyMenuMusic to take) the gate stands;
         // with the guards down the gate goes, the way out shows and their elite comes; the mission
         // summary's Continue goes straight to the level-complete screen, time running again, nothing saved.
         [Fact]
@@ -206,7 +206,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J16: each win condition's mission is won once its whole goal is met, and not before.
+        // Each win condition's mission is won once its whole goal is met, and not before.
         [Theory]
         [InlineData(Scenes.KillAllMission, 4, "aim 1 0|wait 0.3|pad Action1 1|wait 9", "aim 0 1|wait 0.3|pad Action1 1")]
         [InlineData(Scenes.WavesAndKillMission, 5, "wait 14|aim 1 0|pad Action1 5", "aim -1 0|wait 0.3|pad Action1 1")]
@@ -302,7 +302,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("Sandbag"));
         }
 
-        // J15: a new mission clears the timed power-ups that outlive a level, rapid fire among them.
+        // A new mission clears the timed power-ups that outlive a level, rapid fire among them.
         [Fact]
         public void ResetTheThingsClearsTheTimedPowerUps()
         {
@@ -313,7 +313,7 @@ namespace Game.Tests
             Assert.False(Player.rapidFireEnabled);
         }
 
-        // J18: with no win condition, the mission's CountEnemiesOnScene loads its scene once, after its wait, the enemies are gone; nothing is saved.
+        // With no win condition, the mission's CountEnemiesOnScene loads its scene once, after its wait, the enemies are gone; nothing is saved.
         [Fact]
         public void CountEnemiesOnSceneLoadsItsSceneWhenTheEnemiesAreGone()
         {
@@ -325,7 +325,7 @@ namespace Game.Tests
             Assert.DoesNotContain("highestLevel", Prefs());
         }
 
-        // J13, J18, J11: from the boot through the title the hub's button leads into a mission, which takes the menu
+        // From the boot through the title the hub's button leads into a mission, which takes the menu
         // music away; won, it unlocks its character; Continue goes back to the hub, its music and no level stats.
         [Fact]
         public void FromBootTheHubLeadsIntoAMissionAndItsWinBackToTheHub()

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The hub with its character and stats screens, and the level-complete screen (J3-J10, J12, J13).</summary>
+    /// <summary>The hub with its character and stats screens, and the level-complete screen.</summary>
     public class MenuTests
     {
         static bool Shown(string name) { return GameObject.Find(name) != null; }

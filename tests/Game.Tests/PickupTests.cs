@@ -36,7 +36,7 @@ namespace Game.Tests
             Walk(degrees + 180, 0.15f);
         }
 
-        // J25: a speed pickup doubles the player's speed for its time; a second one meanwhile stays where it is.
+        // A speed pickup doubles the player's speed for its time; a second one meanwhile stays where it is.
         [Fact]
         public void SpeedPickupDoublesTheSpeedAndASecondDoesNotStack()
         {
@@ -58,7 +58,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J25: scale, weapon change and rapid fire each do what they say, then go back when their time is up.
+        // Scale, weapon change and rapid fire each do what they say, then go back when their time is up.
         [Fact]
         public void ScaleWeaponAndRapidFirePickupsLastTheirTime()
         {
@@ -79,7 +79,7 @@ namespace Game.Tests
             Assert.False(Player.rapidFireEnabled);
         }
 
-        // J23, J24: the eight weapons on the arc: each is picked up, fires its own shots on Action1 (the super
+        // The eight weapons on the arc: each is picked up, fires its own shots on Action1 (the super
         // shotgun four side pellets besides), and they kill the dummy behind it (rocket and grenade by their
         // blasts; the lightning's bolts that pass its dummy hit a crate, a prop, behind it); the HUD shows the icon of those that have one.
         [Fact]
@@ -104,7 +104,7 @@ namespace Game.Tests
             }
         }
 
-        // J27: a power-up's icon and meter show on the HUD, the meter runs down, and both go when it ends.
+        // A power-up's icon and meter show on the HUD, the meter runs down, and both go when it ends.
         [Fact]
         public void PowerUpMeterShowsAndRunsDown()
         {
@@ -129,7 +129,7 @@ namespace Game.Tests
             Assert.Equal(Color.white, GameObject.Find("Player Aura").GetComponent<SpriteRenderer>().color);
         }
 
-        // J26: the kill-all pickup kills every enemy on the map.
+        // The kill-all pickup kills every enemy on the map.
         [Fact]
         public void KillAllPickupKillsEveryEnemy()
         {
@@ -140,7 +140,7 @@ namespace Game.Tests
             Assert.Empty(Object.FindObjectsOfType<GenericEnemy>());
         }
 
-        // J26: more health heals only a hurt player, up to the full HP; on the hardest level a bonus of 1 still heals.
+        // More health heals only a hurt player, up to the full HP; on the hardest level a bonus of 1 still heals.
         [Fact]
         public void MoreHealthHealsOnlyAHurtPlayer()
         {
@@ -163,7 +163,7 @@ namespace Game.Tests
             Start.Input("wait " + F(Scenes.PowerUpSeconds));
         }
 
-        // J26: the shuriken pickup throws five stars around the player; offensive invincibility's blades go round it and
+        // The shuriken pickup throws five stars around the player; offensive invincibility's blades go round it and
         // hurt enemies, and brush past what is none (a coin).
         [Fact]
         public void ShurikensAndBladesGoWithThePlayer()
@@ -193,7 +193,7 @@ namespace Game.Tests
             Start.Input("wait " + F(Scenes.PowerUpSeconds));
         }
 
-        // J28: the spawner drops a pickup every 2 s up to its cap of three, and keeps them at their depth.
+        // The spawner drops a pickup every 2 s up to its cap of three, and keeps them at their depth.
         [Fact]
         public void SpawnerDropsPickupsUpToItsCap()
         {
@@ -206,7 +206,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J29: a mine and a killer tile hurt the player, but not while it is invincible; so do enemies it touches.
+        // A mine and a killer tile hurt the player, but not while it is invincible; so do enemies it touches.
         [Fact]
         public void MineAndKillerTileHurtButSpareTheInvinciblePlayer()
         {
@@ -230,7 +230,7 @@ namespace Game.Tests
             Assert.InRange(player.HP, 1, hp - 5);
         }
 
-        // J24, J26, J29: a silver coin that falls in the pit goes, and so does the burning wreck in it; the tripwire's
+        // A silver coin that falls in the pit goes, and so does the burning wreck in it; the tripwire's
         // dart hurts the player and goes, or, set off with the player beside its line, waits for it there;
         // the fire vent's flames hurt it; a shuriken kills the dummy on its line.
         [Fact]
@@ -264,7 +264,7 @@ namespace Game.Tests
             Assert.False(Here("Shuriken Dummy"));
         }
 
-        // J29: the push zones push the player along their up (wind, south) and forward (conveyor, north) axes.
+        // The push zones push the player along their up (wind, south) and forward (conveyor, north) axes.
         [Fact]
         public void PushZonesPushAlongTheirAxes()
         {
@@ -281,7 +281,7 @@ namespace Game.Tests
             Assert.InRange(PlayerAt.position.y - y, 0.2f, 2f);
         }
 
-        // J37: the blue key shows in the inventory and opens the blue door, which the player then walks through.
+        // The blue key shows in the inventory and opens the blue door, which the player then walks through.
         [Fact]
         public void KeyOpensItsDoorAndShowsInTheInventory()
         {
@@ -296,7 +296,7 @@ namespace Game.Tests
             Assert.InRange(PlayerAt.position.magnitude, 15f, 17f);
         }
 
-        // J37: a door whose key the player lacks stays shut and shows the hint; the shutter opens to a shot, or set for enemy bullets only, to an enemy's.
+        // A door whose key the player lacks stays shut and shows the hint; the shutter opens to a shot, or set for enemy bullets only, to an enemy's.
         [Fact]
         public void LockedDoorShowsTheHintAndTheShutterOpensToAShot()
         {
@@ -319,7 +319,7 @@ namespace Game.Tests
             Assert.False(Here("Shutter"));
         }
 
-        // J39: the camera glides in, then follows the player, and a shot shakes it.
+        // The camera glides in, then follows the player, and a shot shakes it.
         [Fact]
         public void CameraGlidesInFollowsThePlayerAndShakesOnAShot()
         {
@@ -341,7 +341,7 @@ namespace Game.Tests
             Assert.InRange(cam.position.y - p.y, 1.5f, 2f);
         }
 
-        // J39: a click on the trampoline glides the view to its target, then the view follows the player again.
+        // A click on the trampoline glides the view to its target, then the view follows the player again.
         [Fact]
         public void AClickOnTheTrampolineGlidesTheViewToItsTarget()
         {
@@ -356,7 +356,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J39: the view stays inside the level's bounds, and the statues turn to the camera.
+        // The view stays inside the level's bounds, and the statues turn to the camera.
         [Fact]
         public void CameraStaysInTheBoundsAndStatuesWatchIt()
         {
@@ -371,7 +371,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J40: coins are thrown about the spawner; those near the magnet fly to it and go; the player collects another.
+        // Coins are thrown about the spawner; those near the magnet fly to it and go; the player collects another.
         [Fact]
         public void CoinsFlyToTheMagnetAndThePlayerCollectsOne()
         {
@@ -391,7 +391,7 @@ namespace Game.Tests
             Assert.True(GameObject.FindGameObjectsWithTag("Coin").Length < left.Length);
         }
 
-        // J41: helicopters come in from beside the player and cross the view.
+        // Helicopters come in from beside the player and cross the view.
         [Fact]
         public void FlyoversCrossTheScreen()
         {
@@ -409,7 +409,7 @@ namespace Game.Tests
             Assert.True(first == null);
         }
 
-        // J43: a tip shows for a while; a hidden switch opens a cache that goes once emptied; another switch puts out a light.
+        // A tip shows for a while; a hidden switch opens a cache that goes once emptied; another switch puts out a light.
         [Fact]
         public void SwitchesAndTimersShowAndHideThings()
         {
@@ -433,7 +433,7 @@ namespace Game.Tests
             Assert.DoesNotContain("\"Walk onto", Start.Input("wait 5", "screen"));
         }
 
-        // J44: props spin, orbit and place themselves; lights follow the player; the rotor's clip speed is set.
+        // Props spin, orbit and place themselves; lights follow the player; the rotor's clip speed is set.
         [Fact]
         public void HelpersMoveTurnAndFollow()
         {
@@ -458,7 +458,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J45: the MotionTester panel's buttons drive the motor; FPSDisplay's label; the joystick list.
+        // The MotionTester panel's buttons drive the motor; FPSDisplay's label; the joystick list.
         [Fact]
         public void ToolsPanelDrivesTheMotorAndShowsTheFrameRate()
         {
@@ -484,7 +484,7 @@ namespace Game.Tests
             Assert.Empty(Host.exceptions);
         }
 
-        // J45: a speed typed into the panel, with acceleration switched on and typed, drives the motor.
+        // A speed typed into the panel, with acceleration switched on and typed, drives the motor.
         [Fact]
         public void ToolsPanelTakesATypedSpeedAndAFlippedToggle()
         {
