@@ -851,29 +851,29 @@ public class Sidekick : MonoBehaviour, Damageable {
 		case WeaponType.Grenade:
 			grenadeFireSFX.Play();
 			CameraController.AddScreenShake(transform.up * grenadeKickBack);
-			var gnad = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-grenadeArc, grenadeArc));
-			var gnrd = bulletSpawnPoint.rotation * gnad;
+			var grenadeArcRotation = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-grenadeArc, grenadeArc));
+			var grenadeRotation = bulletSpawnPoint.rotation * grenadeArcRotation;
 			if (isBulletPrefabsPooled) {
 				Transform bulletPrefabPool = PathologicalGames.PoolManager.Pools["Projectiles"].prefabs[grenadeBulletPrefab.name];
-				Transform tempBulletPool1 = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(bulletPrefabPool, bulletSpawnPoint.position, gnrd);
+				Transform tempBulletPool1 = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(bulletPrefabPool, bulletSpawnPoint.position, grenadeRotation);
 				LevelControl.IncrementSidekickGrenadesThrownTotal();
 			}
 			else {
-				Instantiate(grenadeBulletPrefab, bulletSpawnPoint.position, gnrd);
+				Instantiate(grenadeBulletPrefab, bulletSpawnPoint.position, grenadeRotation);
 			}
 			break;
 			
 		case WeaponType.Lightning:
 			lightningFireSFX.Play();
 			CameraController.AddScreenShake(transform.up * lightningKickBack);
-			var lnadq = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-lightningArc, lightningArc));
-			var lngrnd = bulletSpawnPoint.rotation * lnadq;
+			var lightningArcRotation = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-lightningArc, lightningArc));
+			var lightningRotation = bulletSpawnPoint.rotation * lightningArcRotation;
 			if (isBulletPrefabsPooled) {
 				Transform bulletPrefabPool = PathologicalGames.PoolManager.Pools["Projectiles"].prefabs[lightningBulletPrefab.name];
-				Transform tempBulletPool1 = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(bulletPrefabPool, bulletSpawnPoint.position, lngrnd);
+				Transform tempBulletPool1 = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(bulletPrefabPool, bulletSpawnPoint.position, lightningRotation);
 			}
 			else {
-				Instantiate(lightningBulletPrefab, bulletSpawnPoint.position, lngrnd);
+				Instantiate(lightningBulletPrefab, bulletSpawnPoint.position, lightningRotation);
 			}
 			break;
 		}
