@@ -91,8 +91,8 @@ public class CubeMonster : MonoBehaviour, Damageable
         if (HP == 0)
             return;
         // The blood sits one unit toward the camera (negative Z) so it draws in front of the
-        // sprite at the hit point. The cast assumes the prefab instantiates as a GameObject.
-        GameObject bullet = (GameObject) Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
+        // sprite at the hit point.
+        GameObject bullet = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
         // This blood will only be there for a second, and be re-instantiated when damaged again.
         Destroy(bullet.gameObject, 1f);
         // Save this for when we need to blow up.
@@ -130,7 +130,7 @@ public class CubeMonster : MonoBehaviour, Damageable
     {
         // The death effect spawns one unit toward the camera at our position. Nothing here uses
         // lastDamageVelocity.
-        GameObject bullet = (GameObject) Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
+        GameObject bullet = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
         // This death effect will only be there for a second.
         Destroy(bullet.gameObject, 1f);
         // Destroy takes effect at the end of the frame, so the Start coroutine stops with this

@@ -338,7 +338,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
             // the enemy sprites.
             Transform enemyPoolBlood = PoolManager.Pools["Projectiles"].Spawn(bloodPrefab, position - Vector3.forward, transform.rotation);
         } else {
-            GameObject itemInstantiateBlood = (GameObject)Instantiate(bloodPrefab, position - Vector3.forward, transform.rotation);
+            GameObject itemInstantiateBlood = Instantiate(bloodPrefab, position - Vector3.forward, transform.rotation);
             Destroy(itemInstantiateBlood.gameObject, 1.0f);
         }
 
@@ -346,7 +346,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
             if (isSoundAlarmPrefabPooled) {
                 Transform enemyPoolSoundAlarm = PoolManager.Pools["Projectiles"].Spawn(soundAlarmPrefab, transform.position, Quaternion.identity);
             } else {
-                GameObject itemInstantiateSoundAlarm = (GameObject)Instantiate(soundAlarmPrefab, transform.position, Quaternion.identity);
+                GameObject itemInstantiateSoundAlarm = Instantiate(soundAlarmPrefab, transform.position, Quaternion.identity);
                 Destroy(itemInstantiateSoundAlarm.gameObject, 1.0f);
             }
         }
@@ -448,7 +448,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
         // The boost effect is tested against HP before healing, so it only appears when the enemy
         // was missing health.
         if (HP != startingHP && healthBoostPrefab != null) {
-            GameObject itemInstantiate = (GameObject)Instantiate(healthBoostPrefab, transform.position - Vector3.forward, Quaternion.identity);
+            GameObject itemInstantiate = Instantiate(healthBoostPrefab, transform.position - Vector3.forward, Quaternion.identity);
         }
 
         if (newHP > startingHP) {
@@ -554,7 +554,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
         if (isDeathPrefabPooled) {
             Transform itemInstantiate = PoolManager.Pools["Projectiles"].Spawn(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
         } else {
-            GameObject itemInstantiate = (GameObject)Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
+            GameObject itemInstantiate = Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
             Destroy(itemInstantiate.gameObject, timeTillDestroyDeathPrefab);
         }
 
@@ -576,7 +576,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                 if (isDropItemDeathPrefabPooled) {
                     Transform itemInstantiate = PoolManager.Pools["Projectiles"].Spawn(dropItemOnDeathPrefab, transform.position - Vector3.forward, Quaternion.identity);
                 } else {
-                    GameObject itemInstantiate = (GameObject)Instantiate(dropItemOnDeathPrefab, transform.position - Vector3.forward, Quaternion.identity);
+                    GameObject itemInstantiate = Instantiate(dropItemOnDeathPrefab, transform.position - Vector3.forward, Quaternion.identity);
                 }
                 secondsSinceLastItemDrop = 0.0f;
             }
@@ -1287,7 +1287,7 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                 if (isDropItemPrefabPooled) {
                     Transform itemInstantiate = PoolManager.Pools["Projectiles"].Spawn(dropItemAfterSomeTimePrefab, transform.position - Vector3.forward, Quaternion.identity);
                 } else {
-                    GameObject itemInstantiate = (GameObject) Instantiate(dropItemAfterSomeTimePrefab, transform.position - Vector3.forward, Quaternion.identity);
+                    GameObject itemInstantiate = Instantiate(dropItemAfterSomeTimePrefab, transform.position - Vector3.forward, Quaternion.identity);
                 }
                 secondsSinceLastItemDrop = 0.0f;
 

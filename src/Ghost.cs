@@ -59,7 +59,7 @@ public class Ghost : MonoBehaviour, Damageable
     {
         if (HP == 0)
             return;
-        GameObject bloodGO = (GameObject)Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
+        GameObject bloodGO = Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
         Destroy(bloodGO.gameObject, 1f);
         // Kept for parity with Spider; this class's Die does not read it.
         lastDamageVelocity = velocity;
@@ -83,7 +83,7 @@ public class Ghost : MonoBehaviour, Damageable
     protected void Die()
     {
         // spawn explosion prefab
-        GameObject deathGO = (GameObject)Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
+        GameObject deathGO = Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
         Destroy(deathGO.gameObject, 1f);
 
         Destroy(gameObject);
@@ -185,7 +185,7 @@ public class Ghost : MonoBehaviour, Damageable
                     yield return 0; // wait for this frame to end
                 }
                 if (shoots)
-                   ((GameObject)Instantiate(bulletPrefab.gameObject, transform.position, transform.rotation)).GetComponent<Bullet>();
+                   Instantiate(bulletPrefab.gameObject, transform.position, transform.rotation).GetComponent<Bullet>();
                 yield return new WaitForSeconds(delayInSecondsBetweenShots);
             }
             // idle if no player

@@ -99,8 +99,7 @@ public class Probe : MonoBehaviour, Damageable
         // Already dead (destroyed at the end of this frame): a second hit does nothing.
         if (HP == 0)
             return;
-        // The cast assumes the blood prefab instantiates as a GameObject.
-        GameObject bullet = (GameObject) Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
+        GameObject bullet = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
         // This blood will only be there for a second, and be re-instantiated when damaged again.
         Destroy(bullet.gameObject, 1f);
         // Save this for when we need to blow up.
@@ -138,7 +137,7 @@ public class Probe : MonoBehaviour, Damageable
     protected void Die()
     {
         // The effect spawns one unit toward the camera.
-        GameObject bullet = (GameObject) Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
+        GameObject bullet = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
         // This death effect will only be there for a second.
         Destroy(bullet.gameObject, 1f);
         // With no player there is no shake, as at 20 or more.
@@ -278,7 +277,7 @@ public class Probe : MonoBehaviour, Damageable
                 AudioSource.PlayClipAtPoint(shootSfx, transform.position);
                 // Instantiate the bullet.
                 Bullet bullet =
-                    (Bullet) Instantiate(bulletPrefab, transform.position, transform.rotation);
+                    Instantiate(bulletPrefab, transform.position, transform.rotation);
                 // Rotate bullet rotation to face the target, if there still is one.
                 if (Player.Current)
                     bullet.transform.rotation =

@@ -190,7 +190,7 @@ public class Sandbag : MonoBehaviour, Damageable
         }
         else
         {
-            var bloodPoints = (GameObject)Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
+            var bloodPoints = Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
             Destroy(bloodPoints.gameObject, 1f);
         }
 
@@ -202,7 +202,7 @@ public class Sandbag : MonoBehaviour, Damageable
             }
             else
             {
-                var alarmSoundPrefab = (GameObject)Instantiate(soundAlarmPrefab, transform.position, Quaternion.identity);
+                var alarmSoundPrefab = Instantiate(soundAlarmPrefab, transform.position, Quaternion.identity);
                 Destroy(alarmSoundPrefab.gameObject, 1f);
             }
             
@@ -370,7 +370,7 @@ public class Sandbag : MonoBehaviour, Damageable
         }
         else
         {
-            var deathPoints = (GameObject)Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
+            var deathPoints = Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
             Destroy(deathPoints.gameObject, timeTillDestroyDeathPrefab);
         }
         if (dropItemOnDeath || dropRandomItemOnDeath)
@@ -387,7 +387,7 @@ public class Sandbag : MonoBehaviour, Damageable
                     }
                     else
                     {
-                        var randomItemOnDeathPrefab = (GameObject)Instantiate(dropRandomItemsOnDeathPrefab[UnityEngine.Random.Range(0, dropRandomItemsOnDeathPrefab.Length)], transform.position - Vector3.forward, Quaternion.identity);
+                        var randomItemOnDeathPrefab = Instantiate(dropRandomItemsOnDeathPrefab[UnityEngine.Random.Range(0, dropRandomItemsOnDeathPrefab.Length)], transform.position - Vector3.forward, Quaternion.identity);
                     }
                     
                     // Has no later effect because the object is destroyed at the end of this
@@ -406,7 +406,7 @@ public class Sandbag : MonoBehaviour, Damageable
                     }
                     else
                     {
-                        var itemOnDeathPrefab = (GameObject)Instantiate(dropItemOnDeathPrefab, transform.position - Vector3.forward, Quaternion.identity);
+                        var itemOnDeathPrefab = Instantiate(dropItemOnDeathPrefab, transform.position - Vector3.forward, Quaternion.identity);
                     }
                     
                     secondsSinceLastItemDrop = 0f;
@@ -512,7 +512,7 @@ public class Sandbag : MonoBehaviour, Damageable
                     }
                     else
                     {
-                        var itemOnTimerPrefab = (GameObject)Instantiate(dropItemAfterSomeTimePrefab, transform.position - Vector3.forward, Quaternion.identity);
+                        var itemOnTimerPrefab = Instantiate(dropItemAfterSomeTimePrefab, transform.position - Vector3.forward, Quaternion.identity);
                     }
                    
                     secondsSinceLastItemDrop = 0f;

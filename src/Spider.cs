@@ -61,7 +61,7 @@ public class Spider : MonoBehaviour, Damageable
         if (HP == 0)
             return;
         // Blood spawns one unit along -z from the hit point and is removed after one second.
-        GameObject bloodGO = (GameObject)Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
+        GameObject bloodGO = Instantiate(bloodPrefab, position - Vector3.forward, Quaternion.identity);
         Destroy(bloodGO.gameObject, 1f);
         // Die reads this to throw the parts along the direction of the last hit.
         lastDamageVelocity = velocity;
@@ -87,13 +87,13 @@ public class Spider : MonoBehaviour, Damageable
     protected void Die()
     {
         // spawn explosion prefab
-        GameObject deathGO = (GameObject)Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
+        GameObject deathGO = Instantiate(deathPrefab, transform.position - Vector3.forward, Quaternion.identity);
         Destroy(deathGO.gameObject, 1f);
         // break up body
         foreach (SpriteRenderer rSprite in GetComponentsInChildren<SpriteRenderer>())
         {
             // filter shadows
-            Shadow shadow = rSprite.GetComponent<Shadow>() as Shadow;
+            Shadow shadow = rSprite.GetComponent<Shadow>();
             // Shadow sprites stay parented and are destroyed along with the enemy.
             if (shadow) continue;
             // detach
@@ -209,7 +209,7 @@ public class Spider : MonoBehaviour, Damageable
                     yield return 0;
                 }
                 if (shoots)
-                   ((GameObject)Instantiate(bulletPrefab.gameObject, transform.position, transform.rotation)).GetComponent<Bullet>();
+                   Instantiate(bulletPrefab.gameObject, transform.position, transform.rotation).GetComponent<Bullet>();
                 yield return new WaitForSeconds(delayInSecondsBetweenShots);
             }
             // idle if no player
