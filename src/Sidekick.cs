@@ -197,7 +197,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 				Transform bloodPrefabPool = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(bloodPrefab, position-Vector3.forward, Quaternion.identity);
 			}
 			else {
-				GameObject tempObj = (GameObject)Instantiate(bloodPrefab, position-Vector3.forward, Quaternion.identity);
+				GameObject tempObj = Instantiate(bloodPrefab, position-Vector3.forward, Quaternion.identity);
 				Destroy(tempObj.gameObject, 1f);
 			}
 			
@@ -333,7 +333,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 			Transform deathPool = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(deathPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
 		}
 		else {
-			GameObject tempObj = (GameObject)Instantiate(deathPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
+			GameObject tempObj = Instantiate(deathPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
 			Destroy(tempObj.gameObject, timeTillDestroyDeathPrefab);
 		}
 		
@@ -673,7 +673,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 				invincibilityEnabled = false;
 				// Expiry removes one object tagged "Damager"; FindWithTag returns only the first
 				// match.
-				GameObject damageColliderGameObj = GameObject.FindWithTag("Damager") as GameObject;
+				GameObject damageColliderGameObj = GameObject.FindWithTag("Damager");
 				Destroy(damageColliderGameObj);
 				
 				lengthOfInvincibilityInSeconds = 0f;
@@ -989,7 +989,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 				XPGainOnFreed();
 				LevelControl.IncrementRescueTotal();
 				
-				GameObject prisonerFreedExplosion = (GameObject)Instantiate(prisonerFreedPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
+				GameObject prisonerFreedExplosion = Instantiate(prisonerFreedPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
 				
 				if (prisonerPopupPrefab != null) {
 					prisonerPopupPrefab.gameObject.SetActive(true);
@@ -1016,7 +1016,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 				XPGainOnFreed();
 				LevelControl.IncrementRescueTotal();
 				
-				GameObject prisonerFreedExplosion = (GameObject)Instantiate(prisonerFreedPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
+				GameObject prisonerFreedExplosion = Instantiate(prisonerFreedPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
 				
 				if (prisonerPopupPrefab != null) {
 					prisonerPopupPrefab.gameObject.SetActive(true);
@@ -1043,7 +1043,7 @@ public class Sidekick : MonoBehaviour, Damageable {
 				XPGainOnFreed();
 				LevelControl.IncrementRescueTotal();
 				
-				GameObject prisonerFreedExplosion = (GameObject)Instantiate(prisonerFreedPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
+				GameObject prisonerFreedExplosion = Instantiate(prisonerFreedPrefab, this.transform.position-Vector3.forward, Quaternion.identity);
 				
 				if (prisonerPopupPrefab != null) {
 					prisonerPopupPrefab.gameObject.SetActive(true);

@@ -64,7 +64,7 @@ public class SidekickMedic : MonoBehaviour {
 			Transform instance = PathologicalGames.PoolManager.Pools["Projectiles"].Spawn(dropItemAfterSomeTimePrefab[Random.Range(0,dropItemAfterSomeTimePrefab.Length)], transform.position + localOffset, Quaternion.identity);
 		}
 		else {
-			GameObject instance = (GameObject)Instantiate(dropItemAfterSomeTimePrefab[Random.Range(0,dropItemAfterSomeTimePrefab.Length)], transform.position + localOffset, Quaternion.identity);
+			GameObject instance = Instantiate(dropItemAfterSomeTimePrefab[Random.Range(0,dropItemAfterSomeTimePrefab.Length)], transform.position + localOffset, Quaternion.identity);
 		}
 		// Resetting here restarts the interval from the moment of this drop.
 		secondsSinceLastItemDrop = 0;
