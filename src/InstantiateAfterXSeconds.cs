@@ -34,7 +34,7 @@ public class InstantiateAfterXSeconds : MonoBehaviour
 			else
 			{
 				// Create the after-death prefab that was set in the inspector.
-				GameObject afterDeath = Instantiate(afterDeathPrefab, transform.position - Vector3.forward, Quaternion.identity) as GameObject;
+				GameObject afterDeath = Instantiate(afterDeathPrefab, transform.position - Vector3.forward, Quaternion.identity);
 			}
 		}
 	}

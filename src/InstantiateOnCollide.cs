@@ -13,6 +13,6 @@ public class InstantiateOnCollide : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		// Spawns a new instance on every entry, including repeated entries by the same collider.
-		GameObject go = Instantiate(myPrefab, transform.position - Vector3.forward, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(myPrefab, transform.position - Vector3.forward, Quaternion.identity);
 	}
 }

@@ -72,7 +72,7 @@ public class PrefabSpawner:MonoBehaviour {
 				if(	Physics2D.OverlapCircle(transform.position,0.5f,1 << prefab.gameObject.layer) == null) {
 					
 					// The integer Range gives 0 to 359 degrees around z.
-					Transform newInstance = (Transform)Instantiate(prefab,transform.position,Quaternion.Euler(0,0, Random.Range(0,360))); //Spawn with a random rotation
+					Transform newInstance = Instantiate(prefab,transform.position,Quaternion.Euler(0,0, Random.Range(0,360))); //Spawn with a random rotation
 					_activeInstances.Add(newInstance);
 				}
 	}

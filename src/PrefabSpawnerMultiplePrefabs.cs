@@ -213,7 +213,7 @@ public class PrefabSpawnerMultiplePrefabs:MonoBehaviour {
 
             // Unlike PrefabSpawner, there is no overlap check here. Spawning goes ahead even if
             // the area is occupied.
-            Transform prefabInstance = (Transform)Instantiate(prefabsToSpawn[flipCoin], transform.position, Quaternion.Euler(0, 0, Random.Range(0, rotVal)));
+            Transform prefabInstance = Instantiate(prefabsToSpawn[flipCoin], transform.position, Quaternion.Euler(0, 0, Random.Range(0, rotVal)));
 
             // Set A New Spawn Rate
             spawnFrequencyInSeconds = Random.Range(minSpawnFrequencyInSeconds, maxSpawnFrequencyInSeconds);

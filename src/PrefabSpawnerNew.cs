@@ -177,7 +177,7 @@ public class PrefabSpawnerNew : MonoBehaviour
         // Spawns only when nothing on the prefab's layer lies within 0.5 units of the spawner.
         if (Physics2D.OverlapCircle(transform.position, 0.5f, 1 << prefab.gameObject.layer) == null)
         { 
-            var instance = (Transform)Instantiate(prefab, transform.position, Quaternion.Euler(0, 0, Random.Range(0, 360))); 
+            var instance = Instantiate(prefab, transform.position, Quaternion.Euler(0, 0, Random.Range(0, 360))); 
             spawnFrequencyInSeconds = Random.Range(minSpawnFrequencyInSeconds, maxSpawnFrequencyInSeconds);
             _activeInstances.Add(instance);
             lifetimeSpawnCount += 1;

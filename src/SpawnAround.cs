@@ -20,11 +20,11 @@ class SpawnAround : MonoBehaviour
 			// step about transform.forward.
 			Vector3 offset = currentRotation * (transform.up * offsetAmount);
 			if(parent == null){
-				GameObject instance = (GameObject)Instantiate(prefab, transform.position + offset, Quaternion.identity);
+				GameObject instance = Instantiate(prefab, transform.position + offset, Quaternion.identity);
 				instance.transform.parent = transform;
 			}
 			else{
-				GameObject instance = (GameObject)Instantiate(prefab, parent.position + offset, Quaternion.identity);
+				GameObject instance = Instantiate(prefab, parent.position + offset, Quaternion.identity);
 				instance.transform.parent = parent;
 			}
 			// Rotation builds up, so copy i is turned i times the step.

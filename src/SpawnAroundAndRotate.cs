@@ -21,12 +21,12 @@ class SpawnAroundAndRotate : MonoBehaviour
 		{
 			Vector3 offset = currentRotation * (transform.up * offsetAmount);
 			if(parent == null){
-				GameObject instance = (GameObject)Instantiate(prefab, transform.position + offset, Quaternion.identity);
+				GameObject instance = Instantiate(prefab, transform.position + offset, Quaternion.identity);
 				instance.transform.parent = transform;
 
 			}
 			else{
-				GameObject instance = (GameObject)Instantiate(prefab, parent.position + offset, Quaternion.identity);
+				GameObject instance = Instantiate(prefab, parent.position + offset, Quaternion.identity);
 				instance.transform.parent = parent;
 				// LookAt points the copy's forward axis at the parent's position.
 				instance.transform.LookAt(parent);

@@ -69,7 +69,7 @@ public class SpawnMinMax : MonoBehaviour
 		if (Physics2D.OverlapCircle( transform.position, 0.5f, 1 << myPrefabs[flipCoin].gameObject.layer) == null)
 		{
             // Range(0, 0) always gives 0, so instances spawn with no Z rotation.
-            Transform instance = (Transform)Instantiate(myPrefabs[flipCoin], transform.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 0)));
+            Transform instance = Instantiate(myPrefabs[flipCoin], transform.position, Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 0)));
 
 			_activeInstances.Add(instance);
 		}
