@@ -92,9 +92,9 @@ public class CubeMonster : MonoBehaviour, Damageable
             return;
         // The blood sits one unit toward the camera (negative Z) so it draws in front of the
         // sprite at the hit point.
-        GameObject bullet = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
+        GameObject blood = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
         // This blood will only be there for a second, and be re-instantiated when damaged again.
-        Destroy(bullet.gameObject, 1f);
+        Destroy(blood.gameObject, 1f);
         // Save this for when we need to blow up.
         lastDamageVelocity = velocity;
         // Calculate damage.
@@ -130,9 +130,9 @@ public class CubeMonster : MonoBehaviour, Damageable
     {
         // The death effect spawns one unit toward the camera at our position. Nothing here uses
         // lastDamageVelocity.
-        GameObject bullet = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
+        GameObject deathEffect = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
         // This death effect will only be there for a second.
-        Destroy(bullet.gameObject, 1f);
+        Destroy(deathEffect.gameObject, 1f);
         // Destroy takes effect at the end of the frame, so the Start coroutine stops with this
         // object.
         Destroy(gameObject);

@@ -99,9 +99,9 @@ public class Probe : MonoBehaviour, Damageable
         // Already dead (destroyed at the end of this frame): a second hit does nothing.
         if (HP == 0)
             return;
-        GameObject bullet = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
+        GameObject blood = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
         // This blood will only be there for a second, and be re-instantiated when damaged again.
-        Destroy(bullet.gameObject, 1f);
+        Destroy(blood.gameObject, 1f);
         // Save this for when we need to blow up.
         lastDamageVelocity = velocity;
         // Knockback :D
@@ -137,9 +137,9 @@ public class Probe : MonoBehaviour, Damageable
     protected void Die()
     {
         // The effect spawns one unit toward the camera.
-        GameObject bullet = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
+        GameObject deathEffect = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
         // This death effect will only be there for a second.
-        Destroy(bullet.gameObject, 1f);
+        Destroy(deathEffect.gameObject, 1f);
         // With no player there is no shake, as at 20 or more.
         float distanceFromPlayer = Player.Current ? Vector3.Distance(Player.Current.transform.position, transform.position) : 20f;
         // Shake strength falls off linearly, for example 2 at distance 0 and 0.5 at distance 15.

@@ -30,9 +30,9 @@ public class Rock : MonoBehaviour, Damageable
         // Already dead (destroyed at the end of this frame): a second hit does nothing.
         if (HP == 0)
             return;
-        GameObject bullet = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
+        GameObject blood = Instantiate(bloodPrefab, (position - Vector3.forward), Quaternion.identity);
         // This blood will only be there for a second, and be re-instantiated when damaged again.
-        Destroy(bullet.gameObject, 1f);
+        Destroy(blood.gameObject, 1f);
         // Save this for when we need to blow up.
         lastDamageVelocity = velocity;
         // Calculate damage.
@@ -108,9 +108,9 @@ public class Rock : MonoBehaviour, Damageable
     protected void Die()
     {
         // The effect spawns one unit toward the camera at our position.
-        GameObject bullet = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
+        GameObject deathEffect = Instantiate(deathPrefab, (transform.position - Vector3.forward), Quaternion.identity);
         // This death effect will only be there for a second.
-        Destroy(bullet.gameObject, 1f);
+        Destroy(deathEffect.gameObject, 1f);
         // Destroying this object also stops the behaviour coroutine.
         Destroy(gameObject);
     }
