@@ -525,8 +525,7 @@ namespace JumpPointSearch
 		{
 			float dx = Mathf.Pow(a.row - b.row, 2);
 			float dy = Mathf.Pow(a.column - b.column, 2);
-			float c = Mathf.Sqrt(dx + dy);
-			return c;
+			return Mathf.Sqrt(dx + dy);
 		}
 
 		public PathNode NextStep()
@@ -565,7 +564,7 @@ namespace JumpPointSearch
 					if (nextMoveCost < 0) nextMoveCost = -nextMoveCost;
 					// Diagonal moves cost about √2 per cell, so a 3-cell diagonal jump costs about
 					// 4.24. This treats every Direction value from NE upward as diagonal.
-					float newTotalCost = path.totalCost + (float)(direction >= Direction.NE ? nextMoveCost * 1.4142135624f : nextMoveCost);
+					float newTotalCost = path.totalCost + (direction >= Direction.NE ? nextMoveCost * 1.4142135624f : nextMoveCost);
 					// Straight-line distance never exceeds the 1 and √2 step costs, so the first
 					// goal dequeued is a shortest route.
 					float heuristicCost = this.CalculateDistance(successor, goal);
