@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GiveEnemyHealthOverTime : MonoBehaviour {
 
-	private float secondsSinceLastItemDrop;
+	private float secondsSinceLastHealthBoost;
 
 	public GameObject enemyGameObject;
 
@@ -18,13 +18,13 @@ public class GiveEnemyHealthOverTime : MonoBehaviour {
 		{
 			// The boost fires on the first frame after the timer passes the interval, so the real
 			// gap is slightly over numberOfSecondsBetweenHealthBoost.
-			if (secondsSinceLastItemDrop > numberOfSecondsBetweenHealthBoost)
+			if (secondsSinceLastHealthBoost > numberOfSecondsBetweenHealthBoost)
 			{
 				GiveEnemyHealthBoost();
 			}
 			else
 			{
-				secondsSinceLastItemDrop+= Time.deltaTime;
+				secondsSinceLastHealthBoost+= Time.deltaTime;
 			}
 		}
 	}
@@ -34,6 +34,6 @@ public class GiveEnemyHealthOverTime : MonoBehaviour {
 		// Needs a GenericEnemy on enemyGameObject; each boost adds amountOfHealthPerBoost, e.g. 10
 		// every ~5 seconds.
 		enemyGameObject.GetComponent<GenericEnemy>().EnemyReceiveHealth(amountOfHealthPerBoost);
-		secondsSinceLastItemDrop=0;
+		secondsSinceLastHealthBoost=0;
 	}
 }
