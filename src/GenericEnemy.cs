@@ -886,8 +886,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                 machineGunFireSFX.Play();
 
                                 if (isBulletPrefabsPooled) {
-                                    Transform enemyBulletPrefabSSG = PoolManager.Pools["Projectiles"].prefabs[machineGunBulletPrefab.name];
-                                    Transform enemyBulletInstanceSSG = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabSSG, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    Transform enemyBulletPrefabMachineGun = PoolManager.Pools["Projectiles"].prefabs[machineGunBulletPrefab.name];
+                                    Transform enemyBulletInstanceMachineGun = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabMachineGun, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
                                     LevelControl.IncrementEnemyBulletsFiredTotal();
                                 } else {                               
                                     Instantiate(machineGunBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
@@ -898,8 +898,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                 shotgunFireSFX.Play();
 
                                 if (isBulletPrefabsPooled) {
-                                    Transform enemyBulletPrefabSSG = PoolManager.Pools["Projectiles"].prefabs[shotgunBulletPrefab.name];
-                                    Transform enemyBulletInstanceSSG = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabSSG, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    Transform enemyBulletPrefabShotgun = PoolManager.Pools["Projectiles"].prefabs[shotgunBulletPrefab.name];
+                                    Transform enemyBulletInstanceShotgun = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabShotgun, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
                                     // Shotgun statistics count three bullets, matching this spawn
                                     // plus the two side bullets added after the switch.
                                     LevelControl.IncrementEnemyBulletsFiredTotal();
@@ -952,8 +952,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                 knifeFireSFX.Play();
 
                                 if (isBulletPrefabsPooled) {
-                                    Transform enemyBulletPrefabHammer = PoolManager.Pools["Projectiles"].prefabs[knifeBulletPrefab.name];
-                                    Transform enemyBulletInstanceHammer = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabHammer, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    Transform enemyBulletPrefabKnife = PoolManager.Pools["Projectiles"].prefabs[knifeBulletPrefab.name];
+                                    Transform enemyBulletInstanceKnife = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabKnife, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
                                     LevelControl.IncrementEnemyKnifeStabsTotal();
                                 } else {
                                     Instantiate(knifeBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
@@ -966,8 +966,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                 chainsawFireSFX.Play();
 
                                 if (isBulletPrefabsPooled) {
-                                    Transform enemyBulletPrefabHammer = PoolManager.Pools["Projectiles"].prefabs[chainsawBulletPrefab.name];
-                                    Transform enemyBulletInstanceHammer = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabHammer, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+                                    Transform enemyBulletPrefabChainsaw = PoolManager.Pools["Projectiles"].prefabs[chainsawBulletPrefab.name];
+                                    Transform enemyBulletInstanceChainsaw = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabChainsaw, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
                                 } else {
                                     Instantiate(chainsawBulletPrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
                                 }
@@ -1006,8 +1006,8 @@ public class GenericEnemy : MonoBehaviour, Damageable {
                                 Quaternion arcSpreadGrenade = bulletSpawnPoint.rotation * randomArcRotationGrenade;
 
                                 if (isBulletPrefabsPooled) {
-                                    Transform enemyBulletPrefabFlame = PoolManager.Pools["Projectiles"].prefabs[grenadeBulletPrefab.name];
-                                    Transform enemyBulletInstanceFlame = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabFlame, bulletSpawnPoint.position, arcSpreadGrenade);
+                                    Transform enemyBulletPrefabGrenade = PoolManager.Pools["Projectiles"].prefabs[grenadeBulletPrefab.name];
+                                    Transform enemyBulletInstanceGrenade = PoolManager.Pools["Projectiles"].Spawn(enemyBulletPrefabGrenade, bulletSpawnPoint.position, arcSpreadGrenade);
                                     LevelControl.IncrementEnemyGrenadesThrownTotal();
                                 } else {
                                     Instantiate(grenadeBulletPrefab, bulletSpawnPoint.position, arcSpreadGrenade);
